@@ -1,0 +1,12 @@
+namespace EldeTro.Ethercat
+{
+	using System.Collections.Generic;
+	/// <summary>
+	/// Una collezione di record
+	/// </summary>
+	
+	public class ELSAVIAPxeRecordsCollection : Dictionary<string,ELSAVIAPxeRecord>
+	{}
+
+	
+}

@@ -1,0 +1,51 @@
+using System;
+
+namespace EldeTro.Velrazo.Communication
+{
+    /// <summary>
+    /// Ethernet transport for IPxCommunication; every member throws NotImplementedException.
+    /// </summary>
+    public class PxEthernetCommunication : IPxCommunication
+    {
+        public bool Connected
+        {
+            set
+            {
+                throw new NotImplementedException();
+            }
+        }
+
+        public string ConnectionString
+        {
+            get
+            {
+                throw new NotImplementedException();
+            }
+
+            set
+            {
+                throw new NotImplementedException();
+            }
+        }
+
+        public bool Connect()
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool Disconnect()
+        {
+            throw new NotImplementedException();
+        }
+
+        public int ReadData(byte[] buff, int len)
+        {
+            throw new NotImplementedException();
+        }
+
+        public int WriteData(byte[] buff, int len)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using NgProg.Core.Communication;
+using System;
+using System.ComponentModel;
+
+namespace NgProg.Core
+{
+    public class ApplicationUploader : BaseUploaderDownloader
+    {
+        #region [ ======== PROTEC ======== ]
+
+        public ApplicationUploader() : base()
+        {
+        }
+
+        protected override void InternalDoWork(DoWorkEventArgs e)
+        {
+            _worker.ReportProgress((int)NgProgDefs.InitState, new InitTxArgs(DateTime.Now));
+            NGTransferData tranferData = NGTransferData.CreateTranferManager(SessionData.CommunicationType);
+            if (tranferData == null)
+            {
+                _worker.ReportProgress((int)NgProgDefs.ErrorState, new ErrorTxArgs(NgProgLocalizer.Translate("@_Tipo di comunicazione non valido") + "(" + SessionData.CommunicationType + ")", NgProgExitCodes.ConnectionTypeError));
+                return;
+            }
+
+            try
+            {
+                tranferData.Provider = this;
+                _worker.ReportProgress((int)NgProgDefs.TextUpdate, new TextArgs(NgProgLocalizer.Translate("@_Connessione..."), true));
+                tranferData.Connect(SessionData);
+                // Start Transfer and get Application file...
+                if (tranferData.StartUpload(SessionData) == NgProgExitCodes.Ok)
+                    _worker.ReportProgress((int)NgProgDefs.EndState, new InitTxArgs(DateTime.Now));
+            }
+            catch (Exception ex)
+            {
+                _worker.ReportProgress((int)NgProgDefs.ErrorState, new ErrorTxArgs(ex.Message, NgProgExitCodes.ApplicationUploaderError));
+            }
+        }
+    }
+        #endregion
+}

@@ -1,0 +1,38 @@
+using NgProg.Core.Communication;
+using System;
+using System.ComponentModel;
+
+namespace NgProg.Core
+{
+    public class CodeDownloader : BaseUploaderDownloader
+    {
+        public CodeDownloader() : base()
+        {
+        }
+
+        protected override void InternalDoWork(DoWorkEventArgs e)
+        {
+            _worker.ReportProgress((int)NgProgDefs.InitState, new InitTxArgs(DateTime.Now));
+            NGTransferData tranferData = NGTransferData.CreateTranferManager(SessionData.CommunicationType);
+            if (tranferData == null)
+            {
+                _worker.ReportProgress((int)NgProgDefs.ErrorState, new ErrorTxArgs(NgProgLocalizer.Translate("@_Tipo di comunicazione non valido") + "(" + SessionData.CommunicationType + ")", NgProgExitCodes.ConnectionTypeError));
+                return;
+            }
+
+            try
+            {
+                tranferData.Provider = this;
+                _worker.ReportProgress((int)NgProgDefs.TextUpdate,new TextArgs(NgProgLocalizer.Translate("@_Connessione..."), true));
+                tranferData.Connect(SessionData);
+                // Start Transfeer and get Application file...
+                if (tranferData.StartCodeDownload(SessionData) == NgProgExitCodes.Ok)
+                    _worker.ReportProgress((int)NgProgDefs.EndState, new InitTxArgs(DateTime.Now));
+            }
+            catch (Exception ex)
+            {
+                _worker.ReportProgress((int)NgProgDefs.ErrorState, new ErrorTxArgs(ex.Message, NgProgExitCodes.CodeDownloaderError));
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Velrazo.Debug.Data;
+
+namespace Velrazo.Debug.Breakpoints
+{
+    public class PxBreakpointsManager
+    {
+        public PxBreakpointsManager()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Velrazo.TreeListView
+{
+    /// <summary>
+    /// Areas a point can hit: the header or an expand glyph.
+    /// </summary>
+    public enum HitTest
+    {
+        htHeader,
+        htExpandGlyph,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Velrazo.TreeListView
+{
+    /// <summary>
+    /// Display state of an item: normal or selected.
+    /// </summary>
+    public enum ItemState
+    {
+        isNormal,
+        isSelected,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Velrazo.TreeListView
+{
+    /// <summary>
+    /// Tells whether owner drawing used default or custom painting.
+    /// </summary>
+    public enum PxOwnerDrawResults
+    {
+        odrDefault,
+        odrCustom,
+    }
+}

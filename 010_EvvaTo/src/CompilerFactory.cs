@@ -1,0 +1,5 @@
+using EvvaTo.Compilers.ELSAVIA;
+
+namespace EvvaTo
+{
+}

@@ -1,0 +1,6 @@
+using EvvaTo.Exporters.CPP;
+using EvvaTo.Exporters.DotNET;
+
+namespace EvvaTo
+{
+}

@@ -1,0 +1,6 @@
+using EvvaTo.Linkers.ColdFire;
+using EvvaTo.Linkers.Arm;
+
+namespace EvvaTo
+{
+}

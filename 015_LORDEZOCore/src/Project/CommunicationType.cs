@@ -1,0 +1,12 @@
+namespace LORDEZO.Core.Project
+{
+    /// <summary>
+    /// NULL is 0 and means no link.
+    /// </summary>
+    public enum CommunicationType
+    {
+        NULL,
+        COM,
+        ETH
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using Velrazo.Core.Xml;
+
+namespace LORDEZO.Core.Services.Objects
+{
+    /// <summary>
+    /// Contenitore per i dati dei parametri gestiti con il driver
+    /// </summary>
+    public class ELSAVIAObjectDriveParametersCollection : List<ELSAVIAObjectDriveParameter>
+    {
+        /// <summary>
+        /// Deep copy: each parameter is cloned, so edits to the copy do not reach the source.
+        /// </summary>
+        public ELSAVIAObjectDriveParametersCollection Clone()
+        {
+            ELSAVIAObjectDriveParametersCollection mTmp = new ELSAVIAObjectDriveParametersCollection();
+            foreach (ELSAVIAObjectDriveParameter prm in this)
+            {
+                mTmp.Add(prm.Clone());
+            }
+
+            return mTmp;
+        }
+
+        #region Public Methods
+
+        /// <summary>
+        /// Exact, case-sensitive name match; the first match wins when names repeat.
+        /// </summary>
+        public ELSAVIAObjectDriveParameter FindParamater(string name)
+        {
+            foreach (ELSAVIAObjectDriveParameter prm in this)
+            {
+                if (prm.Name == name)
+                {
+                    return prm;
+                }
+            }
+
+            return null;
+        }
+
+        public string[] GetParametersNames()
+        {
+            List<string> names = new List<string>();
+            foreach (ELSAVIAObjectDriveParameter prm in this)
+            {
+                names.Add(prm.Name);
+            }
+
+            return names.ToArray();
+        }
+
+        #endregion
+
+        #region XML Serialization
+
+        public bool FromXml(XmlNode node)
+        {
+            return this.FromXml(node, "1.0");
+        }
+
+        /// <summary>
+        /// The list is cleared first, so a null or empty node leaves it empty and returns false;
+        /// children that fail to parse are skipped, yet the result is still true.
+        /// </summary>
+        public bool FromXml(XmlNode node, string version)
+        {
+            this.Clear();
+            if (node == null) { return false; }
+            if (node.ChildNodes.Count <= 0) { return false; }
+
+            foreach (XmlNode item in node.ChildNodes)
+            {
+                ELSAVIAObjectDriveParameter mPar = ELSAVIAObjectDriveParameter.FromXml(item);
+                if (mPar != null)
+                {
+                    this.Add(mPar);
+                }
+            }
+
+            return true;
+        }
+
+        public void ToXml(PxXmlOutput output)
+        {
+            output.Node("Parameters").Within();
+            foreach (ELSAVIAObjectDriveParameter prm in this)
+            {
+                prm.ToXml(output);
+            }
+            output.EndWithin();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Drawing.Design;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using System.ComponentModel;
+using LORDEZO.Forms;
+using LORDEZO.Core.Services.Objects;
+using LORDEZO.Core;
+using ValmeTix.Symbols;
+using System.Runtime;
+
+namespace LORDEZO.DocumentViews.Objects
+{
+    /// <summary>
+    /// Picks a variable of type VCB_LIST from the project objects browser; returns the old value on
+    /// cancel.
+    /// </summary>
+    public class UIVTBViariableVCBEditor : LORDEZO.DocumentViews.Objects.UIDialogEditor
+    {        
+        protected override object InternalEditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            ELSAVIAPrjObjectsBrowserForm frm = new ELSAVIAPrjObjectsBrowserForm(ELSAVIAGlobalProject.GlobalProject);           
+            frm.SelectedList = ELSAVIAPrjObjectsBrowserForm.SelectedView.pxVariablesListView;
+            frm.VarTypes = VariableTypes.VCB_LIST;
+            // value must be non-null; ToString is called on it directly.
+            frm.Value = value.ToString();
+            if (frm.ShowDialog() != DialogResult.OK)
+            {              
+                return value;
+            }
+            value = frm.Value;
+            return value;
+        }
+    }
+}
