@@ -7,5 +7,6 @@ namespace Velrazo.TreeListView
     {
         odrDefault,
         odrCustom,
+        Skip = odrCustom,
     }
 }

@@ -33,21 +33,13 @@ using LORDEZO.Forms.Dialogs.ProjectSettings;
 using LORDEZO.Forms.Dialogs.ProjectSettings.Guis;
 
 using Velrazo;
-using Velrazo.Crypt;
 using Velrazo.Globalization;
 using Velrazo.Forms;
 using Velrazo.BugTracker;
 using Velrazo.UpdateChecker;
-using Velrazo.IDE.Product;
-using Velrazo.VersionManager;
 using Velrazo.Core;
 
 using Velrazo.Core.Globalization;
-using Velrazo.Core.Logging;
-using Velrazo.Core.Logic;
-using Velrazo.Core.Objects;
-using Velrazo.Core.Product;
-using Velrazo.Core.Types;
 
 using ValmeTix.Forms.Editors;
 using ValmeTix.Forms.Objects;

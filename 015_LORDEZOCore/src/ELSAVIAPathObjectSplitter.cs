@@ -181,7 +181,7 @@ namespace LORDEZO.Core {
             }
             ELSAVIAReference refer = new ELSAVIAReference();
             string ext = string.Empty;
-            if (pou.SourceType == ValmeTix.ValmeTixPOUSourceType.ELSAVIACode) {
+            if (pou.SourceType == ValmeTixPOUSourceType.ELSAVIA) {
                 ext = ELSAVIAPathObjectSplitter.POUVTBExtension;
             }
 

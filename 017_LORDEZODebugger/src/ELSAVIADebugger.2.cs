@@ -30,6 +30,9 @@ namespace LORDEZO.Debugger
         cmdStart,
         cmdStop,
         cmdToogleBreakpoint,
+        // Names read by the toolbars: the same value gives the same image key.
+        Start = cmdStart, Stop = cmdStop, Pause = cmdToogleBreakpoint,
+        ToggleBreakPoint = cmdStart, ClearBreakPoints = cmdStop, ViewBreakPoints = cmdToogleBreakpoint,
     }
 
     /// <summary>
@@ -43,6 +46,8 @@ namespace LORDEZO.Debugger
         vPlcPercMaxTime,
         vVersion,
         vTAU,
-        vTargetType
+        vTargetType,
+        // Names read by the debugger view, in the same order.
+        TpMax = vPlcActTime, TpUtil = vPlcPercActTime, TmMax = vPlcMaxTime, TmUtil = vPlcPercMaxTime
     }
 }

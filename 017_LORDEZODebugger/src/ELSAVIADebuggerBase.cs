@@ -135,6 +135,16 @@ namespace LORDEZO.Debugger
         public virtual bool LoadLastData() { return false; }
         public virtual bool SaveLastData() { return false; }
 
+        /// <summary>
+        /// The worker of this debugger family; a series debugger returns its own.
+        /// </summary>
+        protected virtual ELSAVIADebuggerThread CreateThread() { return new ELSAVIADebuggerThread(); }
+
+        /// <summary>
+        /// Hands an outside debug manager to a debugger that uses one; the base uses none.
+        /// </summary>
+        public virtual void SetDebugManager(object obj) { }
+
 
 
         /// <summary>

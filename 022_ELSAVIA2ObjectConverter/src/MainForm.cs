@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 
-using Velrazo.Xml;
+using Velrazo.Core.Xml;
 
 using LORDEZO.Core.Services.Objects;
 

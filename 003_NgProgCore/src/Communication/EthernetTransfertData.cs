@@ -262,26 +262,23 @@ namespace NgProg.Core.Communication
                 if(Provider != null)Provider.TextUpdate(new TextArgs(NgProgLocalizer.Translate("@_Scaricamento applicazione...")));
                 do
                 {
+                    // A block that would overrun endAddr is cut to end exactly there.
+                    // Example: dim = 1300 gives reads of 512, 512, then 276 bytes, 1300 in total.
+                    if(currStartAddr + blockLen >= endAddr)
+                    {
+                        blockLen = endAddr - currStartAddr;
+                        last_step = true;
+                    }
 					byte[] data = ReadFlashMemory(currStartAddr, blockLen);
                     ldata.AddRange(data);
                     if(Provider != null)Provider.BlocTxTransfer(new BlocTxTransferArgs(dim, ldata.Count, NgProgLocalizer.Translate("@_Scaricamento applicazione")));
                     //avanza nelle posizione
                     currStartAddr += blockLen;
-                    // When a block overruns endAddr, the next block is cut to end exactly there.
-                    // Example: dim = 1300 gives reads of 512, 512, then 276 bytes, 1300 in total.
-                    // If a step lands exactly on endAddr, one more full block is read.
-                    if(currStartAddr > endAddr)
-                    {
-                        int diff = currStartAddr - endAddr;
-                        currStartAddr = currStartAddr - blockLen + diff;
-                        blockLen -= diff;
-                        last_step = true;
-                    }
                     if(last_step == true) end_tx = true;
                     Thread.Sleep(0);
                 }while(!end_tx);
 				// An existing file is deleted first; a missing folder is created.
-				string path = Path.GetDirectoryName(fn);
+				string path = Path.GetDirectoryName(Path.GetFullPath(fn));
 				if(Directory.Exists(path))
 				{
 					if(File.Exists(fn))File.Delete(fn);
@@ -346,23 +343,21 @@ namespace NgProg.Core.Communication
                 if(Provider != null)Provider.TextUpdate(new TextArgs(NgProgLocalizer.Translate("@_Scaricamento codice...")));
                 do
                 {
+                    if(currStartAddr + blockLen >= endAddr)
+                    {
+                        blockLen = endAddr - currStartAddr;
+                        last_step = true;
+                    }
 					byte[] data = ReadFlashMemory(currStartAddr, blockLen);
                     ldata.AddRange(data);
                     if(Provider != null)Provider.BlocTxTransfer(new BlocTxTransferArgs(dimCode, ldata.Count, NgProgLocalizer.Translate("@_Scaricamento codice")));
                     //avanza nelle posizione
                     currStartAddr += blockLen;
-                    if(currStartAddr > endAddr)
-                    {
-                        int diff = currStartAddr - endAddr;
-                        currStartAddr = currStartAddr - blockLen + diff;
-                        blockLen -= diff;
-                        last_step = true;
-                    }
                     if(last_step == true) end_tx = true;
                     Thread.Sleep(0);
                 }while(!end_tx);
 
-				string path = Path.GetDirectoryName(fn);
+				string path = Path.GetDirectoryName(Path.GetFullPath(fn));
 				if(Directory.Exists(path))
 				{
 					if(File.Exists(fn))File.Delete(fn);

@@ -443,7 +443,9 @@ namespace Velrazo.Debug.Data
             UINT_POINTER = 103,
             LONG_POINTER = 104,
             BIT = 1000,
-            STRUCT = 2000
+            STRUCT = 2000,
+            // The value types the debugger returns: bool, sbyte, byte, short, ushort, int, double.
+            Bool = BIT, SByte = CHAR, Byte = UCHAR, Int16 = INT, UInt16 = UINT, Int32 = LONG, Float = FLOAT
         }
 
         #endregion

@@ -10,37 +10,11 @@ using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core.Services.Snippet;
 
-using LORDEZO.Core.Services.Project;
 using LORDEZO.Core.Services.Target;
 
 
 namespace LORDEZO.Core.CodeCompletion
 {
-    /// <summary>
-    /// List of completion items that sorts itself by MenuText without regard to case.
-    /// </summary>
-    public class AutocompleteItemsCollection : List<FastColoredTextBoxNS.AutocompleteItem>, IComparer <FastColoredTextBoxNS.AutocompleteItem>
-    {
-        public AutocompleteItemsCollection()
-        {
-
-        }
-
-        /// <summary>
-        /// Hides List.Sort so that a call on this type uses its own comparer; a call through a List
-        /// reference does not.
-        /// </summary>
-        public new void Sort()
-        {
-            base.Sort(this);
-        }
-
-        public int Compare(FastColoredTextBoxNS.AutocompleteItem x, FastColoredTextBoxNS.AutocompleteItem y)
-        {
-            return string.Compare(x.MenuText, y.MenuText, true);
-        }
-    }
-
     /// <summary>
     /// List of variables divided by objects: key - object, value - list of variables
     /// </summary>

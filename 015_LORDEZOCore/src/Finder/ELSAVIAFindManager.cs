@@ -4,9 +4,7 @@ using System.Globalization;
 
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services;
-using LORDEZO.Core.Presenter;
 using System.Windows.Forms;
-using LORDEZO.Core.Forms.Designer;
 using LORDEZO.Core.Services.Finder;
 using LORDEZO.Core.Project.Structures;
 using LORDEZO.Core.Project.Variables;

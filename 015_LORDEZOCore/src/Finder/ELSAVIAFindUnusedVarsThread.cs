@@ -1,4 +1,4 @@
-using Velrazo.Core.Threading;
+using LORDEZO.Core.Services.Threading;
 
 
 namespace LORDEZO.Core.Finder

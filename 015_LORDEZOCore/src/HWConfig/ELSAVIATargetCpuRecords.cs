@@ -1,4 +1,3 @@
-using Velrazo.Framework.Core.AttributeEditors;
 
 namespace LORDEZO.Core.HWConfig
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Velrazo.Framework.Core.AttributeEditors;
 
 namespace LORDEZO.Core.HWConfig
 {

@@ -1,7 +1,7 @@
 using System;
 using LORDEZO.Core.Services.Objects;
 
-namespace LORDEZO.Core.Objects {
+namespace LORDEZO.Forms.Panels {
 	/// <summary>
 	/// Object is left null for plain new-object requests; ModifyRequest is true only for edits.
 	/// </summary>

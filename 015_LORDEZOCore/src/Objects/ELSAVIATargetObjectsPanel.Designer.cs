@@ -1,5 +1,6 @@
 using System.Windows.Forms;
-namespace LORDEZO.Core.Objects
+using LORDEZO.Forms.Objects;
+namespace LORDEZO.Forms.Panels
 {
 	partial class ELSAVIATargetObjectsPanel
 	{

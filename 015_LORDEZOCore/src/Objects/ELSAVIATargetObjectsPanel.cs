@@ -8,8 +8,9 @@ using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Core.Project;
+using LORDEZO.Core.Objects;
 
-namespace LORDEZO.Core.Objects
+namespace LORDEZO.Forms.Panels
 {
 	/// <summary>
 	/// Description of ELSAVIAObjectsForm.

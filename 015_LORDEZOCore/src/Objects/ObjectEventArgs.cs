@@ -1,5 +1,5 @@
 //nome degli eventi requestati dalla toolbox oggetti
-namespace LORDEZO.Core.Objects
+namespace LORDEZO.Forms.Panels
 {
     /// <summary>
     /// Handler per la richiesta di creazione di un oggetto contenuto in un EDS

@@ -1,4 +1,4 @@
-namespace LORDEZO.Core.Panels {
+namespace LORDEZO.Forms.Panels {
 	partial class ELSAVIAOutputPanel {
 		/// <summary>
 		/// Required designer variable.

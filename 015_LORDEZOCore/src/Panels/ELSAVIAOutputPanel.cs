@@ -7,13 +7,13 @@ using System.Windows.Forms;
 using LORDEZO.Core.Services;
 using Velrazo.Core.Globalization;
 using WeifenLuo.WinFormsUI.Docking;
-using LORDEZO.Core.Configuration;
 using LORDEZO.Core.Services.Help;
 using LORDEZO.Core.Controls;
+using LORDEZO.Core.Panels;
 
 #endregion
 
-namespace LORDEZO.Core.Panels {
+namespace LORDEZO.Forms.Panels {
 	/// <summary>
 	/// Output panel.
 	/// </summary>

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using LORDEZO.Core.Finder;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services;
-using LORDEZO.Core.Services.Text;
 
 namespace LORDEZO.Core.Plugins
 {

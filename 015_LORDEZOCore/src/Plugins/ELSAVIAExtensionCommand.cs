@@ -9,7 +9,11 @@ namespace LORDEZO.Core.Plugins
         View,
         Panel,
         CodeExporter,
-        Command
+        Command,
+        /// <summary>
+        /// The document views are view extensions: Document names the same value as View.
+        /// </summary>
+        Document = View
     }
 
     /// <summary>

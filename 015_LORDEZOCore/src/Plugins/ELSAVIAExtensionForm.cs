@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Velrazo.Core.Collections;
 using LORDEZO.Core.Forms;
 
 namespace LORDEZO.Core.Plugins {

@@ -7,6 +7,9 @@ namespace LORDEZO.Core.Project
     {
         NULL,
         COM,
-        ETH
+        ETH,
+        // The names the project settings view uses.
+        CommSer = COM,
+        CommEternet = ETH
     }
 }

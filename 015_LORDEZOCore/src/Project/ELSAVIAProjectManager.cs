@@ -13,11 +13,9 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using LORDEZO.Core.Functions;
 using LORDEZO.Core.HWConfig;
 using LORDEZO.Core.HWConfig.Ethercat;
 using LORDEZO.Core.CodeGenerator;
-using LORDEZO.Core.CodeGenerator.ST;
 using LORDEZO.Core.CodeCompletion;
 using LORDEZO.Core.Finder;
 using LORDEZO.Core.Project.Structures;
@@ -26,33 +24,21 @@ using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Core.Services.Target;
 using LORDEZO.Core.Services.Threading;
-using LORDEZO.Core.Services.Variables;
 using LORDEZO.Debugger;
 using ValmeTix.Graph.Data;
-using LORDEZO.Core.Converters;
 using ValmeTix.Forms.ST;
 using LORDEZO.Core.Libraries;
 using LORDEZO.Core.Project.Serialization;
-using LORDEZO.Core.Project.Pages;
 using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core.Project.Functions;
 using LORDEZO.Core.Replacer;
 using Velrazo.Core.Globalization;
 using LORDEZO.Core.Objects;
 using LORDEZO.Core.Project.Wizard;
-using LORDEZO.Core.CodeGenerator.Reporter;
 using ValmeTix.Graph;
 using ValmeTix.Forms.Graph;
-using LORDEZO.Core.CodeCompletion.Forms;
-using LORDEZO.Core.SolutionManagement;
-using LORDEZO.Core.SolutionManagement.Forms;
-using LORDEZO.Core.CodeCompletion.Data;
-using LORDEZO.Core.CodeCompletion.Data.ST;
 using ValmeTix.Events;
 using LORDEZO.Core.Project.ExtFiles;
-using LORDEZO.Core.Project.Strings;
-using EldeTro.CANOpen.InterfaceManagers;
-using LORDEZO.Core.CodeGenerator.ST2;
 
 namespace LORDEZO.Core.Project
 {
@@ -100,9 +86,9 @@ namespace LORDEZO.Core.Project
 
 			// OGGETTI DI PROGETTO
 			_projectObjects = new ELSAVIAObjectsCollection();
-			_projectObjects.ObjectAdded += new ObjectAdded(Objects_ObjectAdded);
-			_projectObjects.ObjectModified += new ObjectModified(Objects_ObjectModified);
-			_projectObjects.ObjectRemoved += new ObjectRemoved(Objects_ObjectRemoved);
+			_projectObjects.ObjectAdded += new LORDEZO.Core.Services.Objects.ObjectAdded(Objects_ObjectAdded);
+			_projectObjects.ObjectModified += new LORDEZO.Core.Services.Objects.ObjectModified(Objects_ObjectModified);
+			_projectObjects.ObjectRemoved += new LORDEZO.Core.Services.Objects.ObjectRemoved(Objects_ObjectRemoved);
 
 			// CONFIGURAZIONE HW
 			_hwManager = new VTBHWConfigManager();

@@ -1,5 +1,5 @@
 //nome degli eventi requestati dalla toolbox oggetti
-namespace LORDEZO.Core.Project
+namespace LORDEZO.Forms.Panels
 {
     /// <summary>
     /// Handler di richiesta di apertura di una funzione vba

@@ -6,15 +6,10 @@ using LORDEZO.Core.Services;
 using LORDEZO.Core.Project;
 using LORDEZO.Core;
 
-using Velrazo.Data.Xml;
 using Velrazo.Forms;
-using Velrazo.Graphics;
-using Velrazo.Language;
 using Velrazo.Core;
-using Velrazo.Security;
 using Velrazo.Help.Data.Html;
 using Velrazo.Help.Data;
-using Velrazo.Forms.LogicalCheck;
 
 using LORDEZO.DocumentViews.Resources;
 using LORDEZO.Core.Compiler;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Velrazo.Core.Globalization;
-using Velrazo.Framework.Forms.Commons;
 using Velrazo.TreeListView;
 using Velrazo.TreeListView.Editors;
 using LORDEZO.Core.Project.Variables;

@@ -340,7 +340,7 @@ namespace LORDEZO.Forms.Panels
 							// becomes "Project.Main.$ld$".
 							r.FileName = "Project."+obd.Name+".$ld$";
 							break;
-						case ValmeTixPOUSourceType.ST:
+						case ValmeTixPOUSourceType.ELSAVIA:
 							n.ImageIndex = 14; n.SelectedImageIndex = 14;
 							r.FileName = "Project."+obd.Name+".$elsavia$";
 							break;
@@ -455,7 +455,7 @@ namespace LORDEZO.Forms.Panels
 					n.ImageIndex = 13; n.SelectedImageIndex = 13;
 					r.FileName = "Project."+e.POUObject.Name+".$ld$";
 					break;
-				case ValmeTixPOUSourceType.ST:
+				case ValmeTixPOUSourceType.ELSAVIA:
 					n.ImageIndex = 14; n.SelectedImageIndex = 14;
 					r.FileName = "Project."+e.POUObject.Name+".$elsavia$";
 					break;

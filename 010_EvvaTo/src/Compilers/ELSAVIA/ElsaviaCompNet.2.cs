@@ -2,7 +2,7 @@ using System;
 
 namespace EvvaTo.Compilers.ELSAVIA
 {
-    public class ElsaviaCompNet
+    public partial class ElsaviaCompNet
     {
     private sbyte LastElement;
 
@@ -578,14 +578,14 @@ namespace EvvaTo.Compilers.ELSAVIA
         pos = EvvaTo.Utility.BuilderUtils.InStr(1, Lint, " ");
         if (pos == -1)
         {
-            Nlinear = EvvaTo.Utility.ValueConverter.Val(Lint.Substring(1));
+            Nlinear = EldeTro.Utils.ValueConverter.Val(Lint.Substring(1));
             Rets = string.Empty;
             return;
         }
 
         EvvaTo.Utility.BuilderUtils.strncpy(ref lineNumber, Lint, pos);
         Rets = Lint.Substring(pos).Trim();
-        Nlinear = EvvaTo.Utility.ValueConverter.Val(lineNumber.Substring(1));
+        Nlinear = EldeTro.Utils.ValueConverter.Val(lineNumber.Substring(1));
     }
 
     /// <summary>
@@ -963,20 +963,20 @@ namespace EvvaTo.Compilers.ELSAVIA
         TabFunc[Nfunc].Nome = field;
         prevPos = EvvaTo.Utility.BuilderUtils.InStr(commaPos + 1, LineT, ",");
         EvvaTo.Utility.BuilderUtils.strncpy(ref field, LineT.Substring(commaPos), prevPos - commaPos - 1);
-        TabFunc[Nfunc].Addr = EvvaTo.Utility.ValueConverter.Val(field);
+        TabFunc[Nfunc].Addr = EldeTro.Utils.ValueConverter.Val(field);
         TabFunc[Nfunc].IsExternal = IsExternal;
         commaPos = EvvaTo.Utility.BuilderUtils.InStr(prevPos + 1, LineT, ",");
         // A line with only three fields leaves Npar and the parameter types as they were.
         if (commaPos == -1)
         {
             field = LineT.Substring(prevPos);
-            TabFunc[Nfunc].TipoReturn = (sbyte)EvvaTo.Utility.ValueConverter.Val(field);
+            TabFunc[Nfunc].TipoReturn = (sbyte)EldeTro.Utils.ValueConverter.Val(field);
             Nfunc++;
             return;
         }
 
         EvvaTo.Utility.BuilderUtils.strncpy(ref field, LineT.Substring(prevPos), commaPos - prevPos - 1);
-        TabFunc[Nfunc].TipoReturn = (sbyte)EvvaTo.Utility.ValueConverter.Val(field);
+        TabFunc[Nfunc].TipoReturn = (sbyte)EldeTro.Utils.ValueConverter.Val(field);
         prevPos = EvvaTo.Utility.BuilderUtils.InStr(commaPos + 1, LineT, ",");
         if (prevPos == -1)
         {
@@ -986,7 +986,7 @@ namespace EvvaTo.Compilers.ELSAVIA
         }
 
         EvvaTo.Utility.BuilderUtils.strncpy(ref field, LineT.Substring(commaPos), prevPos - commaPos - 1);
-        paramCount = (sbyte)EvvaTo.Utility.ValueConverter.Val(field);
+        paramCount = (sbyte)EldeTro.Utils.ValueConverter.Val(field);
         TabFunc[Nfunc].Npar = paramCount;
         atPos = EvvaTo.Utility.BuilderUtils.InStr(prevPos, LineT, "@");
         TabFunc[Nfunc].EscludiPlc = 0;
@@ -1010,7 +1010,7 @@ namespace EvvaTo.Compilers.ELSAVIA
 
             EvvaTo.Utility.BuilderUtils.strncpy(ref field, LineT.Substring(prevPos), commaPos - prevPos - 1);
             field = OnlyNumber(field);
-            TabFunc[Nfunc].TipoPar[i] = (sbyte)EvvaTo.Utility.ValueConverter.Val(field);
+            TabFunc[Nfunc].TipoPar[i] = (sbyte)EldeTro.Utils.ValueConverter.Val(field);
             prevPos = commaPos;
         }
 

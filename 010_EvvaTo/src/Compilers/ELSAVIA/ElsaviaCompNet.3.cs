@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using EvvaTo.Utility;
+using EldeTro.Utils;
 
 namespace EvvaTo.Compilers.ELSAVIA
 {

@@ -1,9 +1,7 @@
 using System;
 
-using EvvaTo.Analyzer;
-using EvvaTo.Compilers.AWL;
-using EvvaTo.Configurator;
 using EvvaTo.Utility;
+using EldeTro.Utils;
 
 
 namespace EvvaTo.Compilers.ELSAVIA 

@@ -1,6 +1,5 @@
 using System;
 using EvvaTo.Utility;
-using EvvaTo.Interfaces;
 
 namespace EvvaTo.Linkers.Arm
 {
@@ -73,7 +72,7 @@ namespace EvvaTo.Linkers.Arm
                 RaiseLinkMessage(e);
 
 
-                Build build = new Linkers.Arm.Build();
+                Build build = new Linkers.Build();
                 e.Message = "Start build target file...";
                 RaiseLinkMessage(e);
                 // The target file is built only after the scan has finished with no errors.

@@ -5,6 +5,11 @@ namespace EvvaTo.Linkers.Arm
 {
     public class Cp
     {
+        /// <summary>
+        /// The operand that get_param and get_param1 fill, as Cplc reads it (Cp.var).
+        /// </summary>
+        public class var : Linkers.var { }
+
         public static string AppPath = String.Empty;
         /// <summary>
         /// Bit-set masks: entry n has only bit n set, so mskor[n] equals 1 &lt;&lt; n for n in
@@ -1732,7 +1737,7 @@ namespace EvvaTo.Linkers.Arm
         {
             int la1 = 0;
             string str;
-            var pars = ps.Split(',');
+            string[] pars = ps.Split(',');
             for (int i = 0; i < pars.Length; i++)
             {
                 if (pars[i].Contains("@"))
@@ -1782,7 +1787,7 @@ namespace EvvaTo.Linkers.Arm
         {
             int la1 = 0;
             string str;
-            var pars = ps.Split(',');
+            string[] pars = ps.Split(',');
             for (int i = 0; i < pars.Length; i++)
             {
                 if (pars[i].Contains("@"))

@@ -1,7 +1,6 @@
 using System;
 using EvvaTo.Linkers;
 using EvvaTo.Utility;
-using static EvvaTo.Linkers.McbSegs;
 
 namespace EvvaTo.Linkers.ColdFire
 {

@@ -1,3 +1,5 @@
+using VariableType = Velrazo.Debug.Data.PxDebugVariable.VariableType;
+
 namespace EvvaTo.Monitor.ELSAVIA
 {
     /// <summary>

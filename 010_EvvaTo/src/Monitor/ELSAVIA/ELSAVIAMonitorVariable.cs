@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Xml;
+using VariableType = Velrazo.Debug.Data.PxDebugVariable.VariableType;
 
 namespace EvvaTo.Monitor.ELSAVIA
 {

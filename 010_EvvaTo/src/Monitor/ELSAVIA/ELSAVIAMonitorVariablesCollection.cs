@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
+using VariableType = Velrazo.Debug.Data.PxDebugVariable.VariableType;
 
 namespace EvvaTo.Monitor.ELSAVIA
 {

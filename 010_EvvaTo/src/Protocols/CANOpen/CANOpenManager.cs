@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using EvvaTo.Utility;
+using EldeTro.Utils;
 
 namespace EvvaTo.Protocols.CANOpen
 {

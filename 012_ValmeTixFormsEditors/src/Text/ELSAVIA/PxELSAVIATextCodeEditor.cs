@@ -1,11 +1,7 @@
 using ValmeTix;
-using ValmeTix.Commands;
-using ValmeTix.Document;
-using ValmeTix.Interface.TextCodeEditor;
 using System.ComponentModel;
 using System.Windows.Forms;
 using LORDEZO.Debugger;
-using Velrazo.Core.Docking;
 
 namespace ValmeTix.Forms.Editors.Text.ELSAVIA
 {

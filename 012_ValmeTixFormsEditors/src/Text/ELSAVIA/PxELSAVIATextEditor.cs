@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime;
 using System.Windows.Forms;
-using ValmeTix.Commands;
-using ValmeTix.Interface.TextCodeEditor;
 using FastColoredTextBoxNS;
 
 namespace ValmeTix.Forms.Editors.Text.ELSAVIA
@@ -28,7 +26,7 @@ namespace ValmeTix.Forms.Editors.Text.ELSAVIA
             // one is not left undisposed.
             if (SyntaxHighlighter != null)
                 SyntaxHighlighter.Dispose();
-            SyntaxHighlighter = new PxELSAVIASyntaxHighlighter();
+            SyntaxHighlighter = new ELSAVIASyntaxHighlighter();
             // The error style is registered with the box up front, so SetErrorStyle and
             // ClearErrors work on this same style object. The field initializer has already
             // created it.

@@ -1,6 +1,5 @@
 using ValmeTix;
 using ValmeTix.Data.Graphic.LD;
-using Velrazo.Core.Logging;
 using LORDEZO.CodeGenerator.CodeData;
 using LORDEZO.Core.Services.Settings;
 

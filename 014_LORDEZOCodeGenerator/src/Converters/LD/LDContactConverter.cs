@@ -1,5 +1,4 @@
 using ValmeTix;
-using Velrazo.Core.Logging;
 using ValmeTix.Data.Graphic.LD;
 using LORDEZO.Core.Services.Settings;
 

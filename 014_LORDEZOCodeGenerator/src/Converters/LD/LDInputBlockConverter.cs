@@ -1,7 +1,6 @@
 using ValmeTix;
 using System.Text;
 using ValmeTix.Data.Graphic.LD;
-using Velrazo.Core.Logging;
 using LORDEZO.Core.Services.Settings;
 
 namespace LORDEZO.CodeGenerator.Converters.LD

@@ -1,5 +1,4 @@
 using System.Text;
-using Velrazo.Core.Logging;
 using ValmeTix;
 using ValmeTix.Data.Graphic;
 using ValmeTix.Data.Graphic.LD;

@@ -5,7 +5,6 @@ using LORDEZO.Core.Project;
 using LORDEZO.Core.Services.Target;
 using EldeTro.CANOpen;
 using LORDEZO.Core.Services;
-using LORDEZO.Core.Xml;
 using LORDEZO.Core.Protocolls.HW.CANOpen;
 
 namespace LORDEZO.Core.HWConfig.CAN

@@ -12,11 +12,8 @@ using LORDEZO.Core.Services.Target;
 using LORDEZO.Core.Services.Tasks;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Project.Structures;
-using LORDEZO.Core.Project.Options;
-using LORDEZO.Core.Project.POU;
 
 using EldeTro.CANOpen;
-using EldeTro.Modbus;
 
 
 namespace LORDEZO.Core.Project.Serialization

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Velrazo.Core;
-using Velrazo.Core.Logging;
 using Velrazo.Core.Xml;
 
 using Velrazo.Core.Extensions;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using Velrazo.Core;
-using Velrazo.Core.Logging;
 using Velrazo.Core.Xml;
  
 using LORDEZO.Core;

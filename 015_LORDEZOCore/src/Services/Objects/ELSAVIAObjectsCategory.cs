@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using Velrazo.Core;
-using Velrazo.Core.Logging;
 using Velrazo.Core.Xml;
 
 namespace LORDEZO.Core.Services.Objects

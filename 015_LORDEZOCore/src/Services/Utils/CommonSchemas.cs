@@ -1,3 +1,5 @@
+using Velrazo.Debug.Commands;
+
 namespace LORDEZO.Core.Services.Utils
 {
     public delegate void LineReceivedEventHandler(object sender, LineReceivedEventArgs e);

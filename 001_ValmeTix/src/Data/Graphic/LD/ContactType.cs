@@ -9,6 +9,10 @@ namespace ValmeTix.Data.Graphic.LD
         Normal,
         Negate,
         Positive,
-        Negative
+        Negative,
+        // Names read by the code generator for the same kinds.
+        NormalyClosed = Negate,
+        RaisingEdge = Positive,
+        FallingEdge = Negative
     }
 }

@@ -1,6 +1,6 @@
-using ValmeTix.Forms.Editors.Text;
+using System.Windows.Forms;
 
-namespace LORDEZO.Core.Controls
+namespace ValmeTix.Forms.Editors.Text
 {
     /// <summary>
     /// Supplies autocomplete entries for the text being typed.
@@ -8,6 +8,12 @@ namespace LORDEZO.Core.Controls
     public interface IAutocompleteProvider
     {
         bool MenuEnabled
+        {
+            get;
+            set;
+        }
+
+        ImageList CodeCompletionImageList
         {
             get;
         }

@@ -1,0 +1,13 @@
+namespace ValmeTix.Data.Text.ELSAVIA
+{
+    /// <summary>
+    /// A program unit written in ELSAVIA text.
+    /// </summary>
+    public class PxVTBPOU : ValmeTixPOU
+    {
+        public PxVTBPOU()
+        {
+            SourceType = ValmeTixPOUSourceType.ELSAVIA;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace ValmeTix.Data
+{
+    public class ValmeTixReferencesCollection : List<ValmeTixReference>
+    {
+    }
+}

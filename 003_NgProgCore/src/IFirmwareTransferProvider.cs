@@ -1,0 +1,10 @@
+namespace NgProg.Core
+{
+    /// <summary>
+    /// Receives the progress of a firmware transfer
+    /// </summary>
+    public interface IFirmwareTransferProvider
+    {
+        void SendTransferData(CurrentDataArgs args);
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Velrazo.Core.Globalization
+{
+    /// <summary>
+    /// Arguments of the CultureChanged event.
+    /// </summary>
+    public class LocaleEventArgs : EventArgs
+    {
+    }
+}

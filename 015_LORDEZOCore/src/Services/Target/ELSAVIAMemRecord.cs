@@ -1,0 +1,34 @@
+using System;
+
+namespace LORDEZO.Core.Services.Target
+{
+    /// <summary>
+    /// One line of a target's memory file: the record type, and its start and end addresses as
+    /// the hexadecimal text of the file.
+    /// </summary>
+    public class ELSAVIAMemRecord
+    {
+        public ELSAVIAMemRecord()
+        {
+        }
+
+        public ELSAVIAMemRecord(ELSAVIAMemRecord rec)
+        {
+            RecordType = rec.RecordType;
+            StartAddr = rec.StartAddr;
+            EndAddr = rec.EndAddr;
+        }
+
+        public string RecordType { get; set; }
+        public string StartAddr { get; set; }
+        public string EndAddr { get; set; }
+
+        /// <summary>
+        /// The record as a line of the memory file: "type start end".
+        /// </summary>
+        public override string ToString()
+        {
+            return RecordType + " " + StartAddr + " " + EndAddr;
+        }
+    }
+}
