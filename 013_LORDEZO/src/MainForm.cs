@@ -1,5 +1,6 @@
 using Velrazo.Core.Globalization;
 using Velrazo.SplashScreen;
+using Velrazo.Framework.Forms;
 using PxEtCatConfig;
 using ValmeTix.Forms.Editors;
 using ValmeTix.Forms.Editors.Graphic;

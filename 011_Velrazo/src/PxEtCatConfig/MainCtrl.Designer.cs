@@ -71,6 +71,8 @@ namespace PxEtCatConfig
             // imageList1
             // 
             imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            // Blank placeholders when the resources hold no image stream.
+            for (int i = imageList1.Images.Count; i < 18; i++) imageList1.Images.Add(new System.Drawing.Bitmap(16, 16));
             imageList1.TransparentColor = System.Drawing.Color.Transparent;
             imageList1.Images.SetKeyName(0, "Master.png");
             imageList1.Images.SetKeyName(1, "Slave.png");

@@ -972,6 +972,9 @@ namespace PxEtCatConfig
                     return;
                 SourceFile = SaveFile.FileName;
             }
+            // Without a PxE path (the program started on its own), the PxE file goes beside the XML.
+            if (string.IsNullOrEmpty(PxeFile))
+                PxeFile = RemoveExtension(SourceFile) + ".pxe";
 
             try
             {
@@ -1066,7 +1069,7 @@ namespace PxEtCatConfig
                             // With an inverted list the position is counted from the end of the
                             // block. For example, CountOutput 20, PointOutput 4 and DataLength 8
                             // give TempOut 8.
-                            if (Provider.InvertVariableList)
+                            if (Provider != null && Provider.InvertVariableList)
                             {
                                 TempOut = CountOutput - PointOutput - int.Parse(MyCyclicC.Cyclic[i].DataLength);
                                 TempInput = CountInput - PointInput - int.Parse(MyCyclicC.Cyclic[i].DataLength);

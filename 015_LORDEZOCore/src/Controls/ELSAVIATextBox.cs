@@ -2,15 +2,15 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ValmeTix.Documents;
 using FastColoredTextBoxNS;
-using ValmeTix.Compiler;
 using System.Xml;
 using System.Text.RegularExpressions;
 using LORDEZO.Core.Services;
 using System.Runtime.InteropServices;
 using Velrazo.Core.Globalization;
 using LORDEZO.Core.CodeCompletion;
+using ValmeTix.Forms.Editors.Text;
+using ValmeTix.Forms.Editors.Text.ELSAVIA;
 
 namespace LORDEZO.Core.Controls
 {

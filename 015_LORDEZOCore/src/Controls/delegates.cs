@@ -11,5 +11,4 @@ namespace LORDEZO.Core.Controls
     /// Raised with the text whose definition is requested.
     /// </summary>
     public delegate void GotoDefinitionRequest(object sender, String text) ;
-    public delegate void FillSourceItemsRequest(object sender, FillSourceItemsEventArgs e);
 }

@@ -25,8 +25,6 @@ using LORDEZO.Core.Services.Settings;
 using LORDEZO.Core.Services.Target;
 using LORDEZO.Core.Services.Threading;
 using LORDEZO.Debugger;
-using ValmeTix.Graph.Data;
-using ValmeTix.Forms.ST;
 using LORDEZO.Core.Libraries;
 using LORDEZO.Core.Project.Serialization;
 using LORDEZO.Core.Project.Variables;
@@ -35,8 +33,6 @@ using LORDEZO.Core.Replacer;
 using Velrazo.Core.Globalization;
 using LORDEZO.Core.Objects;
 using LORDEZO.Core.Project.Wizard;
-using ValmeTix.Graph;
-using ValmeTix.Forms.Graph;
 using ValmeTix.Events;
 using LORDEZO.Core.Project.ExtFiles;
 
@@ -1132,7 +1128,7 @@ namespace LORDEZO.Core.Project
                 this.CodeCompletionDatabase.UpdateAll();
 
                 //Verifico se ci sono oggetti interfaccia CANOpen
-                List<ELSAVIAObject> l = ProjectObjects.CANOpenInfos;
+                VTBCANOpenInfo l = ProjectObjects.CANOpenInfos;
 
                 //Aggiorno database CANOpen
                 HWManager.CanOpenManager.CANOpenDataManager.UpdateFromObjects(l);

@@ -1,4 +1,3 @@
-using ValmeTix.Targets;
 
 namespace LORDEZO.Core.Project
 {

@@ -313,6 +313,15 @@ namespace LORDEZO.Core.Services.Objects
         }
 
         /// <summary>
+        /// A custom object is one of the project, loaded from the project folder and not from the
+        /// base objects of the objects service.
+        /// </summary>
+        public bool IsCustom
+        {
+            get { return Manager == null; }
+        }
+
+        /// <summary>
         /// Contenitore di blocchi funzione. Oggetto container
         /// </summary>
         public ELSAVIAObjectFunctionBlocksCollection FunctionBlocks
@@ -1235,7 +1244,7 @@ namespace LORDEZO.Core.Services.Objects
 
                 if (line.IndexOf("$$END_CODE_HEX") == 0)
                 {
-                    line = line + "\t\t\t" + LORDEZO.Core.Services.Objects.ELSAVIAReference.RefStringID + " " + Name + "." + IncludeFileName + ":" + LineNumber.ToString();
+                    line = line + "\t\t\t" + LORDEZO.Core.ELSAVIAReference.RefStringID + " " + Name + "." + IncludeFileName + ":" + LineNumber.ToString();
                     WorkCode.AppendLine(line);
                     readline = false;
                     continue;

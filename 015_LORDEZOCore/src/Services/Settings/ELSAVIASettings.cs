@@ -530,6 +530,13 @@ namespace LORDEZO.Core.Services.Settings
 			set { _baseObjectsPath = value; }
 		}
 		/// <summary>
+		/// Cartella degli oggetti custom, dentro la cartella degli oggetti di base.
+		/// </summary>
+		public string CustomObjectsPath
+		{
+			get { return Path.Combine(BaseObjectsPath, "Custom"); }
+		}
+		/// <summary>
 		/// Ottiene il path delle librerie di default.
 		/// </summary>
 		public string LibrariesPath

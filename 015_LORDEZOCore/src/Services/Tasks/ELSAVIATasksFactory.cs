@@ -1,4 +1,5 @@
 using System;
+using LORDEZO.Core.Services.Target;
 
 namespace LORDEZO.Core.Services.Tasks
 {

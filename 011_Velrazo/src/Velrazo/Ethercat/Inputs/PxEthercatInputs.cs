@@ -1,5 +1,4 @@
 using Velrazo.Ethercat.Common;
-using Velrazo.Ethercat.Command;
 
 namespace Velrazo.Ethercat.Inputs
 {

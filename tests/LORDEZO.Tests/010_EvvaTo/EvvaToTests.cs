@@ -1,0 +1,213 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml;
+using EvvaTo;
+using EvvaTo.Linkers;
+using EvvaTo.Linkers.Arm;
+using EvvaTo.Utility;
+using Velrazo.Debug.Data;
+using Xunit;
+
+namespace LORDEZO.Tests.EvvaTo
+{
+    public class EvvaToTests
+    {
+        static string DataDir(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "010_EvvaTo", "Data", name);
+        }
+
+        static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "evvato_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// Writes the map file (address on its second line) and the binary that Bin2Srec reads.
+        /// </summary>
+        static PxBuildFileManager SrecProject(string dir, string startAddress, byte[] binary, bool modificaMem)
+        {
+            File.WriteAllText(Path.Combine(dir, "target.mem"), "\r\nCODE\t" + startAddress + " 0x01FFFFFF\r\n");
+            File.WriteAllBytes(Path.Combine(dir, "app.bin"), binary);
+            PxBuildFileManager ps = new PxBuildFileManager();
+            ps.SystemPath = dir;
+            ps.TargetPath = dir;
+            ps.TargetMemFile = "target.mem";
+            ps.ProjectName = "app";
+            ps.ModificaMem = modificaMem;
+            return ps;
+        }
+
+        [Fact]
+        public void Bin2SrecWritesS2RecordsFromTheMapAddress()
+        {
+            string dir = TempDir();
+            byte[] binary = Enumerable.Range(0, 20).Select(i => (byte)i).ToArray();
+            PxBuildFileManager ps = SrecProject(dir, "0x00020000", binary, true);
+
+            Assert.Equal(0, new Bin2Srec(ps).CreateSrec());
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "app.srec"));
+            Assert.Equal(new[]
+            {
+                "S214020000000102030405060708090A0B0C0D0E0F71",
+                "S208020010101112139F",
+                "S804020008F1"
+            }, lines);
+        }
+
+        [Fact]
+        public void Bin2SrecUsesS3RecordsFrom16MegabytesOn()
+        {
+            string dir = TempDir();
+            PxBuildFileManager ps = SrecProject(dir, "0x01000000", new byte[] { 0xDE, 0xAD, 0xBE, 0xEF }, true);
+
+            new Bin2Srec(ps).CreateSrec();
+
+            Assert.Equal(new[] { "S30901000000DEADBEEFBD", "S705402000009A" },
+                File.ReadAllLines(Path.Combine(dir, "app.srec")));
+        }
+
+        [Fact]
+        public void Bin2SrecReservesTheFirst512BytesUnlessMemoryIsModified()
+        {
+            string dir = TempDir();
+            PxBuildFileManager ps = SrecProject(dir, "0x00020000", new byte[] { 1, 2, 3, 4 }, false);
+
+            new Bin2Srec(ps).CreateSrec();
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "app.srec"));
+            // 512 reserved bytes in 32 records, then the file data at start + 0x200.
+            Assert.Equal(34, lines.Length);
+            Assert.StartsWith("S214020000", lines[0]);
+            Assert.StartsWith("S20802020001020304", lines[32]);
+        }
+
+        [Fact]
+        public void SprintfFormatsTheLinkerListingsWithTheInvariantCulture()
+        {
+            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("it-IT");
+            try
+            {
+                string s = string.Empty;
+                BuilderUtils.sprintf(ref s, "{0} BR8 LA{1:D4}\r\n", 12, 7);
+                Assert.Equal("12 BR8 LA0007\r\n", s);
+                BuilderUtils.sprintf(ref s, "{0} {1:X08} {2:X08} {3:X08}", "Codice", 0x20000, 0x2001F, -1);
+                Assert.Equal("Codice 00020000 0002001F FFFFFFFF", s);
+                BuilderUtils.sprintf(ref s, "S2{0:X02}{1:X06}{2:X02}", 20, 0x20010, (sbyte)-2 & 0xFF);
+                Assert.Equal("S214020010FE", s);
+                BuilderUtils.sprintf(ref s, "{0}", 1.5);
+                Assert.Equal("1.5", s);
+                // Without arguments the text is written as it stands, braces included.
+                BuilderUtils.sprintf(ref s, "\r\n   push {r5}\t\t\t;");
+                Assert.Equal("\r\n   push {r5}\t\t\t;", s);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        [Fact]
+        public void LinkerErrorTextsAreFilledWithTheirData()
+        {
+            ArmLinker sink = new ArmLinker();
+            PxLinkerMessages.Verbose = sink;
+            try
+            {
+                PxLinkerMessages.SetVerboseError(13, "jump_f float", 3);
+                PxLinkerMessages.SetVerboseError(9);
+            }
+            finally
+            {
+                PxLinkerMessages.Verbose = null;
+            }
+            Assert.Equal("EL0013 : ASM Error : jump_f float 3", sink.Errors[0].Error);
+            // A text whose data is missing stays as it is.
+            Assert.Equal("EL0009 : Entry-point not found", sink.Errors[1].Error);
+        }
+
+        [Fact]
+        public void FsprintfOverwritesTheBytesAtTheStreamPosition()
+        {
+            string file = Path.Combine(TempDir(), "mod.COD");
+            File.WriteAllText(file, "00 00 00 00\r\n");
+            using (FileStream f = new FileStream(file, FileMode.Open, FileAccess.ReadWrite))
+            {
+                f.Seek(3, SeekOrigin.Begin);
+                BuilderUtils.fsprintf(f, "{0:X02} {1:X02}", 0xAB, 0x0C);
+            }
+            Assert.Equal("00 AB 0C 00\r\n", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void CRuntimeHelpersKeepTheirCMeaning()
+        {
+            // InStr is 1-based and gives -1 when the text is missing.
+            Assert.Equal(4, BuilderUtils.InStr(0, "ABC DEF", " "));
+            Assert.Equal(-1, BuilderUtils.InStr(5, "ABC DEF", " "));
+            Assert.Equal(1.5e3, BuilderUtils.atof(" 1.5e3,FLOAT"));
+            Assert.Equal(0, BuilderUtils.atof("X1"));
+            Assert.Equal(-12, BuilderUtils.atoi("-12)"));
+            string s = string.Empty;
+            BuilderUtils.strncpy(ref s, "PAGINA1", 3);
+            Assert.Equal("PAG", s);
+            BuilderUtils.SetChar(ref s, 1, '\0');
+            Assert.Equal("P\0G", s);
+            Assert.Equal("dir" + Path.DirectorySeparatorChar, BuilderUtils.NormalizzaPath("dir"));
+        }
+
+        [Fact]
+        public void MonitorTaskWritesAMonitorFileThatTheDebuggerReads()
+        {
+            string dir = TempDir();
+            string app = Path.Combine(dir, "app");
+            Directory.CreateDirectory(app);
+            foreach (string f in Directory.GetFiles(DataDir("Monitor")))
+                File.Copy(f, Path.Combine(app, Path.GetFileName(f)));
+            PxBuildFileManager cfg = new PxBuildFileManager();
+            cfg.ApplicationPath = app;
+            cfg.SystemPath = app;
+            cfg.TargetPath = dir;
+            cfg.ProjectName = "demo";
+            cfg.TargetName = "NGWARP";
+            cfg.Tau = 2;
+            cfg.Tasks.Add(PxBuild.CMD_MONITOR);
+            string buildFile = Path.Combine(dir, "demo.build");
+            cfg.Save(buildFile);
+
+            Assert.True(new PxBuild().Generate(buildFile));
+
+            string mon = Path.Combine(dir, "Monitor", "demo.mon");
+            PxDebugVariablesCollection vars = new PxDebugVariablesCollection();
+            vars.Load(mon);
+            PxDebugVariable count = vars.First(v => v.Name == "COUNT");
+            Assert.Equal(PxDebugVariable.VariableType.LONG, count.VarType);
+            Assert.Equal(1, count.MemType);
+            Assert.Equal(4, count.VectorSize);
+            PxDebugVariable flag = vars.First(v => v.Name == "FLAG");
+            Assert.Equal(PxDebugVariable.VariableType.BIT, flag.VarType);
+            Assert.Equal(12, flag.BitIndex);
+            Assert.Equal(3, vars.First(v => v.Name == "VCBVAL").MemType);
+            Assert.Equal("COUNT", vars.First(v => v.Name == "SECOND_COUNT").BaseVariable);
+            // Variables of memory type 4 are not monitored.
+            Assert.DoesNotContain(vars, v => v.Name == "TMP");
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(mon);
+            PxDebugMemoryCollection memory = new PxDebugMemoryCollection();
+            memory.FromXml(doc);
+            Assert.Equal(0x1000, memory[1].StartAddr);
+            Assert.Equal(0x1FFF, memory[1].EndAddr);
+            Assert.Equal(0x3000, memory[3].StartAddr);
+            Assert.Equal(0x4000, memory[PxDebugMemoryIds.LOG_MEMORY].StartAddr);
+            Assert.Equal("3", doc.SelectSingleNode("//*[@Name='TimeDiv']").Attributes["Value"].Value);
+        }
+    }
+}
