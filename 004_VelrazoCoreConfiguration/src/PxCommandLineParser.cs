@@ -24,9 +24,12 @@ namespace Velrazo.Core
         /// </summary>
         public List<string> Parameters { get; private set; }
 
-        public Dictionary<string, PxCommandLineSwitch> AvailableSwitches
+        /// <summary>
+        /// The switches added with AddSwitch, each with its text and description.
+        /// </summary>
+        public IEnumerable<PxCommandLineSwitch> AvailableSwitches
         {
-            get { return _switches; }
+            get { return _switches.Values; }
         }
 
         /// <summary>

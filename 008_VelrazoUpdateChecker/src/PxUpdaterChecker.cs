@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Xml;
@@ -15,9 +16,16 @@ namespace Velrazo.UpdateChecker
 
     public class PxUpdaterChecker
     {
+        /// <summary>
+        /// Application setting that, when set, points the check at another server than the
+        /// address given by the caller.
+        /// </summary>
+        public const String ServerSetting = "UpdateServerPath";
+
         public PxUpdaterChecker(String src, String user, String psw)
         {
-            SourceFolder = src;
+            String setting = ConfigurationManager.AppSettings[ServerSetting];
+            SourceFolder = String.IsNullOrEmpty(setting) ? src : setting;
             User = user;
             Password = psw;
         }

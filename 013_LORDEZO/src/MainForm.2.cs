@@ -9,28 +9,19 @@ using WeifenLuo.WinFormsUI.Docking;
 using LORDEZO.Core;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Plugins;
-using LORDEZO.Core.Dialogs;
 using LORDEZO.Core.Finder;
 using LORDEZO.Core.Bookmarks;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core.Services.Target;
-using LORDEZO.Core.Services.Options;
 using LORDEZO.Core.Services.Help;
-using LORDEZO.Core.Services.Options.Guis;
-using LORDEZO.Core.Services.AdvancedEditor;
-using LORDEZO.Core.Services.AdvancedEditor.Commands;
 
 using LORDEZO.Forms;
 using LORDEZO.Forms.Panels;
-using LORDEZO.Forms.DocForms;
 using LORDEZO.Forms.Wizard;
 using LORDEZO.Forms.Bookmarks;
 using LORDEZO.Forms.Dialogs;
-using LORDEZO.Forms.Dialogs.Options;
-using LORDEZO.Forms.Dialogs.ProjectSettings;
-using LORDEZO.Forms.Dialogs.ProjectSettings.Guis;
 
 using Velrazo;
 using Velrazo.Globalization;
@@ -42,9 +33,6 @@ using Velrazo.Core;
 using Velrazo.Core.Globalization;
 
 using ValmeTix.Forms.Editors;
-using ValmeTix.Forms.Objects;
-using ValmeTix.Core.Objects;
-using ValmeTix.Core;
 
 using PxEtCatConfig;
 using ValmeTix;

@@ -4,13 +4,9 @@ using System.Windows.Forms;
 using System.IO;
 
 using WeifenLuo.WinFormsUI.Docking;
-using ValmeTix.Forms.Dialogs;
 using LORDEZO.Forms.Objects;
-using LORDEZO.Forms.Variables;
-using LORDEZO.Forms.Types;
 using ValmeTix.Forms.Editors;
-using LORDEZO.Core.Errors;
-using LORDEZO.Forms.Controls;
+using LORDEZO.Core.Controls;
 using LORDEZO.Forms.Panels;
 using LORDEZO.Core.Bookmarks;
 using LORDEZO.Forms.Bookmarks;
@@ -23,15 +19,11 @@ using LORDEZO.Core.Project;
 using LORDEZO.Core.Objects;
 using LORDEZO.Core.HWConfig;
 using LORDEZO.Core.HWConfig.Ethercat;
-using LORDEZO.Core.Settings;
 using LORDEZO.Core.Services.Objects;
-using LORDEZO.Core.Project.Reports;
 using LORDEZO.Core.Services.Target;
 using LORDEZO.Core.Communications;
-using ValmeTix.Forms.Editors.Home;
 using ValmeTix;
 using LORDEZO.Forms;
-using LORDEZO.Forms.DocForms;
 using Velrazo.Core.Globalization;
 
 namespace LORDEZO
@@ -572,7 +564,7 @@ namespace LORDEZO
 				return;
 
 
-			if (e.Operation == PageOperation.DELETE)
+			if (e.Operation == PageOperation.poREMOVED)
 			{
 				// Iterates over a snapshot array because closing a document changes the Documents
 				// collection. Only the first form showing the deleted page is closed.
@@ -931,8 +923,8 @@ namespace LORDEZO
 			if (e.ModifyRequest == true)
 			{
 				ELSAVIAReference reference = new ELSAVIAReference();
-				reference.ReferenceObjectType = ReferenceObjectType.TargetObjectItem;
-				reference.ManagerType = ManagerType.TargetObjects;
+				reference.ReferenceObjectType = ReferenceObjectType.rotOBJECT;
+				reference.ManagerType = ManagerType.mtOBJECTS;
 				reference.FileName = e.Object.FileName;
 				reference.Tag = e.Object;
 				SelectReference(reference);

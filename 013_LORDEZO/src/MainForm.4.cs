@@ -26,7 +26,6 @@ using LORDEZO.Core.Bookmarks;
 
 using LORDEZO.Debugger;
 
-using LORDEZO.Forms.DocForms;
 using LORDEZO.Forms.Panels;
 
 using ValmeTix;
@@ -136,15 +135,15 @@ namespace LORDEZO
 
 		private void InitializeToolStrips()
 		{
-			// The item indices must match the toolbar layout: item 0 is Bookmark, 1 Warning, 2
-			// ExecPoint, 3 StepPoint, 4 Error. Reordering the items requires changing these
-			// indices.
+			// The item indices must match the toolbar layout: item 0 toggles, 1 goes to the
+			// previous, 2 to the next bookmark, 3 clears them, 4 goes to a line. Reordering the
+			// items requires changing these indices.
 			bookmarksToolBar.ImageList = BookmarksManager.ImageList;
-			bookmarksToolBar.Items[0].ImageKey = BookmarkType.Bookmark.ToString();
-			bookmarksToolBar.Items[1].ImageKey = BookmarkType.Warning.ToString();
-			bookmarksToolBar.Items[2].ImageKey = BookmarkType.ExecPoint.ToString();
-			bookmarksToolBar.Items[3].ImageKey = BookmarkType.StepPoint.ToString();
-			bookmarksToolBar.Items[4].ImageKey = BookmarkType.Error.ToString();
+			bookmarksToolBar.Items[0].ImageKey = BookmarkType.Text.ToString();
+			bookmarksToolBar.Items[1].ImageKey = BookmarkType.Prev.ToString();
+			bookmarksToolBar.Items[2].ImageKey = BookmarkType.Next.ToString();
+			bookmarksToolBar.Items[3].ImageKey = BookmarkType.RemoveAllText.ToString();
+			bookmarksToolBar.Items[4].ImageKey = BookmarkType.GotoLine.ToString();
 
 			// Debug toolbar items 0..2 map to Start, Stop and Pause in that order.
 			debugToolbar.ImageList = ELSAVIAServiceManager.DebuggerService.ToolbarImageList;
@@ -239,7 +238,7 @@ namespace LORDEZO
 
 			// Target references open an object view, CANOpen references open the CANOpen
 			// configuration (only when CANOpen is enabled), and everything else opens a file.
-			if(reference.ReferenceObjectType == ReferenceObjectType.Target)
+			if(reference.ReferenceObjectType == ReferenceObjectType.rotOBJECT)
 			{
 				SelectObjectReference(reference);
 				return;
@@ -303,7 +302,7 @@ namespace LORDEZO
 							logging.DebugFormatted("DOC: JustOpened -> {0}", docExt.FileName);
 							return;
 						}
-						else if(reference.ReferenceObjectType == ReferenceObjectType.FBTask)
+						else if(reference.ReferenceObjectType == ReferenceObjectType.rotPOU)
 						{
 							string fileName = System.IO.Path.GetFileName(reference.FileName);
 							if(string.Compare(docExt.FileName, fileName, true) == 0)
@@ -388,7 +387,7 @@ namespace LORDEZO
 			if(reference == null)
 				return;
 
-			if(reference.ReferenceObjectType != ReferenceObjectType.Target)
+			if(reference.ReferenceObjectType != ReferenceObjectType.rotOBJECT)
 				return;
 
 			if(reference.Tag == null)
@@ -522,7 +521,7 @@ namespace LORDEZO
 			if(doc == null)
 				return;
 
-			doc.ToogleBookmarkAtCurrentPos(BookmarkType.Bookmark);
+			doc.ToogleBookmarkAtCurrentPos(BookmarkType.Text);
 		}
 
 		private void GotoBookmark(int dir)
@@ -540,7 +539,7 @@ namespace LORDEZO
 			if(doc == null)
 				return;
 
-			doc.ToogleBookmarkAtCurrentPos(BookmarkType.BreakPoint);
+			doc.ToogleBookmarkAtCurrentPos(BookmarkType.Breakpoint);
 		}
 
 		private void ClearBookmarks()

@@ -5,7 +5,7 @@ using Velrazo.Core.Globalization;
 using WeifenLuo.WinFormsUI.Docking;
 using LORDEZO.Core;
 using LORDEZO.Forms.Panels;
-using LORDEZO.Forms.DocForms;
+using LORDEZO.Core.Panels;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Help;

@@ -1,23 +1,14 @@
 using System;
 using System.Windows.Forms;
 using LORDEZO.Core;
-using LORDEZO.Core.ExternalTools;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Help;
-using LORDEZO.Core.Services.Project;
-using LORDEZO.Core.Securitys;
 using LORDEZO.Core.Plugins;
-using LORDEZO.Core.GotoDefinition;
 using LORDEZO.Core.Bookmarks;
 using LORDEZO.Core.Finder;
-using LORDEZO.Core.Compiler;
-using ValmeTix.Editors.Actions;
-using LORDEZO.Core.ELSAVIAGlobalProject;
 using Velrazo.Framework.Forms;
 using ValmeTix.Forms.Editors;
-using LORDEZO.Core.ConfigFunc;
-using LORDEZO.Core.Stdlib;
 using ValmeTix.Forms;
 
 namespace LORDEZO

@@ -20,7 +20,6 @@ using LORDEZO.Core.Services.ExtTools;
 using LORDEZO.Core.Services.Help;
 using LORDEZO.Core.Services.Utils;
 using LORDEZO.Forms.Bookmarks;
-using LORDEZO.Forms.DocForms;
 using LORDEZO.Forms.Panels;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -365,7 +364,7 @@ namespace LORDEZO
                 // Unlike ShowApplicationHelp, this path always builds a local help provider.
                 // Whichever method runs first fixes the provider type that both methods then
                 // share.
-                _helpManager = ELSAVIAHelpManagerFactory.CreateHelpProvider(ELSAVIAHelpManagerFactory.HelpType.HelpLocal);
+                _helpManager = ELSAVIAHelpManagerFactory.CreateHelpProvider(ELSAVIAHelpManagerFactory.HelpType.HTMLLocale);
                 if (_helpManager == null)
                 {
                     MessageBox.Show(Locale.Instance["@_Impossibile creare il gestore dell'help"], Locale.Instance["@_Errore"], MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -109,10 +109,10 @@ namespace LORDEZO.CodeGenerator
                     result = _settings.TargetsPath + Path.DirectorySeparatorChar + _project.CurrentTarget.ExportTemplateFile;
                 }
 
-                // NG and CE frameworks use a variant of the template with a suffix before the
-                // extension, for example "NgSerie.ngs" becomes "NgSerieFRM_NG.ngs" or
+                // C++ and CE frameworks use a variant of the template with a suffix before the
+                // extension, for example "NgSerie.ngs" becomes "NgSerieCPP.ngs" or
                 // "NgSerieCE.ngs".
-                if (ft == FrameworkType.FRM_NG)
+                if (ft == FrameworkType.CPP)
                 {
                     string path = Path.GetDirectoryName(result);
                     string name = Path.GetFileNameWithoutExtension(result);
@@ -121,7 +121,7 @@ namespace LORDEZO.CodeGenerator
 
                     result = Path.Combine(path, name + ext);
                 }
-                if (ft == FrameworkType.FRM_CE)
+                if (ft == FrameworkType.CSharpCE)
                 {
                     string path = Path.GetDirectoryName(result);
                     string name = Path.GetFileNameWithoutExtension(result);
@@ -240,10 +240,10 @@ namespace LORDEZO.CodeGenerator
             _project.RaiseProjectGenerating(e);
 
             _settings.Output.Clear();
-            _settings.Output.PrintText("**************************************************\n", OutputType.Message);
-            _settings.Output.PrintText(_project.GetTranslation("@_Generazione codice per :") + Project.Name + "\n", OutputType.Message);
-            _settings.Output.PrintText(_project.GetTranslation("@_Configurazione corrente : ") + _project.Configurations.Current + "\n", OutputType.Message);
-            _settings.Output.PrintText("**************************************************\n", OutputType.Message);
+            _settings.Output.PrintText("**************************************************\n", OutputType.Header);
+            _settings.Output.PrintText(_project.GetTranslation("@_Generazione codice per :") + Project.Name + "\n", OutputType.Header);
+            _settings.Output.PrintText(_project.GetTranslation("@_Configurazione corrente : ") + _project.Configurations.Current + "\n", OutputType.Header);
+            _settings.Output.PrintText("**************************************************\n", OutputType.Header);
 
             ExecPreBuildCommands();
 
@@ -255,7 +255,7 @@ namespace LORDEZO.CodeGenerator
             EldeTroLoggerManager.Logger = this;
             _verboseLevel = Convert.ToInt32(getSettings.VerboseLevel);
 
-            PxHiPerfTimer tmrElapsedTime = new PxHiPerfTimer();
+            LORDEZO.Core.Services.Utils.ELSAVIAHiPerfTimer tmrElapsedTime = new LORDEZO.Core.Services.Utils.ELSAVIAHiPerfTimer();
 
             _settings.Output.PrintText("=== " + _project.GetTranslation("@_Preparazione codice") + " ===\n");
 
@@ -443,7 +443,7 @@ namespace LORDEZO.CodeGenerator
             // Framework DotNET Data
             buildFile.FrameworkData.Enable = false;
             buildFile.FrameworkData.FrameworkType = "";
-            if (_project.ProjectSettings.FrameworkType != FrameworkType.NONE)
+            if (_project.ProjectSettings.FrameworkType != FrameworkType.Null)
             {
                 // The framework config file is written before its paths are stored in the build
                 // file, so an export task finds it in the compile directory.
@@ -482,13 +482,13 @@ namespace LORDEZO.CodeGenerator
                 }
 
                 // Debug Data
-                if (_project.ProjectSettings.DebugCommType == CommunicationType.SERIAL)
+                if (_project.ProjectSettings.DebugCommType == CommunicationType.COM)
                 {
-                    buildFile.DebugData.ConnectionType = PxBuildDebugData.DebugType.DBG_SERIAL.ToString();
+                    buildFile.DebugData.ConnectionType = PxBuildDebugData.DebugType.SERIAL.ToString();
                 }
                 else
                 {
-                    buildFile.DebugData.ConnectionType = PxBuildDebugData.DebugType.DBG_ETHERNET.ToString();
+                    buildFile.DebugData.ConnectionType = PxBuildDebugData.DebugType.ETHERNET.ToString();
                 }
 
                 //*** COM PORT
@@ -543,9 +543,9 @@ namespace LORDEZO.CodeGenerator
             Builder.BuildFailed += new BuildFailed(Builder_BuildFailed);
             Builder.BuildTeminated += new BuildTeminated(Builder_BuildTeminated);
 
-            _settings.Output.PrintText("**************************************************\n", OutputType.Message);
-            _settings.Output.PrintText(_project.GetTranslation("@_Avvio compilazione e link\n"), OutputType.Message);
-            _settings.Output.PrintText("**************************************************\n", OutputType.Message);
+            _settings.Output.PrintText("**************************************************\n", OutputType.Header);
+            _settings.Output.PrintText(_project.GetTranslation("@_Avvio compilazione e link\n"), OutputType.Header);
+            _settings.Output.PrintText("**************************************************\n", OutputType.Header);
 
             if (!Builder.Generate(strCompPath))
             {
@@ -562,7 +562,7 @@ namespace LORDEZO.CodeGenerator
                     // The text set by the parser is overwritten here; the parsed document, line
                     // and token are what the reference keeps from it.
                     r.Text = item.Error + " (" + item.AddInfo + ")";
-                    r.ReferenceType = ReferenceType.x2_ERRORS_COMPILER;
+                    r.ReferenceType = ReferenceType.rtERROR;
 
                     _references.Add(r);
                 }
@@ -575,7 +575,7 @@ namespace LORDEZO.CodeGenerator
                     // the error loops this one does not replace it, so setting Text on it would
                     // throw.
                     r.Text = item.Error + " (" + item.AddInfo + ")";
-                    r.ReferenceType = ReferenceType.x3_WARNING_COMPILER;
+                    r.ReferenceType = ReferenceType.rtWARNING;
 
                     _references.Add(r);
                 }
@@ -589,7 +589,7 @@ namespace LORDEZO.CodeGenerator
                         r = new ELSAVIAReference();
                     }
                     r.Text = item.Error + " (" + item.AddInfo + ")";
-                    r.ReferenceType = ReferenceType.x2_ERRORS_LINKER;
+                    r.ReferenceType = ReferenceType.rtERROR;
                     _references.Add(r);
                 }
 
@@ -598,7 +598,7 @@ namespace LORDEZO.CodeGenerator
                     string temp = item.Error + item.Code;
                     ELSAVIAReference r = ParseErrorsString(temp);
                     r.Text = item.Error + " (" + item.AddInfo + ")";
-                    r.ReferenceType = ReferenceType.x3_WARNING_LINKER;
+                    r.ReferenceType = ReferenceType.rtWARNING;
 
                     _references.Add(r);
                 }
@@ -610,7 +610,7 @@ namespace LORDEZO.CodeGenerator
                     r.Text = item.Error + " (" + item.AddInfo + ")";
                     // Memory errors are filed under the linker warning type, not an error type, so
                     // they are counted and listed together with linker warnings.
-                    r.ReferenceType = ReferenceType.x3_WARNING_LINKER;
+                    r.ReferenceType = ReferenceType.rtWARNING;
 
                     _references.Add(r);
                 }
@@ -652,7 +652,7 @@ namespace LORDEZO.CodeGenerator
             ExecPostBuildCommands();
 
 
-            _settings.Output.PrintText("\n********  " + _project.GetTranslation("@_Operazioni terminate") + "  ********\n", OutputType.Message);      //NOTRANS
+            _settings.Output.PrintText("\n********  " + _project.GetTranslation("@_Operazioni terminate") + "  ********\n", OutputType.Header);      //NOTRANS
 
             // Exporter warnings
             if (Builder.ExporterWarnings.Count > 0)
@@ -661,7 +661,7 @@ namespace LORDEZO.CodeGenerator
                 {
                     ELSAVIAReference r = new ELSAVIAReference();
                     r.Text = "EXPORT : " + item.Error.Trim();
-                    r.ReferenceType = ReferenceType.x3_WARNING_COMPILER;
+                    r.ReferenceType = ReferenceType.rtWARNING;
 
                     _references.Add(r);
                 }
@@ -679,7 +679,7 @@ namespace LORDEZO.CodeGenerator
                 string temp = _errTableGeneration.Error + _errTableGeneration.Code;
                 ELSAVIAReference r = ParseErrorsString(temp);
                 r.Text = _errTableGeneration.Error + " (" + _errTableGeneration.AddInfo + ")";
-                r.ReferenceType = ReferenceType.x3_WARNING_LINKER;
+                r.ReferenceType = ReferenceType.rtWARNING;
 
                 _references.Add(r);
 
@@ -722,7 +722,7 @@ namespace LORDEZO.CodeGenerator
                 // Here the text shows the code in brackets, where the error loops in Generate show
                 // the additional information.
                 r.Text = item.Error + " (" + item.Code + ")";
-                r.ReferenceType = ReferenceType.x3_WARNING_COMPILER;
+                r.ReferenceType = ReferenceType.rtWARNING;
 
                 _references.Add(r);
             }
@@ -1121,12 +1121,12 @@ namespace LORDEZO.CodeGenerator
 
                 string txtObjHeader = "pagina" + task.TypeId.ToString();
 
-                // Tasks with a negative type id use the task name as file name; others are named
-                // "pagina" plus their id, so two tasks with the same id would give the same key
-                // and the add below throws.
+                // Tasks with a negative type id use the task's file name (the name list.cmd gives
+                // it); others are named "pagina" plus their id, so two tasks with the same id
+                // would give the same key and the add below throws.
                 if (task.TypeId < 0)
                 {
-                    txtObjHeader = task.Name;
+                    txtObjHeader = task.FileName;
                 }
 
                 strCompileAddr = path + Path.DirectorySeparatorChar + txtObjHeader + ".pre";
@@ -1605,7 +1605,7 @@ namespace LORDEZO.CodeGenerator
             r.DocReference.Parse(doc_refs[1]);
 
             // Salvo il tipo di reference
-            r.ReferenceType = ReferenceType.x2_ERRORS_COMPILER;
+            r.ReferenceType = ReferenceType.rtERROR;
 
             // Se finisce con $main$ è un master tag
             // se finisce con $page$ è una pagina di elsavia
@@ -1629,15 +1629,15 @@ namespace LORDEZO.CodeGenerator
             // default type of ELSAVIAReference.
             if (r.FileName.Contains(@".$page$") == true)
             {
-                r.ReferenceObjectType = ReferenceObjectType.ROT_PAGE;
+                r.ReferenceObjectType = ReferenceObjectType.rotPAGE;
             }
             else if (r.FileName.Contains(@".$main$") == true)
             {
-                r.ReferenceObjectType = ReferenceObjectType.ROT_MASTER;
+                r.ReferenceObjectType = ReferenceObjectType.rotMAIN;
             }
             else if (r.FileName.Contains(@".$taskplc$") == true)
             {
-                r.ReferenceObjectType = ReferenceObjectType.ROT_TASKPLC;
+                r.ReferenceObjectType = ReferenceObjectType.rotTASKPLC;
             }
 
             return true;

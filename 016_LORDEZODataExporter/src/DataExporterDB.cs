@@ -1,12 +1,7 @@
 using System;
 using Velrazo.Core.Serialization;
-using LORDEZO.Core.Project.Project;
-using LORDEZO.Core.Project.HMIDump;
 using System.IO;
-using LORDEZO.Core.Project.Project.Configurator;
 using System.Windows.Forms;
-using LORDEZO.Forms.Common;
-using LORDEZO.Core.Project.SerialCommands;
 using Velrazo.Core.Globalization;
 
 namespace LORDEZO.DataExporter

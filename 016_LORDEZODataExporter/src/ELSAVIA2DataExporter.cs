@@ -5,7 +5,6 @@ using LORDEZO.DataExporter.Resources;
 using System.Drawing;
 using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core;
-using LORDEZO.Core.Project.IO;
 using System.Xml.Serialization;
 
 namespace LORDEZO.DataExporter

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Velrazo.Globalization;
 using LORDEZO.Core;
+using LORDEZO.Core.Forms;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core.Project.Functions;
@@ -21,7 +22,10 @@ namespace LORDEZO.Forms
     {
       Variables,
       Functions,
-      Objects    
+      Objects,
+      pxVariablesListView = Variables,
+      pxFunctionBlocksListView = Functions,
+      pxObjectsListView = Objects
     }
     #endregion
 

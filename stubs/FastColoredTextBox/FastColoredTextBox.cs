@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 namespace FastColoredTextBoxNS
 {
-    public class FastColoredTextBox : UserControl
+    public class FastColoredTextBox : UserControl, ISupportInitialize
     {
         private readonly List<string> _lines = new List<string> { string.Empty };
         // One bit per registered style for every character of every line.
@@ -770,6 +770,7 @@ namespace FastColoredTextBoxNS
             if (ShowLineNumbers)
                 g.FillRectangle(Brushes.WhiteSmoke, 0, 0, left - 2, ClientSize.Height);
             Place from = _selection.From, to = _selection.To;
+            List<Place> brackets = MatchingBrackets();
             int first = FirstVisibleLine, last = Math.Min(_lines.Count - 1, first + ClientSize.Height / CharHeight + 1);
             using (Brush selBrush = new SolidBrush(SelectionColor))
             using (Brush foreBrush = new SolidBrush(ForeColor))
@@ -786,6 +787,9 @@ namespace FastColoredTextBoxNS
                         int s = i == from.iLine ? from.iChar : 0, t = i == to.iLine ? to.iChar : _lines[i].Length + 1;
                         g.FillRectangle(selBrush, x0 + s * CharWidth, y, (t - s) * CharWidth, CharHeight);
                     }
+                    foreach (Place b in brackets)
+                        if (b.iLine == i)
+                            g.FillRectangle(Brushes.LightGreen, x0 + b.iChar * CharWidth, y, CharWidth, CharHeight);
                     PaintLineText(g, i, x0, y, foreBrush);
                     foreach (Bookmark b in Bookmarks)
                         if (b.LineIndex == i)
@@ -800,6 +804,45 @@ namespace FastColoredTextBoxNS
                 g.DrawLine(Pens.Black, caret.X, caret.Y, caret.X, caret.Y + CharHeight - 1);
             }
             base.OnPaint(e);
+        }
+
+        /// <summary>The bracket at the caret (a left one after it, a right one before it) and the
+        /// one that closes or opens it, for LeftBracket/RightBracket and LeftBracket2/RightBracket2.</summary>
+        private List<Place> MatchingBrackets()
+        {
+            List<Place> found = new List<Place>();
+            Place c = _selection.End;
+            string line = _lines[c.iLine];
+            foreach (char[] pair in new[] { new[] { LeftBracket, RightBracket }, new[] { LeftBracket2, RightBracket2 } })
+            {
+                if (!_selection.IsEmpty || pair[0] == '\0')
+                    continue;
+                if (c.iChar < line.Length && line[c.iChar] == pair[0])
+                    AddMatch(found, new Place(c.iChar, c.iLine), pair[0], pair[1], 1);
+                else if (c.iChar > 0 && line[c.iChar - 1] == pair[1])
+                    AddMatch(found, new Place(c.iChar - 1, c.iLine), pair[1], pair[0], -1);
+            }
+            return found;
+        }
+
+        private void AddMatch(List<Place> found, Place at, char open, char close, int dir)
+        {
+            int depth = 0;
+            for (int i = at.iLine; i >= 0 && i < _lines.Count; i += dir)
+            {
+                string line = _lines[i];
+                for (int j = i == at.iLine ? at.iChar : (dir > 0 ? 0 : line.Length - 1); j >= 0 && j < line.Length; j += dir)
+                {
+                    if (line[j] == open)
+                        depth++;
+                    else if (line[j] == close && --depth == 0)
+                    {
+                        found.Add(at);
+                        found.Add(new Place(j, i));
+                        return;
+                    }
+                }
+            }
         }
 
         /// <summary>Draws a line in runs of characters with the same styles: the first text style
@@ -903,6 +946,15 @@ namespace FastColoredTextBoxNS
         }
 
         #endregion
+
+        /// <summary>Properties set by a designer apply at once: nothing waits for EndInit.</summary>
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
 
         protected override void Dispose(bool disposing)
         {

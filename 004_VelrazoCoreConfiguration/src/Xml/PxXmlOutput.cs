@@ -63,13 +63,14 @@ namespace Velrazo.Core.Xml
         }
 
         /// <summary>
-        /// Sets the text of the current node; with cdata the text goes in a CDATA section.
+        /// Sets the text of the current node; with cdata the text goes in a CDATA section. An
+        /// empty text leaves the node empty.
         /// </summary>
         public PxXmlOutput InnerText(string text, bool cdata)
         {
             if (cdata)
                 _currentNode.AppendChild(_document.CreateCDataSection(text));
-            else
+            else if (!string.IsNullOrEmpty(text))
                 _currentNode.InnerText = text;
             return this;
         }

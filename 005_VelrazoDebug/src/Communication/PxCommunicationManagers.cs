@@ -14,7 +14,9 @@ namespace Velrazo.Debug.Communication
     {
         SERIAL = 0,
         ETHERNET = 1,
-        VIRTUAL = 100
+        VIRTUAL = 100,
+        // The names the code generator writes into the monitor file's ConnectionType.
+        DBG_SERIAL = SERIAL, DBG_ETHERNET = ETHERNET
     }
 
     public enum CommCommands
@@ -211,6 +213,7 @@ namespace Velrazo.Debug.Communication
 
             try
             {
+                _serial.Write(buff, 0, len);
             }
             catch (Exception ex)
             {

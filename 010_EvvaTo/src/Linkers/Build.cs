@@ -223,7 +223,7 @@ namespace EvvaTo.Linkers
 				if (array[1] != "DLF")
 				{
 					string nomefile1 = array[0];
-					RiempiCodice(CompilerPath + nomefile1 + ".cod");
+					RiempiCodice(CompilerPath + nomefile1 + ".COD");
 				}
 			}
 
@@ -438,11 +438,11 @@ namespace EvvaTo.Linkers
 					nomefile = rdatalin.Split(' ')[0];
 					switch (nomefile)
 					{
-                        case "taskplc": RiempiStructCan(CompilerPath + nomefile + ".cod"); break;//AggiungoCanopen
+                        case "taskplc": RiempiStructCan(CompilerPath + nomefile + ".COD"); break;//AggiungoCanopen
 						// pagina0 goes in slot 2 and pagina1 in slot 1; the table is written in
 						// this slot order, not by page number.
-						case "pagina0": RiempiStruct(CompilerPath + nomefile + ".cod",2);break;
-						case "pagina1": RiempiStruct(CompilerPath + nomefile + ".cod",1);break;
+						case "pagina0": RiempiStruct(CompilerPath + nomefile + ".COD",2);break;
+						case "pagina1": RiempiStruct(CompilerPath + nomefile + ".COD",1);break;
 						default:
                             // Any other name is taken as a six-character prefix followed by a page
                             // number N, stored in slot N+1. Names that do not parse are ignored
@@ -453,11 +453,11 @@ namespace EvvaTo.Linkers
                                 // Page 99 is not placed in the table; it is written out as a
                                 // separate ProgDLF.bin.
                                 if (short.Parse(strnumpag) != 99)
-                                    RiempiStruct(CompilerPath + nomefile + ".cod", (short)(short.Parse(strnumpag) + 1));
+                                    RiempiStruct(CompilerPath + nomefile + ".COD", (short)(short.Parse(strnumpag) + 1));
                                 else
                                 {
                                     CodFileManager dlfMng = new CodFileManager();
-                                    dlfMng.Load(CompilerPath + nomefile + ".cod");
+                                    dlfMng.Load(CompilerPath + nomefile + ".COD");
                                     dlfMng.SaveToBin(CompilerPath + "ProgDLF.bin");
                                 }
                             }

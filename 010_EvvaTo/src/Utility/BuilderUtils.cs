@@ -111,6 +111,16 @@ namespace EvvaTo.Utility
                 dest = src.Length <= n ? src : src.Substring(0, n);
         }
 
+        /// <summary>
+        /// Address that follows the table at the start of the application image, as Build
+        /// (TabellaFlash) lays it out: a 21-byte entry for the scan and one for each page (pages 0
+        /// and 1 at least), then 23 bytes of size, Tau, TauTime, calibration and a closing zero.
+        /// </summary>
+        public static uint CalcolaDimHeader(uint startAddr, int pageCount)
+        {
+            return (uint)(startAddr + 21 * (1 + Math.Max(2, pageCount)) + 23);
+        }
+
         public static void sprintf(ref string dest, string format, params object[] args)
         {
             dest = Format(format, args);

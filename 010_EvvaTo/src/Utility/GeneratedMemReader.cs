@@ -9,8 +9,8 @@ namespace EvvaTo.Utility
     /// <summary>
     /// Reads the memory that one linked task uses, from the header of its .COD file ("Codice
     /// start end length", "Dati address"), and checks it against the areas of mem.cfg ("NAME
-    /// 0xSTART 0xEND"): the code must lie in CODE, the data address in DATA and, when the target
-    /// has one, the data in FARDATA too once it is past DATA.
+    /// 0xSTART 0xEND"): the code must end inside CODE, the data address inside DATA or, when the
+    /// target has one, inside FARDATA once it is past DATA.
     /// </summary>
     public class GeneratedMemReader
     {
@@ -71,7 +71,7 @@ namespace EvvaTo.Utility
             }
             int[] area;
             if (_areas.TryGetValue("CODE", out area) && _codeSize > 0)
-                ExceedAppMemory = _codeStart < area[0] || _codeEnd > area[1];
+                ExceedAppMemory = _codeEnd > area[1];
             int[] far;
             bool hasFar = _areas.TryGetValue("FARDATA", out far);
             if (_areas.TryGetValue("DATA", out area) && _dataAddress > area[1])

@@ -47,6 +47,23 @@ namespace LORDEZO.Core.Bookmarks
             this.elsaviaBookmarksList.LargeImageList = BookmarksManager.ImageList;
         }
         /// <summary>
+        /// Selects the bookmark after (BookmarkDirection.Next) or before (BookmarkDirection.Prev)
+        /// the selected one, wrapping at the ends, and opens it as a double-click does.
+        /// </summary>
+        public void GotoBookmark(int dir)
+        {
+            int count = this.elsaviaBookmarksList.Items.Count;
+            if (count == 0)
+                return;
+            ListViewItem oSelItem = this.elsaviaBookmarksList.SelectedItem;
+            int idx = (dir < 0) ? count - 1 : 0;
+            if (oSelItem != null)
+                idx = ((oSelItem.Index + dir) % count + count) % count;
+            this.elsaviaBookmarksList.SelectedItems.Clear();
+            this.elsaviaBookmarksList.Items[idx].Selected = true;
+            elsaviaBookmarksList_DoubleClick(this, EventArgs.Empty);
+        }
+        /// <summary>
         /// Il titolo viene aggiornato in base alla lingua impostata
         /// </summary>
         protected override void UpdateTitle()

@@ -14,7 +14,7 @@ namespace LORDEZO.Core.Communications
 	/// Downloads the stored code archive from a device over Ethernet only, extracts it next to
 	/// DestinationPath and exposes the first project file found.
 	/// </summary>
-	public class ELSAVIAProjectDownloader : IOperationProvider
+	public class ELSAVIAProjectDownloader : IVTBLongOperationManager, IOperationProvider
 	{
 		/// <summary>
 		/// Costruttore di default.

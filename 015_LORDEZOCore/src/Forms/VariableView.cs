@@ -5,21 +5,23 @@ namespace LORDEZO.Core.Forms
     /// <summary>
     /// Classe interna per la definizione delle informazioni gestite nelle liste di variabili proposte in automatico dall'editor
     /// </summary>
-    internal class VariableItem
+    public class VariableItem
     {
         /// <summary>
         /// Parameterless constructor leaves Name and Description null until they are set.
         /// </summary>
         public VariableItem() { }
         public VariableItem(string name, string descr) { this.Name = name; this.Description = descr; }
+        public VariableItem(string name, string varType, string descr) : this(name, descr) { this.VarType = varType; }
 
         public string Name { get; set; }
+        public string VarType { get; set; }
         public string Description { get; set; }
     }
     /// <summary>
     /// Classe interna per la definizione delle informazioni gestite nelle liste di funzioni proposte in automatico dall'editor
     /// </summary>
-    internal class FunctionItem
+    public class FunctionItem
     {
         public FunctionItem() { }
         public FunctionItem(string name, string descr) { this.Name = name; this.Description = descr; }
@@ -31,7 +33,7 @@ namespace LORDEZO.Core.Forms
     /// <summary>
     /// Classe interna per la definizione delle informazioni gestite nelle liste di variabili e funzioni proposte in automatico dall'editor
     /// </summary>
-    internal class ELSAVIAObjectItem
+    public class ELSAVIAObjectItem
     {
         /// <summary>
         /// The wrapped object is kept as Tag; the suggestion list gets its display text from

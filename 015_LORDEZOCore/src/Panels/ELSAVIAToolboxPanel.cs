@@ -1,8 +1,9 @@
 using System.Windows.Forms;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Help;
+using LORDEZO.Core.Panels;
 
-namespace LORDEZO.Core.Panels {
+namespace LORDEZO.Forms.Panels {
 	//********************************************************************
 	//* ELSAVIAToolboxPanel : pannello della toolbox
 	//********************************************************************
@@ -87,6 +88,9 @@ namespace LORDEZO.Core.Panels {
 		//******************************************************************
 		//componenti
 		private System.ComponentModel.IContainer components;
+		
+		//progetto mostrato dal pannello
+		public LORDEZO.Core.Project.ELSAVIAProjectManager Project { get; set; }
 		
 	}
 }

@@ -1703,13 +1703,14 @@ namespace LORDEZO.Core.Project
 		/// </summary>
 		public bool GenerateTargetCode()
 		{
-			if(CurrentTarget == null) return false;
+			if(CurrentTarget == null) { RaiseProjectGenerationFailed(new ELSAVIAProjectManagerEventArgs()); return false; }
 
 			// Verifico generatore di codice attivo
 			if(this.CodeGenerator == null)
 			{
 				string tx = ELSAVIAServiceManager.LocaleService["@_ERRORE: Generatore di codice non valido per questo progetto"];
 				ELSAVIAServiceManager.SettingsService.Output.PrintLine(tx);
+				RaiseProjectGenerationFailed(new ELSAVIAProjectManagerEventArgs());
 				return false;
 			}
 			
@@ -1719,9 +1720,9 @@ namespace LORDEZO.Core.Project
 			{
 				string tx = ELSAVIAServiceManager.LocaleService["@_Errore nella creazione del gestore debugger"];
 				ELSAVIAServiceManager.SettingsService.Output.PrintLine(tx);
-				// A missing or failed debugger only prints a message and returns true, so the
-				// caller goes on as though generation succeeded without generating code.
-				return true;
+				// A missing or failed debugger stops the generation and reports the failure.
+				RaiseProjectGenerationFailed(new ELSAVIAProjectManagerEventArgs());
+				return false;
 			}
 
 			// Init debugger
@@ -1729,7 +1730,8 @@ namespace LORDEZO.Core.Project
 			{
 				string tx = ELSAVIAServiceManager.LocaleService["@_Errore di inizializzazione del debugger"];
 				ELSAVIAServiceManager.SettingsService.Output.PrintLine(tx);
-				return true;
+				RaiseProjectGenerationFailed(new ELSAVIAProjectManagerEventArgs());
+				return false;
 			}
 
             // Carico framework corrente
@@ -1943,8 +1945,8 @@ namespace LORDEZO.Core.Project
 			}
 			#endregion
 
-			// Aggiornamento del nuovo file
-			if(!this.Save(this.ProjectFile, false))
+			// Aggiornamento del nuovo file: the old file name with the project extension
+			if(!this.Save(filename, false))
 			{
 				this.TargetObjectsManager.Clear();
 				this.PagesManager.Clear();

@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using LORDEZO.Core.Project;
 using LORDEZO.Forms.Controls;
+using LORDEZO.Core.Controls;
 using LORDEZO.Core.Services;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,6 +1,7 @@
 using System;
 using LORDEZO.Core.HWConfig.CAN;
 using LORDEZO.Forms.Controls;
+using LORDEZO.Core.Controls;
 using LORDEZO.Forms;
 
 namespace LORDEZO.DocumentViews.HWConfig

@@ -33,7 +33,7 @@ namespace LORDEZO.DocumentViews.HWConfig
             this.splitContainer = new System.Windows.Forms.SplitContainer();
             this.tvHWObjects = new System.Windows.Forms.TreeView();
             this.imgListTree = new System.Windows.Forms.ImageList(this.components);
-            this.hwPager = new LORDEZO.Forms.Controls.ELSAVIAPager();
+            this.hwPager = new LORDEZO.Core.Controls.ELSAVIAPager();
             this.splitContainer.Panel1.SuspendLayout();
             this.splitContainer.Panel2.SuspendLayout();
             this.splitContainer.SuspendLayout();
@@ -111,6 +111,6 @@ namespace LORDEZO.DocumentViews.HWConfig
         private System.Windows.Forms.TreeView tvHWObjects;
         private System.Windows.Forms.SplitContainer splitContainer;
         private System.Windows.Forms.ImageList imgListTree;
-        private LORDEZO.Forms.Controls.ELSAVIAPager hwPager;
+        private LORDEZO.Core.Controls.ELSAVIAPager hwPager;
     }
 }

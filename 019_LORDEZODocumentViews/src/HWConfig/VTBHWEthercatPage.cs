@@ -3,6 +3,7 @@ using System;
 using System.Windows.Forms;
 using LORDEZO.Core.Project;
 using LORDEZO.Forms.Controls;
+using LORDEZO.Core.Controls;
 using System.IO;
 
 namespace LORDEZO.DocumentViews.HWConfig

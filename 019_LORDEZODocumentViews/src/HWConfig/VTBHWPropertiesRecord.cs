@@ -48,7 +48,7 @@ namespace LORDEZO.DocumentViews.HWConfig
 
                     }else if(string.Compare(subElem.TypConv,"VarsConverter")==0)
                     {
-                        convertType = "LORDEZO.Core.HWConfig.VarsConverter";
+                        convertType = typeof(VarsConverter).FullName;
 
                     }
                     Properties.Add(new PxPropertySpec(subElem.DisplayName, tp,

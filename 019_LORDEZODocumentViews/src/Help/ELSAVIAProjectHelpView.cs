@@ -12,10 +12,6 @@ using Velrazo.Help.Data.Html;
 using Velrazo.Help.Data;
 
 using LORDEZO.DocumentViews.Resources;
-using LORDEZO.Core.Compiler;
-using LORDEZO.DocumentViews.Wizards;
-using LORDEZO.Core.Debugger;
-using LORDEZO.Core.CodeDom;
 
 namespace LORDEZO.DocumentViews.Help
 {

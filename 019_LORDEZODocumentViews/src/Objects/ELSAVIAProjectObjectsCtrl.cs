@@ -1,8 +1,6 @@
 using Velrazo.Core.Globalization;
 using Velrazo.TreeListView;
-using PxEtCatConfig.Objects;
 using ValmeTix;
-using EldeTro.Constants;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -79,7 +77,7 @@ namespace LORDEZO.DocumentViews.Objects
             ELSAVIASettings settings = ELSAVIAServiceManager.SettingsService;
             if (settings.HelpManager != null)
             {
-                ELSAVIAHelpReference reference = new ELSAVIAHelpReference(p_key, ELSAVIAHelpType.Index);
+                ELSAVIAHelpReference reference = new ELSAVIAHelpReference(p_key, ELSAVIAHelpType.htOBJECT);
                 settings.HelpManager.ShowApplicationHelp(reference);
             }
         }

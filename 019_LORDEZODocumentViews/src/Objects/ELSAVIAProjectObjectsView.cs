@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Plugins;
-using LORDEZO.Core.ELSAVIALanguagesManager;
 using LORDEZO.DocumentViews.Resources;
 using LORDEZO.Core;
 using LORDEZO.Core.Services.Objects;

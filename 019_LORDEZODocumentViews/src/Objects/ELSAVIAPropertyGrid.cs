@@ -53,9 +53,16 @@ namespace LORDEZO.DocumentViews.Objects
         protected void HookPropertyGridView(Control c, bool connect)
         {
             object item = null;
-            // The inner edit box is reached through the non-public "Edit" property;
-            // GetPropertyValue throws if that property is absent.
-            item = c.GetPropertyValue("Edit");
+            // The inner edit box is reached through the non-public "Edit" property.
+            // Mono's grid view has no "Edit" property: there the edit box is its child text box.
+            if (c.GetType().GetProperty("Edit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) == null)
+            {
+                foreach (Control child in c.Controls)
+                    if (child is TextBox || child.GetType().Name.Contains("TextBox"))
+                        item = child;
+            }
+            else
+                item = c.GetPropertyValue("Edit");
             if (item == null)
                 return;
             Control ctl = item as Control;            

@@ -7,12 +7,12 @@ using LORDEZO.Forms;
 using LORDEZO.Core.Services.Objects;
 
 using System.Runtime;
-using EldeTro.CanOpen;
 using Velrazo.Core.Globalization;
 using LORDEZO.Core.Services;
 using LORDEZO.Forms.CANOpen;
 using Velrazo.Forms;
 using LORDEZO.Core.Project;
+using LORDEZO.Core;
 
 namespace LORDEZO.DocumentViews.Objects
 {    

@@ -5,9 +5,6 @@ using System.Windows.Forms.Design;
 using System.ComponentModel;
 using LORDEZO.Forms;
 using LORDEZO.Core.Services.Objects;
-using ValmeTix.Settings;
-using ValmeTix.Symbols;
-using LORDEZO.Core.Project.FileSystem;
 using System.Runtime;
 using LORDEZO.Core;
 
@@ -22,7 +19,7 @@ namespace LORDEZO.DocumentViews.Objects
         {
             ELSAVIAPrjObjectsBrowserForm frm = new ELSAVIAPrjObjectsBrowserForm(ELSAVIAGlobalProject.GlobalProject);            
             frm.SelectedList = ELSAVIAPrjObjectsBrowserForm.SelectedView.pxVariablesListView;
-            frm.VarTypes = VariableTypes.BOOLEAN;
+            frm.VarTypes = LORDEZO.Core.Forms.VariableTypes.vtBit;
             // value must be non-null; ToString is called on it directly.
             frm.Value = value.ToString();
             if (frm.ShowDialog() != DialogResult.OK)

@@ -5,9 +5,6 @@ using System.Windows.Forms.Design;
 using System.ComponentModel;
 using LORDEZO.Forms;
 using LORDEZO.Core.Services.Objects;
-using ValmeTix.Settings;
-using ValmeTix.Symbols;
-using LORDEZO.Core.Project.FileSystem;
 using System.Runtime;
 using LORDEZO.Core;
 

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using LORDEZO.Forms;
 using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core;
-using ValmeTix.Symbols;
 using System.Runtime;
 
 namespace LORDEZO.DocumentViews.Objects
@@ -21,7 +20,7 @@ namespace LORDEZO.DocumentViews.Objects
         {
             ELSAVIAPrjObjectsBrowserForm frm = new ELSAVIAPrjObjectsBrowserForm(ELSAVIAGlobalProject.GlobalProject);           
             frm.SelectedList = ELSAVIAPrjObjectsBrowserForm.SelectedView.pxVariablesListView;
-            frm.VarTypes = VariableTypes.VCB_LIST;
+            frm.VarTypes = LORDEZO.Core.Forms.VariableTypes.vtVCB;
             // value must be non-null; ToString is called on it directly.
             frm.Value = value.ToString();
             if (frm.ShowDialog() != DialogResult.OK)

@@ -115,8 +115,8 @@ namespace LORDEZO.DocumentViews.Objects
                 Items.Add(item);
 
                 item.SubItems.Add(d.ObjectName).Editor = typeof(PxTreeListViewComboEditor);
-                item.SubItems.Add(VTBCANOpenDataConverter.DataToString(d.Index)).Editor = typeof(PxTreeListViewHexNumericEditor);
-                item.SubItems.Add(VTBCANOpenDataConverter.DataToString(d.Subindex)).Editor = typeof(PxTreeListViewHexNumericEditor);
+                item.SubItems.Add(d.Index).Editor = typeof(PxTreeListViewHexNumericEditor);
+                item.SubItems.Add(d.Subindex).Editor = typeof(PxTreeListViewHexNumericEditor);
                 item.SubItems.Add(VTBCANOpenDataConverter.DataToString(d.Dimension, "D")).Editor = typeof(PxTreeListViewNumericEditor);
             }            
 
@@ -213,9 +213,9 @@ namespace LORDEZO.DocumentViews.Objects
                             if (!o.IsCustom)
                             {                                
                                 d.Index = o.Index;
-                                item.SubItems[2].Text = VTBCANOpenDataConverter.DataToString(o.Index);
+                                item.SubItems[2].Text = o.Index;
                                 d.Subindex = o.Subindex;
-                                item.SubItems[3].Text = VTBCANOpenDataConverter.DataToString(o.Subindex);
+                                item.SubItems[3].Text = o.Subindex;
                                 d.Dimension = o.ByteDimension;
                                 item.SubItems[4].Text = VTBCANOpenDataConverter.DataToString(d.Dimension, "D");
                             }
@@ -226,8 +226,8 @@ namespace LORDEZO.DocumentViews.Objects
                     }
                     break;
 
-                case 2: d.Index = VTBCANOpenDataConverter.StringToData(e.NewText); RaisePDODataModified(); break;
-                case 3: d.Subindex = VTBCANOpenDataConverter.StringToData(e.NewText); RaisePDODataModified(); break;
+                case 2: d.Index = e.NewText; RaisePDODataModified(); break;
+                case 3: d.Subindex = e.NewText; RaisePDODataModified(); break;
                 // Size is parsed in base 10, matching its decimal display.
                 case 4: d.Dimension = VTBCANOpenDataConverter.StringToData(e.NewText, 10); RaisePDODataModified(); break;
             }
@@ -245,7 +245,11 @@ namespace LORDEZO.DocumentViews.Objects
 
             System.Windows.Forms.VisualStyles.ComboBoxState state = System.Windows.Forms.VisualStyles.ComboBoxState.Normal;
             System.Drawing.Rectangle dropDownRect = new System.Drawing.Rectangle(e.Rect.Right - (e.Rect.Height) - 3, e.Rect.Top + 1, e.Rect.Height - 1, e.Rect.Height - 1);
-            System.Windows.Forms.ComboBoxRenderer.DrawDropDownButton(e.Graphics, dropDownRect, state);
+            // Without visual styles (Mono) the renderer throws; the classic combo button is drawn instead.
+            if (System.Windows.Forms.ComboBoxRenderer.IsSupported)
+                System.Windows.Forms.ComboBoxRenderer.DrawDropDownButton(e.Graphics, dropDownRect, state);
+            else
+                System.Windows.Forms.ControlPaint.DrawComboButton(e.Graphics, dropDownRect, System.Windows.Forms.ButtonState.Normal);
 
         }
         #endregion Allenamento

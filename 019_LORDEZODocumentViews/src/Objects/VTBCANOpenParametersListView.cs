@@ -114,12 +114,12 @@ namespace LORDEZO.DocumentViews.Objects
                 // The first sub-item is the row text itself, so the combo editor is set on it
                 // rather than added.
                 item.SubItems[0].Editor = typeof(PxTreeListViewComboEditor);
-                item.SubItems.Add(VTBCANOpenDataConverter.DataToString(p.Index)).Editor = typeof(PxTreeListViewHexNumericEditor);
-                item.SubItems.Add(VTBCANOpenDataConverter.DataToString(p.Subindex)).Editor = typeof(PxTreeListViewHexNumericEditor);
+                item.SubItems.Add(p.Index).Editor = typeof(PxTreeListViewHexNumericEditor);
+                item.SubItems.Add(p.Subindex).Editor = typeof(PxTreeListViewHexNumericEditor);
                 // Size and value are shown in decimal, while index and subindex use the default
                 // format with hex editors.
                 item.SubItems.Add(VTBCANOpenDataConverter.DataToString(p.Dimension, "D")).Editor = typeof(PxTreeListViewNumericEditor);
-                item.SubItems.Add(VTBCANOpenDataConverter.DataToString(p.Value, "D")).Editor = typeof(VTBCANOpenHexEditor);
+                item.SubItems.Add(p.Value).Editor = typeof(VTBCANOpenHexEditor);
             }            
 
         }
@@ -207,9 +207,9 @@ namespace LORDEZO.DocumentViews.Objects
                             if (!d.IsCustom)
                             {
                                 p.Index = d.Index;
-                                item.SubItems[1].Text = VTBCANOpenDataConverter.DataToString(d.Index);
+                                item.SubItems[1].Text = d.Index;
                                 p.Subindex = d.Subindex;
-                                item.SubItems[2].Text = VTBCANOpenDataConverter.DataToString(d.Subindex);
+                                item.SubItems[2].Text = d.Subindex;
                                 p.Dimension = d.ByteDimension;
                                 item.SubItems[3].Text = VTBCANOpenDataConverter.DataToString(p.Dimension);
                             }
@@ -220,11 +220,11 @@ namespace LORDEZO.DocumentViews.Objects
                     }
                     break;
 
-                case 1: p.Index = VTBCANOpenDataConverter.StringToData(e.NewText); RaisePDODataModified();      break;
-                case 2: p.Subindex = VTBCANOpenDataConverter.StringToData(e.NewText); RaisePDODataModified();   break;
+                case 1: p.Index = e.NewText; RaisePDODataModified();      break;
+                case 2: p.Subindex = e.NewText; RaisePDODataModified();   break;
                 // Size and value are parsed in base 10, matching their decimal display.
                 case 3: p.Dimension = VTBCANOpenDataConverter.StringToData(e.NewText, 10); RaisePDODataModified();   break;
-                case 4: p.Value = VTBCANOpenDataConverter.StringToData(e.NewText, 10); RaisePDODataModified();    break;
+                case 4: p.Value = e.NewText; RaisePDODataModified();    break;
             }
             
         }
@@ -242,7 +242,11 @@ namespace LORDEZO.DocumentViews.Objects
             // The square button sits against the right edge. For example, a cell with Right 300,
             // Top 40 and Height 20 gives x 277, y 41 and a 19 by 19 button.
             System.Drawing.Rectangle dropDownRect = new System.Drawing.Rectangle(e.Rect.Right - (e.Rect.Height) - 3, e.Rect.Top + 1, e.Rect.Height - 1, e.Rect.Height - 1);
-            System.Windows.Forms.ComboBoxRenderer.DrawDropDownButton(e.Graphics, dropDownRect, state);
+            // Without visual styles (Mono) the renderer throws; the classic combo button is drawn instead.
+            if (System.Windows.Forms.ComboBoxRenderer.IsSupported)
+                System.Windows.Forms.ComboBoxRenderer.DrawDropDownButton(e.Graphics, dropDownRect, state);
+            else
+                System.Windows.Forms.ControlPaint.DrawComboButton(e.Graphics, dropDownRect, System.Windows.Forms.ButtonState.Normal);
         }
 
         #endregion Allenamento

@@ -5,9 +5,6 @@ using FastColoredTextBoxNS;
 
 using Velrazo.Core.Globalization;
 using LORDEZO.Forms;
-using LORDEZO.Core.Services.Plugins;
-using LORDEZO.Core.Services.Syntax;
-using LORDEZO.Core.Services.Targets;
 using LORDEZO.Core.Services.Objects;
 using ValmeTix.Forms.Editors.Text.ELSAVIA;
 

@@ -310,14 +310,14 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
         this.tbID.Text = this.ELSAVIAObject.ID.ToString();
         this.tbVersion.Text = this.ELSAVIAObject.Version;
         this.tbVersionHistory.Text = this.ELSAVIAObject.VersionHistory;
-        this._codeData[DataType.dtGlobal].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.NotBitNotSdo);
+        this._codeData[DataType.dtGlobal].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.vctGlobal);
         this._codeData[DataType.dtBit].Code = this.ELSAVIAObject.BitsVars.ToString();
         this._codeData[DataType.dtStatic].Code = this.ELSAVIAObject.Statics.ToString();
         this._codeData[DataType.dtDefine].Code = this.ELSAVIAObject.Defines.ToString();
-        this._codeData[DataType.dtSDO].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.Sdo);
+        this._codeData[DataType.dtSDO].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.vctSDO);
         // The Fixed section is always loaded empty and SaveObjectData never reads it back.
         this._codeData[DataType.dtFixed].Code = string.Empty;
-        this._codeData[DataType.dtProperty].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.Property);
+        this._codeData[DataType.dtProperty].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.vctProperty);
         this._codeData[DataType.dtTaskPlcInit].Code = this.ELSAVIAObject.InitTaskPlcCode.ToString();
         this._codeData[DataType.dtTaskPlcCycle].Code = this.ELSAVIAObject.TaskPlcCode.ToString();
         this._codeData[DataType.dtTaskTimeCycle].Code = this.ELSAVIAObject.TaskTimeCode.ToString();

@@ -174,15 +174,15 @@ namespace LORDEZO.DocumentViews.ObjectsEditor {
 				this.tbID.Text = this.ELSAVIAObject.ID.ToString();
 				this.tbVersion.Text = this.ELSAVIAObject.Version;
 				
-				this._codeData[DataType.dtGlobal].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.Global);
+				this._codeData[DataType.dtGlobal].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.vctGlobal);
 				this._codeData[DataType.dtBit].Code = this.ELSAVIAObject.BitsVars.ToString();
 				this._codeData[DataType.dtDefine].Code = this.ELSAVIAObject.Defines.ToString();
-				this._codeData[DataType.dtSDO].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.SDO);
+				this._codeData[DataType.dtSDO].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.vctSDO);
 				// Static and Fixed always start empty and are never read back in SaveObjectData,
 				// so any text typed there is not stored.
 				this._codeData[DataType.dtStatic].Code = string.Empty;
 				this._codeData[DataType.dtFixed].Code = string.Empty;
-				this._codeData[DataType.dtProperty].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.Property);
+				this._codeData[DataType.dtProperty].Code = this.ELSAVIAObject.Variables.ToString(VarCollectionType.vctProperty);
 
 				this._codeData[DataType.dtTaskPlcInit].Code = this.ELSAVIAObject.InitTaskPlcCode.ToString();
 				this._codeData[DataType.dtTaskPlcCycle].Code = this.ELSAVIAObject.TaskPlcCode.ToString();

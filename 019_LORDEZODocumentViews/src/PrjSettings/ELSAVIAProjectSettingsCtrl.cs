@@ -81,7 +81,7 @@ namespace LORDEZO.DocumentViews.PrjSettings
 
                 if (rbXPFramework.Checked)
                 {
-                    _project.ProjectSettings.FrameworkType = FrameworkType.cNetFrameWork; // .Net
+                    _project.ProjectSettings.FrameworkType = FrameworkType.CSharpPC; // .Net
                     object target = cbNETTargets.SelectedItem;
                     if (target != null)
                     {
@@ -91,7 +91,7 @@ namespace LORDEZO.DocumentViews.PrjSettings
                 }
                 else if (rbCEFramework.Checked)
                 {
-                    _project.ProjectSettings.FrameworkType = FrameworkType.cCFrameWork; // CF
+                    _project.ProjectSettings.FrameworkType = FrameworkType.CSharpCE; // CF
                     object target = cbCFTargets.SelectedItem;
                     if (target != null)
                     {
@@ -101,7 +101,7 @@ namespace LORDEZO.DocumentViews.PrjSettings
                 }
                 else if (rbXamarinFramework.Checked)
                 {
-                    _project.ProjectSettings.FrameworkType = FrameworkType.cXamarin; // Xamarin
+                    _project.ProjectSettings.FrameworkType = FrameworkType.Xamarin; // Xamarin
                 }
                 else
                 {
@@ -181,13 +181,13 @@ namespace LORDEZO.DocumentViews.PrjSettings
 
             switch (frameworkType)
             {
-                case FrameworkType.cNetFrameWork:
+                case FrameworkType.CSharpPC:
                     rbXPFramework.Checked = true;
                     break;
-                case FrameworkType.cCFrameWork:
+                case FrameworkType.CSharpCE:
                     rbCEFramework.Checked = true;
                     break;
-                case FrameworkType.cXamarin:
+                case FrameworkType.Xamarin:
                     rbXamarinFramework.Checked = true;
                     break;
                 default:
@@ -195,7 +195,7 @@ namespace LORDEZO.DocumentViews.PrjSettings
                     break;
             }
 
-            FrameworksCollection defs = _project.ProjectSettings.GetFrameworksDefs(FrameworkType.cNetFrameWork);
+            FrameworksCollection defs = _project.ProjectSettings.GetFrameworksDefs(FrameworkType.CSharpPC);
 
             FrameworkDefs actual = null;
             cbNETTargets.Items.Clear();

@@ -343,23 +343,23 @@ namespace LORDEZO.DocumentViews.Variables
             // ignored.
             switch (re.ReferenceObjectType)
             {
-                case ReferenceObjectType.VariabiliPLC:
+                case ReferenceObjectType.rotVARIABLE:
                     this.tcMain.SelectedTab = this.tpVarInterne;
                     elsaviaVariablesListView.SelectVariable(re.Tag);
                     break;
-                case ReferenceObjectType.VariabiliPLCBit:
+                case ReferenceObjectType.rotVARIABLE_BIT:
                     this.tcMain.SelectedTab = this.tpVarBit;
                     elsaviaBitListView.SelectVariable(re.Tag);
                     break;
-                case ReferenceObjectType.VariabiliPLCDefine:
+                case ReferenceObjectType.rotVARIABLE_DEFINE:
                     this.tcMain.SelectedTab = this.tpDefine;
                     elsaviaDefineListView.SelectVariable(re.Tag);
                     break;
-                case ReferenceObjectType.VariabiliPLCFisse:
+                case ReferenceObjectType.rotVARIABLE_FIXED:
                     this.tcMain.SelectedTab = this.tpVarFixed;
                     elsaviaFixedListView.SelectVariable(re.Tag);
                     break;
-                case ReferenceObjectType.VariabiliPLCStatiche:
+                case ReferenceObjectType.rotVARIABLE_STATIC:
                     this.tcMain.SelectedTab = this.tpVarStatic;
                     elsaviaStaticListView.SelectVariable(re.Tag);
                     break;

@@ -6,7 +6,6 @@ using Velrazo.TreeListView;
 using Velrazo.TreeListView.Editors;
 using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core.Services.Target;
-using LORDEZO.Forms.Documents.VariablesEditor;
 
 namespace LORDEZO.DocumentViews.Variables
 {

@@ -5,6 +5,7 @@ using Velrazo.TreeListView;
 using Velrazo.TreeListView.Editors;
 using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core.Services.Target;
+using LORDEZO.Core.ELSAVIAApplication;
 
 namespace LORDEZO.DocumentViews.Variables
 {

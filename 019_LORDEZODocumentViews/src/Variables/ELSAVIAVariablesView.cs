@@ -123,7 +123,7 @@ namespace LORDEZO.DocumentViews.Variables
         public AutocompleteItemsCollection GetAutocompleteItems(string text)
         {
             // Only entries of the Variable kind are offered.
-            return _project.CodeCompletionDatabase.GetAutocompleteItems(text, AutocompleteItemType.Variable);
+            return _project.CodeCompletionDatabase.GetAutocompleteItems(text, AutocompleteItemType.aitVariable);
         }
 
         public ImageList CodeCompletionImageList

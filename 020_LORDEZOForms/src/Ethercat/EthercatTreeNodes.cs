@@ -14,6 +14,16 @@ namespace LORDEZO.Forms.Ethercat
         /// name, which hides this one instead of overriding it.
         /// </summary>
         public virtual void UpdateNodeData() { }
+
+        /// <summary>
+        /// Adds a read-only "key = value" row.
+        /// </summary>
+        protected void AddValue(string text)
+        {
+            TreeNode n = Nodes.Add(text);
+            n.ImageIndex = 4;
+            n.SelectedImageIndex = 4;
+        }
     }
 
     public class TreeNodeMasterInfo : EthercatTreeNode 
@@ -332,6 +342,103 @@ namespace LORDEZO.Forms.Ethercat
         public ELSAVIAEthercatInfoMaster Info
         {
             get { return Tag as ELSAVIAEthercatInfoMaster; }
+        }
+    }
+
+    /// <summary>
+    /// The slave's InitCmds group: one TreeNodeInitCmd per command of each init-command block.
+    /// </summary>
+    public class TreeNodeSlaveInitCmd : EthercatTreeNode
+    {
+        public TreeNodeSlaveInitCmd(ELSAVIAEthercatInitCmdSlaveCollection cmds)
+        {
+            Text = "InitCmds";
+            ImageIndex = 3;
+            SelectedImageIndex = 3;
+            Tag = cmds;
+
+            foreach (ELSAVIAEthercatInitCmdSlave s in cmds)
+                foreach (ELSAVIAEthercatInitCmd cmd in s.InitCmdSlave)
+                    Nodes.Add(new TreeNodeInitCmd(cmd));
+        }
+    }
+
+    public class TreeNodeSlaveDC : EthercatTreeNode
+    {
+        public TreeNodeSlaveDC(ELSAVIAEthercatDCSlave dc)
+        {
+            Text = "DC";
+            ImageIndex = 12;
+            SelectedImageIndex = 12;
+            Tag = dc;
+
+            AddValue("ReferenceClock = " + dc.ReferenceClock);
+            AddValue("CycleTime0 = " + dc.CycleTime0);
+            AddValue("CycleTime1 = " + dc.CycleTime1);
+            AddValue("ShiftTime = " + dc.ShiftTime);
+        }
+    }
+
+    public class TreeNodeCyclic : EthercatTreeNode
+    {
+        public TreeNodeCyclic(ELSAVIAEthercatCmdCyclic cmd)
+        {
+            Text = "Cmd (" + cmd.Cmd + ")";
+            ImageIndex = 5;
+            SelectedImageIndex = 5;
+            Tag = cmd;
+
+            AddValue("State = " + (cmd.State == null ? string.Empty : cmd.StateList));
+            AddValue("Comment = " + cmd.Comment);
+            AddValue("Cmd = " + cmd.Cmd);
+            AddValue("Addr = " + cmd.Addr);
+            AddValue("Adp = " + cmd.Adp);
+            AddValue("Ado = " + cmd.Ado);
+            AddValue("DataLength = " + cmd.DataLength);
+            AddValue("Cnt = " + cmd.Cnt);
+            AddValue("InputOffs = " + cmd.InputOffs);
+            AddValue("OutputOffs = " + cmd.OutputOffs);
+        }
+    }
+
+    public class TreeNodeVariable : EthercatTreeNode
+    {
+        public TreeNodeVariable(ELSAVIAEthercatVariable v)
+        {
+            Text = v.Name;
+            ImageIndex = 15;
+            SelectedImageIndex = 15;
+            Tag = v;
+
+            AddValue("DataType = " + v.DataType);
+            AddValue("BitSize = " + v.BitSize);
+            AddValue("BitOffs = " + v.BitOffs);
+        }
+    }
+
+    public class TreeNodeSlaveMailboxInitCmd : EthercatTreeNode
+    {
+        public TreeNodeSlaveMailboxInitCmd(ELSAVIAEthercatInitCmdMailBox cmd)
+        {
+            Text = "InitCmd (" + cmd.IndexInit + ")";
+            ImageIndex = 5;
+            SelectedImageIndex = 5;
+            Tag = cmd;
+
+            AddValue("Transition = " + (cmd.Transition == null ? string.Empty : string.Join(",", cmd.Transition)));
+            AddValue("BeforeSlave = " + cmd.BeforeSlave);
+            AddValue("Comment = " + cmd.Comment);
+            AddValue("Requires = " + cmd.Requires);
+            AddValue("Timeout = " + cmd.Timeout);
+            AddValue("Ccs = " + cmd.Ccs);
+            AddValue("Index = " + cmd.Index);
+            AddValue("SubIndex = " + cmd.SubIndex);
+            AddValue("Data = " + cmd.Data);
+            AddValue("DataLength = " + cmd.DataLength);
+            AddValue("Cnt = " + cmd.Cnt);
+            AddValue("ValidateData = " + cmd.ValidateData);
+            AddValue("ValidateDataMask = " + cmd.ValidateDataMask);
+            AddValue("ValidateTimeOut = " + cmd.ValidateTimeOut);
         }
     }
 }

@@ -42,13 +42,13 @@ namespace LORDEZO.Forms.Functions
             {
                 // Writing to the settings keeps the choice for later sessions before the list is
                 // resorted.
-                _settings.FunctionSortType = FunctionSortType.ByName;
+                _settings.FunctionSortType = FunctionSortType.Name;
 
                 Sort();
             }
             else if (e.Column == 1)
             {
-                _settings.FunctionSortType = FunctionSortType.ByArea;
+                _settings.FunctionSortType = FunctionSortType.Module;
 
                 Sort();
             }
@@ -224,11 +224,11 @@ namespace LORDEZO.Forms.Functions
 
             switch (_settings.FunctionSortType)
             {
-                case FunctionSortType.ByName:
+                case FunctionSortType.Name:
 
                     return String.Compare(itemX.Text, itemY.Text, true);
 
-                case FunctionSortType.ByArea:
+                case FunctionSortType.Module:
 
                     // Case-insensitive document compare; rows in the same document then fall back
                     // to function name, e.g. "b" in "Main" comes before "C" in "Main".

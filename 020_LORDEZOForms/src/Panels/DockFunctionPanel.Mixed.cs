@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Velrazo.Core.Globalization;
+using LORDEZO.Core.Panels;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Forms.Functions;

@@ -4,6 +4,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using LORDEZO.Core;
 using LORDEZO.Core.CodeGenerator;
+using LORDEZO.Core.Controls;
+using LORDEZO.Core.Panels;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Help;
@@ -182,13 +184,13 @@ namespace LORDEZO.Forms.Panels
             {
                 // Counts include filtered entries: with 3 errors and the Errors button off the
                 // list hides them but the button still reads 3.
-                if (r.ReferenceType == ReferenceType.Error)
+                if (r.ReferenceType == ReferenceType.rtERROR)
                 {
                     if (cbErrors.Checked)
                         elsaviaErrorList.AddReference(r);
                     errori++;
                 }
-                else if (r.ReferenceType == ReferenceType.Warning)
+                else if (r.ReferenceType == ReferenceType.rtWARNING)
                 {
                     if (cbWarning.Checked)
                         elsaviaErrorList.AddReference(r);

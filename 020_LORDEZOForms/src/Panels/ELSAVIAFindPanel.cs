@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using LORDEZO.Core;
 using LORDEZO.Core.Finder;
+using LORDEZO.Core.Panels;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services.Help;
 using LORDEZO.Core.Services.Settings;

@@ -5,20 +5,17 @@ using System.Windows.Forms;
 using System.IO;
 
 using LORDEZO.Core;
-using LORDEZO.Core.POU;
 using LORDEZO.Core.Utils;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Tasks;
 using LORDEZO.Core.Services.Target;
 using LORDEZO.Core.Services.Help;
 using LORDEZO.Core.Services.Settings;
-using LORDEZO.Core.Services.Settings.ProjectSettings;
+using LORDEZO.Core.Panels;
 using LORDEZO.Core.Project;
-using LORDEZO.Core.Editors.StructuredText;
 using LORDEZO.Forms.Dialogs;
 using ValmeTix;
 using ValmeTix.Data;
-using EldeTro.Data;
 using Velrazo.Core.Globalization;
 using Velrazo.Forms;
 using WeifenLuo.WinFormsUI.Docking;
@@ -209,8 +206,8 @@ namespace LORDEZO.Forms.Panels
 			 n.ImageIndex = 25; n.SelectedImageIndex = 25;
 			_nodes.Add(n, "@_Impostazioni");
 			ELSAVIAReference r = new ELSAVIAReference();
-			r.ReferenceObjectType = ReferenceObjectType.Unknow;
-			r.ManagerType = ManagerType.Unknow;
+			r.ReferenceObjectType = ReferenceObjectType.rotNULL;
+			r.ManagerType = ManagerType.mtNULL;
 			// These "Project.$...$" file names are not real paths. The double-click handlers use
 			// them to tell which fixed document to open.
 			r.FileName = "Project.$settings$";
@@ -221,8 +218,8 @@ namespace LORDEZO.Forms.Panels
 			n.ImageIndex = 1; n.SelectedImageIndex = 1;
 			_nodes.Add(n, "@_Variabili");
 			 r = new ELSAVIAReference();
-			r.ReferenceObjectType = ReferenceObjectType.Variables;
-			r.ManagerType = ManagerType.Variables;
+			r.ReferenceObjectType = ReferenceObjectType.rotMANAGER;
+			r.ManagerType = ManagerType.mtVARIABLES;
 			r.FileName = "Project.$var$";
 			n.Tag = r;
 			_variablesNode = n;
@@ -233,8 +230,8 @@ namespace LORDEZO.Forms.Panels
 			n.ImageIndex = 7; n.SelectedImageIndex = 7;
 			_nodes.Add(n, "@_Strutture");
 			r = new ELSAVIAReference();
-			r.ReferenceObjectType = ReferenceObjectType.Unknow;
-			r.ManagerType = ManagerType.Unknow;
+			r.ReferenceObjectType = ReferenceObjectType.rotNULL;
+			r.ManagerType = ManagerType.mtNULL;
 			r.FileName = "Project.$struct$";
 			n.Tag = r;
 			_structuresNode = n;
@@ -243,8 +240,8 @@ namespace LORDEZO.Forms.Panels
 			n.ImageIndex = 11; n.SelectedImageIndex = 11;
 			_nodes.Add(n, "@_Configurazione HW");
 			r = new ELSAVIAReference();
-			r.ReferenceObjectType = ReferenceObjectType.Unknow;
-			r.ManagerType = ManagerType.Unknow;
+			r.ReferenceObjectType = ReferenceObjectType.rotNULL;
+			r.ManagerType = ManagerType.mtNULL;
 
 			r.FileName = "Project.$hwcfg$";
 			n.Tag = r;
@@ -256,8 +253,8 @@ namespace LORDEZO.Forms.Panels
 			n.ImageIndex = 3; n.SelectedImageIndex = 3;
 			_nodes.Add(n, "@_Istanze oggetti");
 			r = new ELSAVIAReference();
-			r.ReferenceObjectType = ReferenceObjectType.Unknow;
-			r.ManagerType = ManagerType.Unknow;
+			r.ReferenceObjectType = ReferenceObjectType.rotNULL;
+			r.ManagerType = ManagerType.mtNULL;
 
 			r.FileName = "Project.$objects$";
 			n.Tag = r;
@@ -330,7 +327,7 @@ namespace LORDEZO.Forms.Panels
 					if(tc.EnableAddProgram)
 						n.ContextMenuStrip = cmsPOUItem;
 					r = new ELSAVIAReference();
-					r.ReferenceObjectType = ReferenceObjectType.ProgramObject;
+					r.ReferenceObjectType = ReferenceObjectType.rotPOU;
 					switch(obd.SourceType)
 					{
 						case ValmeTixPOUSourceType.LD:
@@ -374,20 +371,20 @@ namespace LORDEZO.Forms.Panels
 			// Nothing happens while there is no page node to hold pages.
 			if(_pageNode == null) return;
 			// aggiunta di una pagina
-			if(e.Operation == PageOperation.Added)
+			if(e.Operation == PageOperation.poADDED)
 			{
 				TreeNode pn = _pageNode.Nodes.Add(e.Page.NameAndDescription);
 				pn.ImageIndex = 5; pn.SelectedImageIndex = 5;
 				ELSAVIAReference r = new ELSAVIAReference();
 				r.FileName = e.Page.Name+".$page$";
-				r.ReferenceObjectType = ReferenceObjectType.Page;
+				r.ReferenceObjectType = ReferenceObjectType.rotPAGE;
 				r.Tag = e.Page;
 				pn.Tag = r;
 				pn.ContextMenuStrip = cmsPage;
 				_pageNode.Expand();
 				elsaviaTreeProject.SelectedNode = pn;
 			}
-			else if(e.Operation == PageOperation.Removed)
+			else if(e.Operation == PageOperation.poREMOVED)
 			{
 				// elimina il nodo
 				foreach(TreeNode n in _pageNode.Nodes)
@@ -395,7 +392,7 @@ namespace LORDEZO.Forms.Panels
 					if(n.Tag != null)
 					{
 						ELSAVIAReference r = n.Tag as ELSAVIAReference;
-						if(r.ReferenceObjectType == ReferenceObjectType.Page)
+						if(r.ReferenceObjectType == ReferenceObjectType.rotPAGE)
 							if(r.Tag == e.Page)
 							{
 								// The loop stops right after the removal, because changing Nodes
@@ -411,7 +408,7 @@ namespace LORDEZO.Forms.Panels
 					if(n.Tag != null)
 					{
 						ELSAVIAReference r = n.Tag as ELSAVIAReference;
-						if(r.ReferenceObjectType == ReferenceObjectType.Page)
+						if(r.ReferenceObjectType == ReferenceObjectType.rotPAGE)
 						{
 							ELSAVIAPageSourceDocument d = r.Tag as ELSAVIAPageSourceDocument;
 							if(d != null)
@@ -448,7 +445,7 @@ namespace LORDEZO.Forms.Panels
 			ts.ProgramObjects.Add(e.POUObject.Name);
 			TreeNode n = ns.Nodes.Add(e.POUObject.Name);
 			r = new ELSAVIAReference();
-			r.ReferenceObjectType = ReferenceObjectType.ProgramObject;
+			r.ReferenceObjectType = ReferenceObjectType.rotPOU;
 			switch(e.POUObject.SourceType)
 			{
 				case ValmeTixPOUSourceType.LD:
@@ -524,7 +521,7 @@ namespace LORDEZO.Forms.Panels
 			ELSAVIAReference r = n.Tag as ELSAVIAReference;
 			if(r == null) 
 				return;
-			if(r.ReferenceObjectType == ReferenceObjectType.ProgramObject)
+			if(r.ReferenceObjectType == ReferenceObjectType.rotPOU)
 				e.CancelEdit = false;
 		}
 		private void elsaviaTreeProject_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
@@ -540,7 +537,7 @@ namespace LORDEZO.Forms.Panels
 			if(r == null)
 				return;
 			// solo POU
-			if(r.ReferenceObjectType != ReferenceObjectType.ProgramObject)
+			if(r.ReferenceObjectType != ReferenceObjectType.rotPOU)
 				return;
 			if(r.Tag == null)
 				return;
@@ -579,7 +576,7 @@ namespace LORDEZO.Forms.Panels
 				ELSAVIAReference r = n.Tag as ELSAVIAReference;
 				if(r == null)
 					return null;
-				if(r.ReferenceObjectType != ReferenceObjectType.Page)
+				if(r.ReferenceObjectType != ReferenceObjectType.rotPAGE)
 					return null;
 				return r.Tag as ELSAVIADocument;
 			}
@@ -699,7 +696,7 @@ namespace LORDEZO.Forms.Panels
 			TreeNode n = _extFileNode.Nodes.Add(pth);
 			n.ImageIndex = 10;n.SelectedImageIndex = 10;
 			ELSAVIAReference r = new ELSAVIAReference();
-			r.ReferenceObjectType = ReferenceObjectType.ExtFile;
+			r.ReferenceObjectType = ReferenceObjectType.rotEXT_FILE;
 			r.FileName = pth;
 			n.Tag = r;
 			n.ContextMenuStrip = cmsExternFiles;
@@ -865,7 +862,7 @@ namespace LORDEZO.Forms.Panels
 			ELSAVIAReference r = n.Tag as ELSAVIAReference;
 			if(r == null) return;
 			
-			if(r.ReferenceObjectType == ReferenceObjectType.ProgramObject)
+			if(r.ReferenceObjectType == ReferenceObjectType.rotPOU)
 			{
 				ValmeTixPOU o = r.Tag as ValmeTixPOU;
 				if(o != null)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 
 using ValmeTix.Data;
-using ValmeTix.Engine;
 
 using LORDEZO.Core.Services.Printing;
 using LORDEZO.Core.Project;

@@ -13,7 +13,7 @@ using LORDEZO.Forms.Controls;
 
 namespace LORDEZO.Forms.Wizard
 {
-    public class ELSAVIAWizardStartPage : LORDEZO.Forms.Controls.ELSAVIAPageBase, IVTBWizardPage
+    public class ELSAVIAWizardStartPage : LORDEZO.Core.Controls.ELSAVIAPageBase, IVTBWizardPage
     {
         private ELSAVIATargetData _target;
 

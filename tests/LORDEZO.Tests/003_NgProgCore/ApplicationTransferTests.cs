@@ -28,7 +28,17 @@ namespace LORDEZO.Tests.NgProgCore
         }
     }
 
-    public class ApplicationTransferTests : IClassFixture<ControllerFixture>, IOperationProvider
+    /// <summary>
+    /// The test classes that start the controller stand-in on port 6000 share it and never run at
+    /// the same time
+    /// </summary>
+    [CollectionDefinition("Controller")]
+    public class ControllerCollection : ICollectionFixture<ControllerFixture>
+    {
+    }
+
+    [Collection("Controller")]
+    public class ApplicationTransferTests : IOperationProvider
     {
         private readonly List<object> _reports = new List<object>();
         private readonly ManualResetEvent _finished = new ManualResetEvent(false);

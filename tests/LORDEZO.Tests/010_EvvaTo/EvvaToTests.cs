@@ -13,6 +13,7 @@ using Xunit;
 
 namespace LORDEZO.Tests.EvvaTo
 {
+    [Collection("EvvaTo linkers")]
     public class EvvaToTests
     {
         static string DataDir(string name)
@@ -161,6 +162,73 @@ namespace LORDEZO.Tests.EvvaTo
             BuilderUtils.SetChar(ref s, 1, '\0');
             Assert.Equal("P\0G", s);
             Assert.Equal("dir" + Path.DirectorySeparatorChar, BuilderUtils.NormalizzaPath("dir"));
+        }
+
+        /// <summary>
+        /// Runs the LINK task of PxBuild on the two modules of Data/Link: pagina1 calls LIBF, a
+        /// label of pagina2, which is linked after it. Returns the address of LIBF.
+        /// </summary>
+        static int LinkThroughPxBuild(string dir, string cpu)
+        {
+            foreach (string f in Directory.GetFiles(DataDir("Link")))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            PxBuildFileManager cfg = new PxBuildFileManager();
+            cfg.CPUType = cpu;
+            cfg.ApplicationPath = dir;
+            cfg.SystemPath = dir;
+            cfg.TargetPath = dir;
+            cfg.TargetMemFile = "target.mem";
+            cfg.ProjectName = "demo";
+            cfg.CANOpenProtocollName = "NESSUNO";
+            cfg.EthercatProtocollName = "NESSUNO";
+            cfg.ContaPag = 2;
+            cfg.Tasks.Add(PxBuild.CMD_LINK);
+            string buildFile = Path.Combine(dir, "demo.build");
+            cfg.Save(buildFile);
+            PxBuild build = new PxBuild();
+
+            Assert.True(build.Generate(buildFile), string.Join("\n", build.LinkerErrors.Select(e => e.Error)));
+
+            Assert.Contains("Errori 0", File.ReadAllLines(Path.Combine(dir, "pagina1.COD")));
+            Assert.True(File.Exists(Path.Combine(dir, "demo.bin")));
+            Assert.StartsWith("S2", File.ReadAllLines(Path.Combine(dir, "demo.srec"))[0]);
+            string libf = File.ReadAllLines(Path.Combine(dir, "global.$$$")).First(l => l.StartsWith("LIBF ")).Split(' ')[1];
+            return int.Parse(libf);
+        }
+
+        /// <summary>
+        /// The code bytes of a .COD file (six header lines, then "XX " bytes).
+        /// </summary>
+        static int[] CodBytes(string codFile)
+        {
+            return File.ReadAllLines(codFile).Skip(6)
+                .SelectMany(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(b => Convert.ToInt32(b, 16)).ToArray();
+        }
+
+        [Fact]
+        public void ArmLinkProducesBinAndSrecAndPatchesCallsToLaterModules()
+        {
+            string dir = TempDir();
+            int libf = LinkThroughPxBuild(dir, "ARM");
+
+            // The call is a movw/movt r5 pair (Thumb-2, halfwords low byte first) that gets the
+            // label's address with the Thumb bit set.
+            int[] code = CodBytes(Path.Combine(dir, "pagina1.COD"));
+            int site = Enumerable.Range(0, code.Length - 7).First(i => code[i + 1] == 0xF2 && (code[i] & 0xF0) == 0x40 && code[i + 3] == 0x05);
+            Func<int, int> imm16 = p => ((code[p] & 0x0F) << 12) | ((code[p + 1] & 0x04) << 9) | ((code[p + 3] & 0x70) << 4) | code[p + 2];
+            Assert.Equal(libf + 1, imm16(site) | (imm16(site + 4) << 16));
+        }
+
+        [Fact]
+        public void ColdFireLinkProducesBinAndSrecAndPatchesCallsToLaterModules()
+        {
+            string dir = TempDir();
+            int libf = LinkThroughPxBuild(dir, "COLDFIRE");
+
+            // JSR absolute long, big-endian.
+            string call = string.Format("4E B9 {0:X2} {1:X2} {2:X2} {3:X2}", (libf >> 24) & 0xFF, (libf >> 16) & 0xFF, (libf >> 8) & 0xFF, libf & 0xFF);
+            Assert.Contains(call, string.Join(" ", CodBytes(Path.Combine(dir, "pagina1.COD")).Select(b => b.ToString("X2"))));
         }
 
         [Fact]

@@ -246,7 +246,7 @@ namespace EvvaTo.Compilers.ELSAVIA
                     }
 
                     BuilderUtils.sprintf(ref FileDaCompilare, "{0}{1}.pre", ApplicationPath, StrNomeDbg);
-                    BuilderUtils.sprintf(ref NomeOBJ, "{0}{1}.obj", ApplicationPath, StrNomeDbg);
+                    BuilderUtils.sprintf(ref NomeOBJ, "{0}{1}.OBJ", ApplicationPath, StrNomeDbg);
                     BuilderUtils.sprintf(ref NomeFileDbg, "{0}{1}.dbg", ApplicationPath, StrNomeDbg);
 
                     // The ._db file is given an empty struct block and an open var block here;

@@ -42,6 +42,11 @@ namespace EvvaTo.Compilers.ELSAVIA
         public int Npar;
         public sbyte[] TipoPar;
         public int EscludiPlc;
+
+        public ElsaviaCompNetStruFunc()
+        {
+            TipoPar = new sbyte[ElsaviaCompNet.MAX_PAR_FUNC];
+        }
     }
 
     /// <summary>

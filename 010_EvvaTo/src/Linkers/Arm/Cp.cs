@@ -59,7 +59,7 @@ namespace EvvaTo.Linkers.Arm
                 }
             }
             reader.Close();
-            reader = new StreamReader(pth + "GLOBAL.$$$");
+            reader = new StreamReader(pth + "global.$$$");
             val = 0;
             while ((dati = reader.ReadLine()) != null)
             {

@@ -98,25 +98,27 @@ namespace EvvaTo.Linkers.Arm
                     fglobal = 0;
                     string[] towords = dati.Split(' ');
                     string module = appPath + towords[0];
-                    cmd = towords[1];
-                    if (cmd == "ABS" || cmd == "DLF")
+                    // cmd is reused by compila_modulo for each instruction, so the list
+                    // command is kept apart.
+                    string listCmd = cmd = towords[1];
+                    if (listCmd == "ABS" || listCmd == "DLF")
                         fglobal = 1;
-                    if (cmd == "DLF")
+                    if (listCmd == "DLF")
                         start = START_CODE = START_DLF;
-                    if (cmd == "ABS" || cmd == "ABL" || cmd == "OVL" || cmd == "DLF")
+                    if (listCmd == "ABS" || listCmd == "ABL" || listCmd == "OVL" || listCmd == "DLF")
                     {
                         compila_modulo(module + ".OBJ");
                         retCode += cerr;
-                        if (cmd == "ABS" || cmd == "ABL")
+                        if (listCmd == "ABS" || listCmd == "ABL")
                             start += pc;
                     }
-                    if (cmd == "COD")
+                    if (listCmd == "COD")
                     {
                         f = new StreamReader(module + ".COD");
                         while ((dati = f.ReadLine()) != null)
                         {
                             string[] codwords = dati.Split(' ');
-                            // As in PxCod32Net, the list command word is tested.
+                            // As in PxCod32Net, the word tested is the first of the list.cmd line.
                             cmd = towords[0];
                             int joff = PxCod32Net.Val(codwords[1]);
                             int nr = PxCod32Net.Val(codwords[2]);

@@ -111,7 +111,7 @@ namespace EvvaTo.Linkers.ColdFire
 
             fin.Close();
 
-            fin = new StreamReader(pth + "GLOBAL.$$$");
+            fin = new StreamReader(pth + "global.$$$");
 
             if (fin == null)
                 return -1;

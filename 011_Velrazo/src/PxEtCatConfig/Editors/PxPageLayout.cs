@@ -21,6 +21,8 @@ namespace PxEtCatConfig.Editors
             caption.Font = new System.Drawing.Font(caption.Font, System.Drawing.FontStyle.Bold);
             table.Controls.Add(caption, 0, 0);
             table.SetColumnSpan(caption, 2);
+            table.RowCount = 1;
+            table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             page.Controls.Add(table);
             return table;
         }
@@ -30,9 +32,10 @@ namespace PxEtCatConfig.Editors
             var lbl = new Label();
             lbl.Text = label;
             lbl.AutoSize = true;
-            lbl.Anchor = AnchorStyles.Left;
-            field.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+            lbl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+            field.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             int row = table.RowCount++;
+            table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             table.Controls.Add(lbl, 0, row);
             table.Controls.Add(field, 1, row);
             return field;

@@ -174,6 +174,36 @@ namespace LORDEZO.CodeGenerator.Converters.LD
             _currentNode = _currentNode.Parent;
         }
         
+        public void Visit(LDOrBlockConverter cv)
+        {
+            var orBlock = cv.LDObject as ValmeTixLDOrBlock;
+
+            if (orBlock == null)
+            {
+                throw new ValmeTixException("Invalid argument object, aspected OR_BLOCK");
+            }
+
+            if (_currentNode == null)
+            {
+                throw new ValmeTixException("There is not parent node");
+            }
+
+            var orAstNode = new LDAstOrBlock();
+            _currentNode.Childs.Add(orAstNode);
+            _currentNode = orAstNode;
+
+            foreach (var child in orBlock.Childs)
+            {
+                var converter = LDConverterFactory.CreateConverter(child);
+                if (converter != null)
+                {
+                    converter.Accept(this);
+                }
+            }
+
+            _currentNode = _currentNode.Parent;
+        }
+
         public void Visit(LDContactConverter cv)
         {
             var contact = cv.LDObject as ValmeTixLDContact;
@@ -270,8 +300,8 @@ namespace LORDEZO.CodeGenerator.Converters.LD
         }
 
         /// <summary>
-        /// Types with no dedicated overload, such as the OR block, end up here and throw, so a
-        /// network that contains one fails to convert.
+        /// Types with no dedicated overload end up here and throw, so a network that contains one
+        /// fails to convert.
         /// </summary>
         public void Visit(LDConverterBase cv)
         {

@@ -19,8 +19,8 @@ namespace LORDEZO.CodeGenerator.Converters.LD
         #region [ LDConverterBase override member ]
 
         /// <summary>
-        /// No Parse override exists here, so the base returns an empty string, and visiting throws
-        /// in LDNetworkConverter.
+        /// No Parse override exists here, so the base returns an empty string; the visitor
+        /// converts the block.
         /// </summary>
         public override void Accept(ILDVisitorConverter visitor)
         {

@@ -105,15 +105,15 @@ namespace LORDEZO.Core.Project.Functions
 			_currentObject = editor;
             _currentsLines = lines;
             _currentGenerator = generator;
-			// The worker is started before the flags are reset, so a very fast thread could finish
+			// The flags are reset before the worker starts, so a very fast thread cannot finish
 			// first and have its _parseTerminated overwritten with false.
+			_parseTerminated = false;
+			_listModified = false;
 			_worker = new FunctionThread();
 			_worker.ThreadTerminated += new ThreadTerminated(Worker_ThreadTerminated);
 			_worker.ThreadAborted += new ThreadAborted(Worker_ThreadAborted);
 			_worker.ThreadParameter = this;
 			_worker.Start();
-			_parseTerminated = false;
-			_listModified = false;
 			// The WinForms timer ticks on the UI thread, so FunctionsListUpdated is raised there
 			// and not on the worker.
 			_tmrCheckEnd.Enabled = true;

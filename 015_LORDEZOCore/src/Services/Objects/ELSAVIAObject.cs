@@ -2542,13 +2542,11 @@ namespace LORDEZO.Core.Services.Objects
                 DriveDataManager.ToXml(_out);
             }
 
-            // This closes the ELSAVIAObject root, so the task definitions written next sit after the
-            // root element rather than inside it. Tasks.FromXml reads from the whole document, so
-            // both sides must change together.
-            _out.EndWithin();
-
-            // Tasks def
+            // Tasks def, inside the ELSAVIAObject root; Tasks.FromXml reads them from the whole
+            // document.
             Tasks.ToXml(_out);
+
+            _out.EndWithin();
 
             _out.GetXmlDocument().Save(filename);
         }

@@ -24,11 +24,12 @@ namespace LORDEZO.Core.Services.Target
         public string EndAddr { get; set; }
 
         /// <summary>
-        /// The record as a line of the memory file: "type start end".
+        /// The record as a line of the memory file: "type", a tab, "start end" (the linker reads
+        /// the CODE line split at the tab).
         /// </summary>
         public override string ToString()
         {
-            return RecordType + " " + StartAddr + " " + EndAddr;
+            return RecordType + "\t" + StartAddr + " " + EndAddr;
         }
     }
 }

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using LORDEZO.Core.Services;
+using Velrazo.Core.Globalization;
+
+namespace LORDEZO
+{
+    /// <summary>
+    /// Asks the folder, the name and the description of a template made from the open project.
+    /// TemplateFolder is the folder proposed; TargetFolder is the one chosen.
+    /// </summary>
+    public class ELSAVIACreateTemplateForm : Form
+    {
+        private readonly TextBox tbFolder = new TextBox();
+        private readonly Button btnFolder = new Button();
+        private readonly TextBox tbName = new TextBox();
+        private readonly TextBox tbDescription = new TextBox();
+        private readonly Button btnOk = new Button();
+        private readonly Button btnCancel = new Button();
+
+        public ELSAVIACreateTemplateForm()
+        {
+            Locale loc = Locale.Instance;
+            Text = loc["@_Genera template"];
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            ClientSize = new System.Drawing.Size(420, 190);
+            AddLabel(loc["@_Cartella"], 10);
+            tbFolder.SetBounds(110, 10, 260, 20);
+            btnFolder.SetBounds(375, 9, 35, 22);
+            btnFolder.Text = "...";
+            btnFolder.Click += new EventHandler(btnFolder_Click);
+            AddLabel(loc["@_Nome"], 40);
+            tbName.SetBounds(110, 40, 300, 20);
+            AddLabel(loc["@_Descrizione"], 70);
+            tbDescription.SetBounds(110, 70, 300, 75);
+            tbDescription.Multiline = true;
+            btnOk.SetBounds(250, 157, 75, 23);
+            btnOk.Text = loc["@_Ok"];
+            btnOk.Click += new EventHandler(btnOk_Click);
+            btnCancel.SetBounds(335, 157, 75, 23);
+            btnCancel.Text = loc["@_Annulla"];
+            btnCancel.DialogResult = DialogResult.Cancel;
+            Controls.AddRange(new Control[] { tbFolder, btnFolder, tbName, tbDescription, btnOk, btnCancel });
+            AcceptButton = btnOk;
+            CancelButton = btnCancel;
+        }
+
+        private void AddLabel(string text, int top)
+        {
+            Label lb = new Label();
+            lb.SetBounds(10, top + 3, 95, 20);
+            lb.Text = text;
+            Controls.Add(lb);
+        }
+
+        public string TemplateFolder
+        {
+            get { return tbFolder.Text; }
+            set { tbFolder.Text = value; }
+        }
+
+        public string TargetFolder
+        {
+            get { return tbFolder.Text.Trim(); }
+        }
+
+        public string ProjectName
+        {
+            get { return tbName.Text.Trim(); }
+            set { tbName.Text = value; }
+        }
+
+        public string ProjectDescription
+        {
+            get { return tbDescription.Text; }
+            set { tbDescription.Text = value; }
+        }
+
+        private void btnFolder_Click(object sender, EventArgs e)
+        {
+            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            fbd.SelectedPath = tbFolder.Text;
+            if (fbd.ShowDialog() == DialogResult.OK)
+                tbFolder.Text = fbd.SelectedPath;
+        }
+
+        private void btnOk_Click(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(TargetFolder) || string.IsNullOrEmpty(ProjectName)
+                || ProjectName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+            {
+                ELSAVIAServiceManager.ShowErrorMessage(Locale.Instance["@_Inserire cartella e nome del template"], MessageBoxButtons.OK);
+                return;
+            }
+            DialogResult = DialogResult.OK;
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using LORDEZO.CodeGenerator;
+using LORDEZO.Core;
+using LORDEZO.Core.Project;
+using LORDEZO.Core.Project.Variables;
+using LORDEZO.Core.Services.Settings;
+using LORDEZO.Core.Services.Target;
+using LORDEZO.Tests.Core;
+using ValmeTix.Data;
+using ValmeTix.Data.Graphic.LD;
+using Xunit;
+
+namespace LORDEZO.Tests.CodeGenerator
+{
+    // The IDE services are one per process: these tests do not run in parallel with the core's.
+    [Collection("LORDEZO.Core")]
+    public class CodeGeneratorTests
+    {
+        /// <summary>
+        /// (START or MOTOR) and not STOP drives the coil MOTOR: the self-holding rung.
+        /// </summary>
+        static ValmeTixLDProgram SelfHoldingRung(string name)
+        {
+            ValmeTixLDProgram pou = (ValmeTixLDProgram)ValmeTixPOUFactory.CreatePOU(ValmeTixPOUType.Program, ValmeTixPOUSourceType.LD);
+            pou.Name = name;
+            ValmeTixLDNetwork net = new ValmeTixLDNetwork { Id = 1 };
+            ValmeTixLDInputBlock input = new ValmeTixLDInputBlock();
+            ValmeTixLDAndBlock and = new ValmeTixLDAndBlock();
+            ValmeTixLDOrBlock or = new ValmeTixLDOrBlock();
+            or.Childs.Add(new ValmeTixLDContact { Name = "START", ContactType = ContactType.Normal, Location = new ValmeTixLocation(2, 3) });
+            or.Childs.Add(new ValmeTixLDContact { Name = "MOTOR", ContactType = ContactType.Normal });
+            and.Childs.Add(or);
+            and.Childs.Add(new ValmeTixLDContact { Name = "STOP", ContactType = ContactType.NormalyClosed });
+            input.Childs.Add(and);
+            net.Root = input;
+            net.OutputsObjects.Add(new ValmeTixLDCoil { Name = "MOTOR", CoilType = CoilType.Normal });
+            pou.Networks.Add(net);
+            return pou;
+        }
+
+        [Fact]
+        public void LdNetworkBecomesPlcInstructionsWithReferences()
+        {
+            string code = new POUToELSAVIAConverter().GetELSAVIACode(SelfHoldingRung("Pump"), new ELSAVIACodeGeneratorSettings());
+
+            string[] lines = code.Split('\n').Select(l => l.Split('\t')[0].Trim()).Where(l => l.Length > 0).ToArray();
+            Assert.Equal(new[] { "'-------- Network1 -------", "PLC_LD START", "PLC_OR MOTOR", "PLC_ANDN STOP", "PLC_OUT MOTOR" }, lines);
+            // Each instruction points back to its POU, network and cell.
+            Assert.Contains("PLC_LD START \t\t" + ELSAVIAReference.RefStringID + " Pump.$ld$:1,2,3\n", code.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void VariablesSectionHoldsDefinesGlobalsBitsAndTargetVariables()
+        {
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("Vars", "NGQ");
+            AddVariables(project);
+
+            string code = new VariablesToELSAVIAConverter().GetVariablesCode(project);
+
+            Assert.Contains("LIMITE as 10\n", Section(code, "DEFINE"));
+            Assert.Contains("CPU_TYPE as 0\n", Section(code, "DEFINE"));
+            Assert.Contains("\nCONTA as long\n", Section(code, "VAR GEN"));
+            Assert.Contains("LAMP as USCITA.0\n", Section(code, "VAR BIT"));
+            Assert.Contains("_plc_time as long\n", Section(code, "VAR SYSTEM"));
+        }
+
+        [Theory]
+        [InlineData("NGQ")]     // ColdFire
+        [InlineData("NGWARP")]  // ARM
+        public void ProjectCompilesToBinarySrecAndMonitorFile(string target)
+        {
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("Demo", target);
+            AddVariables(project);
+            CoreTestHost.AddPou(project, "Counter", "CONTA = CONTA + 1\nif CONTA > LIMITE then\n  CONTA = 0\nendif\n");
+            ValmeTixLDProgram ld = SelfHoldingRung("Pump");
+            ld.Networks[0].OutputsObjects[0] = new ValmeTixLDCoil { Name = "LAMP", CoilType = CoilType.Normal };
+            project.POUDocuments.Add(ld);
+            ((ELSAVIATargetTaskSection)project.CurrentTarget.Tasks["TaskPlc"].Sections["Cycle"]).ProgramObjects.Add("Pump");
+            foreach (string v in new[] { "START", "STOP", "MOTOR" })
+                AddGlobal(project, v, "uchar");
+
+            bool? generated = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            project.ProjectGenerated += (s, e) => { generated = true; done.Set(); };
+            project.ProjectGenerationFailed += (s, e) => { generated = false; done.Set(); };
+            project.StartCompiling();
+            Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)), "no generation event");
+            Assert.True(generated, string.Join("", CoreTestHost.Output.Lines));
+
+            string compile = project.CompileDirectory;
+            Assert.True(File.Exists(Path.Combine(compile, "Demo.build")));
+            Assert.Contains("PLC_ANDN STOP", File.ReadAllText(Path.Combine(compile, "taskplc.pre")));
+            Assert.Contains("CONTA = CONTA + 1", File.ReadAllText(Path.Combine(compile, "pagina1.pre")));
+            string dest = project.DestinationDirectory;
+            Assert.True(new FileInfo(Path.Combine(dest, "Demo.bin")).Length > 0);
+            Assert.True(File.Exists(Path.Combine(dest, "Demo.srec")));
+            Assert.True(File.Exists(Path.Combine(dest, "Monitor", "Demo.mon")));
+        }
+
+        static void AddVariables(ELSAVIAProjectManager project)
+        {
+            ELSAVIADefineVariable limit = new ELSAVIADefineVariable();
+            limit.Name = "LIMITE";
+            limit.Val = "10";
+            project.VariablesManager.DefineVariables.Add(limit);
+            AddGlobal(project, "CONTA", "long");
+            ELSAVIAInternalVariable uscita = AddGlobal(project, "USCITA", "uchar");
+            // The bits of USCITA, as the variables view makes them; bit 0 is renamed LAMP.
+            ELSAVIAVectorVariable element = new ELSAVIAVectorVariable(uscita);
+            project.VariablesManager.BitVariables.AddELSAVIAVariable(element);
+            project.VariablesManager.BitVariables[element].FindVariable(0).Name = "LAMP";
+        }
+
+        static ELSAVIAInternalVariable AddGlobal(ELSAVIAProjectManager project, string name, string type)
+        {
+            ELSAVIAInternalVariable v = new ELSAVIAInternalVariable(project.VariablesManager.DefineVariables);
+            v.Name = name;
+            v.VarType = type;
+            project.VariablesManager.AddVariable(v, -1);
+            return v;
+        }
+
+        static string Section(string code, string name)
+        {
+            int start = code.IndexOf("BEGIN " + name + "\n");
+            int end = code.IndexOf("END " + name + "\n");
+            Assert.True(start >= 0 && end > start, name);
+            return code.Substring(start, end - start);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.IO;
+using System.Linq;
+using LORDEZO.Core;
+using LORDEZO.Core.Project;
+using LORDEZO.Core.Project.Variables;
+using Xunit;
+
+namespace LORDEZO.Tests.Core
+{
+    // The IDE services are one per process: these tests do not run in parallel.
+    [Collection("LORDEZO.Core")]
+    public class ProjectImporterTests
+    {
+        [Fact]
+        public void ImportsOldProject()
+        {
+            CoreTestHost.Start();
+            string folder = CoreTestHost.NewTempFolder();
+            string oldFile = Path.Combine(folder, "Old.pxp");
+            File.Copy(Path.Combine(CoreTestHost.AppDir, "015_LORDEZOCore", "Data", "Old.pxp"), oldFile);
+
+            ELSAVIAProjectManager project = new ELSAVIAProjectManager();
+            ELSAVIAGlobalProject.GlobalProject = project;
+            Assert.True(project.IsOldProject(oldFile));
+            Assert.True(project.ImportOldProject(oldFile));
+
+            Assert.True(project.Opened);
+            Assert.Equal(Path.Combine(folder, "Old.pxp2"), project.ProjectFile);
+            Assert.Equal("NGQ", project.CurrentTarget.Name);
+            Assert.Equal(2, project.ProjectSettings.TaskTime);
+            ELSAVIAInternalVariable speed = project.VariablesManager.Variables.Cast<ELSAVIAInternalVariable>().Single();
+            Assert.Equal("speed", speed.Name);
+            Assert.Equal("int", speed.VarType);
+            Assert.Equal("counter", project.VariablesManager.StaticVariables.Cast<ELSAVIAStaticVariable>().Single().Name);
+            Assert.Equal("100", project.VariablesManager.DefineVariables.Cast<ELSAVIADefineVariable>().Single(d => d.Name == "MAXSPEED").Val);
+            Assert.NotNull(project.StructuresManager.FindStruct("point"));
+            Assert.Contains("speed = speed + 1", project.POUDocuments.Find("TaskPlc_Cycle").SourceCode);
+            Assert.Contains("sub reset", project.POUDocuments.Find("Main_Functions").SourceCode);
+        }
+    }
+}

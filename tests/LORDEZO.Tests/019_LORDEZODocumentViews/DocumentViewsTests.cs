@@ -1,0 +1,93 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LORDEZO.Core;
+using LORDEZO.Core.Project;
+using LORDEZO.Core.Project.Variables;
+using LORDEZO.Core.Project.Wizard;
+using LORDEZO.Core.Services.Objects;
+using LORDEZO.Core.Services.Target;
+using LORDEZO.DocumentViews.Commons;
+using LORDEZO.DocumentViews.Objects;
+using LORDEZO.DocumentViews.Variables;
+using LORDEZO.Tests.Core;
+using Velrazo.TreeListView;
+using Xunit;
+
+namespace LORDEZO.Tests.DocumentViews
+{
+    [Collection("Project")]
+    public class DocumentViewsTests
+    {
+        internal static ELSAVIAProjectManager NewProject(string name)
+        {
+            CoreTestHost.Start();
+            ELSAVIAProjectManager project = new ELSAVIAProjectManager();
+            ELSAVIAGlobalProject.GlobalProject = project;
+            ELSAVIAWizardData data = ELSAVIAWizardData.Instance;
+            data.FromTemplate = false;
+            data.ProjectPath = CoreTestHost.NewTempFolder();
+            data.ProjectName = name;
+            data.Target = ELSAVIATargetManager.Instance.TargetsDefinitions["NGQ"];
+            Assert.True(project.Create(data));
+            return project;
+        }
+
+        private static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+        }
+
+        [Fact]
+        public void VariablesView_AddButtonAndTypeEdit_LandInTheProject()
+        {
+            ELSAVIAProjectManager project = NewProject("Vars");
+            ELSAVIAVariablesView view = new ELSAVIAVariablesView();
+            view.Init(project);
+            ELSAVIAVariablesForm form = (ELSAVIAVariablesForm)view.Control;
+
+            Field<ToolStripButton>(form, "tsbtnAddVariable").PerformClick();
+
+            ELSAVIAInternalVariable v = project.VariablesManager.Variables.Cast<ELSAVIAInternalVariable>().Single();
+            Assert.Equal("Var0", v.Name);
+            Assert.True(project.VariablesManager.Modified);
+            ELSAVIAVariablesListView list = Field<ELSAVIAVariablesListView>(form, "elsaviaVariablesListView");
+            Assert.Same(v, list.Items.Single().Tag);
+
+            // An edit of the type cell stores the target's own spelling of the type.
+            PxTreeListViewEventArgs edit = new PxTreeListViewEventArgs(0, 1);
+            edit.OldText = v.VarType;
+            edit.NewText = "INT";
+            list.RaiseSubItemEndEdit(edit);
+            Assert.Equal("int", v.VarType);
+        }
+
+        [Fact]
+        public void ObjectPropertiesRecord_ShowsVisiblePropertiesConditionAndEvents()
+        {
+            ELSAVIAObject obj = new ELSAVIAObject();
+            obj.Properties.Add("p3", new ELSAVIAObjectProperty { Name = "Speed", Section = "Motion", CodeId = "p3", Value = "speed", TypeConverter = ELSAVIAObjectProperty.VariableTypeConverter });
+            obj.Properties.Add("p4", new ELSAVIAObjectProperty { Name = "Hidden", CodeId = "p4", Value = "1", IsVisible = false });
+            ELSAVIAObjectEvent start = new ELSAVIAObjectEvent { Name = "OnStart", Value = "Axis_OnStart_ev" };
+            obj.Events.Add(start);
+
+            ELSAVIAObjectPropertiesRecord record = new ELSAVIAObjectPropertiesRecord();
+            record.SetObject(obj);
+
+            // A new object has CANopen data and no property that disables it, so its CANOpen row is shown.
+            Assert.Equal(new[] { "Speed", "Condition", "OnStart", "CANOpen" }, record.Properties.Select(p => p.Name).ToArray());
+            PxPropertySpec speed = record.Properties[record.Properties.IndexOf("Speed")];
+            Assert.Equal("Motion", speed.Category);
+            Assert.Equal(typeof(UIVTBViariableEditor).AssemblyQualifiedName, speed.EditorTypeName);
+            Assert.Null(speed.Tag);
+            Assert.Same(start, record.Properties[record.Properties.IndexOf("OnStart")].Tag);
+
+            // The grid reads the values through the bag's descriptors.
+            var props = System.ComponentModel.TypeDescriptor.GetProperties(record);
+            Assert.Equal("speed", props["Speed"].GetValue(record));
+            Assert.Equal("Axis_OnStart_ev", props["OnStart"].GetValue(record));
+            props["Speed"].SetValue(record, "other");
+            Assert.Equal("other", record["Speed"]);
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System.Linq;
+using LORDEZO.Core.Project;
+using LORDEZO.DocumentViews.POU;
+using LORDEZO.Tests.DocumentViews;
+using ValmeTix.Data;
+using ValmeTix.Data.Graphic.LD;
+using ValmeTix.Forms.Editors.Graphic;
+using ValmeTix.Forms.Editors.Graphic.LD;
+using ValmeTix.Forms.Editors.Text.ELSAVIA;
+using Xunit;
+
+namespace LORDEZO.Tests.DocumentViews.POU
+{
+    [Collection("Project")]
+    public class POUViewsTests
+    {
+        [Fact]
+        public void LDView_ToolbarCommandsAddANetworkWithContactAndCoilToThePOU()
+        {
+            ELSAVIAProjectManager project = DocumentViewsTests.NewProject("Ladder");
+            ValmeTixLDProgram pou = new ValmeTixLDProgram { Name = "Rung" };
+            project.POUDocuments.Add(pou);
+            project.Modified = false;
+            ELSAVIALDPOUView view = new ELSAVIALDPOUView();
+            view.Init(project);
+            Assert.True(view.Load("Project.Rung.$ld$"));
+            Assert.IsType<ValmeTixLDEditor>(view.Control);
+
+            // In debug mode the diagram is read-only.
+            view.ExecCommand(11, new object[] { 1 });
+            view.ExecCommand((int)ValmeTixGraphCommand.AddNetwork, null);
+            Assert.Empty(pou.Networks);
+            view.ExecCommand(11, new object[] { 0 });
+
+            view.ExecCommand((int)ValmeTixGraphCommand.AddNetwork, null);
+            view.ExecCommand((int)ValmeTixGraphCommand.Contact, new object[] { "Start" });
+            view.ExecCommand((int)ValmeTixGraphCommand.NegatedContact, new object[] { "Stop" });
+            view.ExecCommand((int)ValmeTixGraphCommand.Coil, new object[] { "Motor" });
+
+            ValmeTixLDNetwork net = Assert.Single(pou.Networks);
+            Assert.Equal(1, net.Id);
+            Assert.Equal(new[] { "Start", "Stop" }, net.Root.Childs.Cast<ValmeTixLDContact>().Select(c => c.Name).ToArray());
+            Assert.Equal(ContactType.Negate, ((ValmeTixLDContact)net.Root.Childs[1]).ContactType);
+            Assert.Equal(1, net.Root.Childs[1].Location.Column);
+            ValmeTixLDCoil coil = Assert.IsType<ValmeTixLDCoil>(Assert.Single(net.OutputsObjects));
+            Assert.Equal("Motor", coil.Name);
+            Assert.Same(net, coil.GetParentNetwork());
+            Assert.True(project.Modified);
+
+            // The POU's source holds the new network, as the project file stores it.
+            ValmeTixLDProgram reloaded = new ValmeTixLDProgram { SourceCode = pou.SourceCode };
+            Assert.Equal("Motor", ((ValmeTixLDCoil)reloaded.Networks.Single().OutputsObjects[0]).Name);
+
+            // Delete removes the selected element: the coil just added.
+            view.ExecCommand((int)ValmeTixGraphCommand.Delete, null);
+            Assert.Empty(net.OutputsObjects);
+        }
+
+        [Fact]
+        public void TextView_SavesTheEditedTextIntoThePOU()
+        {
+            ELSAVIAProjectManager project = DocumentViewsTests.NewProject("Text");
+            ValmeTixPOU pou = project.POUDocuments.First();
+            pou.SourceCode = "a = 1";
+            ELSAVIAPOUView view = new ELSAVIAPOUView();
+            view.Init(project);
+            Assert.False(view.Load("Project.Missing.$elsavia$"));
+            Assert.True(view.Load("Project." + pou.Name + ".$elsavia$"));
+            Assert.Equal(pou.Name, view.Title);
+            PxELSAVIATextEditor editor = (PxELSAVIATextEditor)((PxELSAVIATextCodeEditor)view.Control).EditorControl;
+            Assert.Equal("a = 1", editor.Text);
+
+            editor.Text = "a = 2";
+            Assert.Equal("a = 1", pou.SourceCode);
+            // The host saves every open document before it writes the project.
+            view.Save(string.Empty);
+            Assert.Equal("a = 2", pou.SourceCode);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Linq;
+using System.Windows.Forms;
+using LORDEZO.Core;
+using LORDEZO.Core.Project;
+using LORDEZO.Forms.Panels;
+using Xunit;
+
+namespace LORDEZO.Tests.Forms
+{
+    [Collection("LORDEZO.Core")]
+    public class ProjectPanelTests
+    {
+        private static string[] Texts(TreeNode node)
+        {
+            return node.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+        }
+
+        [Fact]
+        public void LoadedProject_FillsTheTreeAndOpensItsNodes()
+        {
+            ELSAVIAProjectPanel panel = new ELSAVIAProjectPanel();
+            ELSAVIAProjectManager project = FormsTestProject.Open(p => panel.Project = p);
+
+            TreeNode opened = null;
+            panel.ProjectItemDoubleClick += (s, e) => opened = e.Node;
+            panel.OpenVariablesNode();
+            ELSAVIAReference variables = (ELSAVIAReference)opened.Tag;
+            Assert.Equal("Project.$var$", variables.FileName);
+            Assert.Equal(ManagerType.mtVARIABLES, variables.ManagerType);
+
+            TreeNode root = opened.TreeView.Nodes[0];
+            Assert.Equal(new[] { "Impostazioni", "Variabili", "Strutture", "Configurazione HW", "Istanze oggetti", "Tasks", "File Esterni" }, Texts(root));
+            TreeNode tasks = root.Nodes[5];
+            TreeNode main = tasks.Nodes.Cast<TreeNode>().Single(n => n.Text == "Main");
+            TreeNode cycle = main.Nodes.Cast<TreeNode>().Single(n => n.Text == "Cycle");
+            Assert.Equal(new[] { "Main_Cycle", "Counter" }, Texts(cycle));
+            ELSAVIAReference counter = (ELSAVIAReference)cycle.Nodes[1].Tag;
+            Assert.Equal(ReferenceObjectType.rotPOU, counter.ReferenceObjectType);
+            Assert.Equal("Project.Counter.$elsavia$", counter.FileName);
+            Assert.Same(project.POUDocuments.Find("Counter"), counter.Tag);
+            Assert.Equal(new[] { "notes.txt" }, Texts(root.Nodes[6]));
+
+            panel.OpenStructuresNode();
+            Assert.Equal("Project.$struct$", ((ELSAVIAReference)opened.Tag).FileName);
+        }
+    }
+}
