@@ -643,6 +643,15 @@ namespace FastColoredTextBoxNS
             return base.IsInputKey(keyData);
         }
 
+        /// <summary>
+        /// Every character is text for the editor: without this, Mono hands typed letters to the
+        /// form's menu mnemonics.
+        /// </summary>
+        protected override bool IsInputChar(char charCode)
+        {
+            return true;
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);

@@ -44,7 +44,7 @@ namespace LORDEZO
             cbAllObjects.CheckedChanged += delegate { FillList(); };
             btnUpdate.SetBounds(350, 267, 75, 23);
             btnUpdate.Text = loc["@_Aggiorna"];
-            btnUpdate.Click += new EventHandler(btnUpdate_Click);
+            btnUpdate.Click += delegate { UpdateObjects(); };
             btnCancel.SetBounds(435, 267, 75, 23);
             btnCancel.Text = loc["@_Annulla"];
             btnCancel.DialogResult = DialogResult.Cancel;
@@ -101,7 +101,10 @@ namespace LORDEZO
             return list;
         }
 
-        private void btnUpdate_Click(object sender, EventArgs e)
+        /// <summary>
+        /// Copies the checked objects into the project folder, showing the progress, and closes.
+        /// </summary>
+        public void UpdateObjects()
         {
             UpdaterObjectDatasCollection list = GetCheckedObjects();
             if (list.Count == 0)

@@ -45,13 +45,19 @@ namespace LORDEZO.DocumentViews.POU
         }
 
         /// <summary>
-        /// 11 switches debug mode (1 on); the rest are the editor's commands.
+        /// 11 switches debug mode (1 on); after a replace in the project the names are drawn
+        /// again; the rest are the editor's commands.
         /// </summary>
         public override void ExecCommand(int cmd, object[] pars)
         {
             if (cmd == (int)ELSAVIAExtensionCommand.ecDebug)
             {
                 _editor.DebugMode = (int)pars[0] != 0;
+                return;
+            }
+            if (cmd == (int)ELSAVIAExtensionCommand.ecReplaceTerminated)
+            {
+                _editor.Invalidate();
                 return;
             }
             _editor.MenageCommand(cmd, pars);

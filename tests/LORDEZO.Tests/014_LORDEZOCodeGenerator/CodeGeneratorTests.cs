@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using LORDEZO.CodeGenerator;
@@ -20,9 +21,9 @@ namespace LORDEZO.Tests.CodeGenerator
     public class CodeGeneratorTests
     {
         /// <summary>
-        /// (START or MOTOR) and not STOP drives the coil MOTOR: the self-holding rung.
+        /// (START or MOTOR) and not STOP drives the coil: the self-holding rung.
         /// </summary>
-        static ValmeTixLDProgram SelfHoldingRung(string name)
+        static ValmeTixLDProgram SelfHoldingRung(string name, string coil)
         {
             ValmeTixLDProgram pou = (ValmeTixLDProgram)ValmeTixPOUFactory.CreatePOU(ValmeTixPOUType.Program, ValmeTixPOUSourceType.LD);
             pou.Name = name;
@@ -36,7 +37,7 @@ namespace LORDEZO.Tests.CodeGenerator
             and.Childs.Add(new ValmeTixLDContact { Name = "STOP", ContactType = ContactType.NormalyClosed });
             input.Childs.Add(and);
             net.Root = input;
-            net.OutputsObjects.Add(new ValmeTixLDCoil { Name = "MOTOR", CoilType = CoilType.Normal });
+            net.OutputsObjects.Add(new ValmeTixLDCoil { Name = coil, CoilType = CoilType.Normal });
             pou.Networks.Add(net);
             return pou;
         }
@@ -44,7 +45,7 @@ namespace LORDEZO.Tests.CodeGenerator
         [Fact]
         public void LdNetworkBecomesPlcInstructionsWithReferences()
         {
-            string code = new POUToELSAVIAConverter().GetELSAVIACode(SelfHoldingRung("Pump"), new ELSAVIACodeGeneratorSettings());
+            string code = new POUToELSAVIAConverter().GetELSAVIACode(SelfHoldingRung("Pump", "MOTOR"), new ELSAVIACodeGeneratorSettings());
 
             string[] lines = code.Split('\n').Select(l => l.Split('\t')[0].Trim()).Where(l => l.Length > 0).ToArray();
             Assert.Equal(new[] { "'-------- Network1 -------", "PLC_LD START", "PLC_OR MOTOR", "PLC_ANDN STOP", "PLC_OUT MOTOR" }, lines);
@@ -75,20 +76,14 @@ namespace LORDEZO.Tests.CodeGenerator
             ELSAVIAProjectManager project = CoreTestHost.CreateProject("Demo", target);
             AddVariables(project);
             CoreTestHost.AddPou(project, "Counter", "CONTA = CONTA + 1\nif CONTA > LIMITE then\n  CONTA = 0\nendif\n");
-            ValmeTixLDProgram ld = SelfHoldingRung("Pump");
-            ld.Networks[0].OutputsObjects[0] = new ValmeTixLDCoil { Name = "LAMP", CoilType = CoilType.Normal };
-            project.POUDocuments.Add(ld);
+            project.POUDocuments.Add(SelfHoldingRung("Pump", "LAMP"));
             ((ELSAVIATargetTaskSection)project.CurrentTarget.Tasks["TaskPlc"].Sections["Cycle"]).ProgramObjects.Add("Pump");
             foreach (string v in new[] { "START", "STOP", "MOTOR" })
                 AddGlobal(project, v, "uchar");
+            // The project's own files go along with the code in <name>.zip.
+            project.ProjectSettings.UploadCodeOnBuild = true;
 
-            bool? generated = null;
-            ManualResetEvent done = new ManualResetEvent(false);
-            project.ProjectGenerated += (s, e) => { generated = true; done.Set(); };
-            project.ProjectGenerationFailed += (s, e) => { generated = false; done.Set(); };
-            project.StartCompiling();
-            Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)), "no generation event");
-            Assert.True(generated, string.Join("", CoreTestHost.Output.Lines));
+            Assert.True(Compile(project), string.Join("", CoreTestHost.Output.Lines));
 
             string compile = project.CompileDirectory;
             Assert.True(File.Exists(Path.Combine(compile, "Demo.build")));
@@ -98,6 +93,55 @@ namespace LORDEZO.Tests.CodeGenerator
             Assert.True(new FileInfo(Path.Combine(dest, "Demo.bin")).Length > 0);
             Assert.True(File.Exists(Path.Combine(dest, "Demo.srec")));
             Assert.True(File.Exists(Path.Combine(dest, "Monitor", "Demo.mon")));
+            using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(dest, "Demo.zip")))
+                Assert.Contains(zip.Entries, e => e.FullName == "Demo.pxp2");
+        }
+
+        [Fact]
+        public void SourceErrorFailsTheBuildWithAReferenceToItsLine()
+        {
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("Wrong", "NG35");
+            AddGlobal(project, "CONTA", "long");
+            CoreTestHost.AddPou(project, "Counter", "CONTA = 1\nCONTA = PIPPO + 1\n");
+
+            Assert.False(Compile(project));
+
+            ELSAVIAReference r = Assert.Single(project.CodeGenerator.References);
+            Assert.Equal(ReferenceType.rtERROR, r.ReferenceType);
+            Assert.Equal("Counter.$elsavia$", r.DocName);
+            Assert.Equal(1, r.DocReference.Row);
+            Assert.False(File.Exists(Path.Combine(project.DestinationDirectory, "Wrong.bin")));
+        }
+
+        [Fact]
+        public void ProjectWithoutCodeGeneratorReportsTheFailure()
+        {
+            // A project saved for a language that no Plugins/*.codegen names opens without a
+            // generator; compiling it must end with ProjectGenerationFailed, which ELSAVIA2Cl waits for.
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("NoGen", "NGQ");
+            project.ProjectSettings.CodeLanguage = "NONE";
+            Assert.True(project.Save(project.ProjectFile, false));
+            ELSAVIAProjectManager loaded = new ELSAVIAProjectManager();
+            ELSAVIAGlobalProject.GlobalProject = loaded;
+            loaded.Load(project.ProjectFile);
+            Assert.Null(loaded.CodeGenerator);
+
+            Assert.False(Compile(loaded));
+        }
+
+        /// <summary>
+        /// Project ▸ Compile: the manager's compiler thread; true when ProjectGenerated is raised,
+        /// false on ProjectGenerationFailed.
+        /// </summary>
+        static bool Compile(ELSAVIAProjectManager project)
+        {
+            bool generated = false;
+            ManualResetEvent done = new ManualResetEvent(false);
+            project.ProjectGenerated += (s, e) => { generated = true; done.Set(); };
+            project.ProjectGenerationFailed += (s, e) => { generated = false; done.Set(); };
+            project.StartCompiling();
+            Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)), "no generation event");
+            return generated;
         }
 
         static void AddVariables(ELSAVIAProjectManager project)

@@ -19,6 +19,7 @@ namespace Velrazo.SplashScreen
         private readonly int _showInterval;
         private readonly Color _descriptionColor;
         private volatile bool _closeRequested;
+        private readonly System.Threading.ManualResetEvent _closed = new System.Threading.ManualResetEvent(false);
 
         public PxSplashScreenForm(Image backgroundImage, int showInterval, Color backColor, Color descriptionColor)
         {
@@ -55,9 +56,14 @@ namespace Velrazo.SplashScreen
             Application.Run(this);
         }
 
+        /// <summary>
+        /// Returns once the splash is closed: under Mono two threads pumping X11 events at once
+        /// can lose the events that one of them waits for, so the caller's window work waits.
+        /// </summary>
         public void CloseSplashScreen()
         {
             _closeRequested = true;
+            _closed.WaitOne(_showInterval + 2000);
         }
 
         public void UdpateVersionText(string text)
@@ -101,6 +107,7 @@ namespace Velrazo.SplashScreen
             {
                 _closeTimer.Stop();
                 Close();
+                _closed.Set();
             }
         }
     }
