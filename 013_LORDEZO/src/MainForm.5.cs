@@ -460,10 +460,10 @@ namespace LORDEZO
 		{
 			// If the active content is not a document, the command goes to an active tool panel.
 			// It returns false when neither is active or the document has no view extension.
-			ELSAVIAExtensionForm extForm = mainDockPanel.ActiveContent as ELSAVIAExtensionForm;
+			ELSAVIAExtensionForm extForm = ActiveContent as ELSAVIAExtensionForm;
 			if (extForm == null)
 			{
-				ELSAVIAToolPanel tp = mainDockPanel.ActiveContent as ELSAVIAToolPanel;
+				ELSAVIAToolPanel tp = ActiveContent as ELSAVIAToolPanel;
 				if (tp == null)
 					return false;
 				tp.ExecCommand(cmd, pars);
@@ -505,9 +505,18 @@ namespace LORDEZO
 			return true;
 		}
 
+		/// <summary>
+		/// The content that has the focus. DockPanelSuite follows the focus through Win32 hooks,
+		/// which Mono lacks: there only the active document is known.
+		/// </summary>
+		private IDockContent ActiveContent
+		{
+			get { return mainDockPanel.ActiveContent ?? mainDockPanel.ActiveDocument; }
+		}
+
 		private Core.Plugins.IVTBDocumentViewExtension GetCurrentDocument()
 		{
-			ELSAVIAExtensionForm extForm = mainDockPanel.ActiveContent as ELSAVIAExtensionForm;
+			ELSAVIAExtensionForm extForm = ActiveContent as ELSAVIAExtensionForm;
 			if (extForm == null)
 				return null;
 			Core.Plugins.IVTBDocumentViewExtension dvExt = extForm.Extension as Core.Plugins.IVTBDocumentViewExtension;

@@ -116,8 +116,8 @@ namespace LORDEZO.DocumentViews.Objects
                 item.SubItems[0].Editor = typeof(PxTreeListViewComboEditor);
                 item.SubItems.Add(p.Index).Editor = typeof(PxTreeListViewHexNumericEditor);
                 item.SubItems.Add(p.Subindex).Editor = typeof(PxTreeListViewHexNumericEditor);
-                // Size and value are shown in decimal, while index and subindex use the default
-                // format with hex editors.
+                // Size is shown in decimal; index, subindex and value keep the text they are
+                // stored with.
                 item.SubItems.Add(VTBCANOpenDataConverter.DataToString(p.Dimension, "D")).Editor = typeof(PxTreeListViewNumericEditor);
                 item.SubItems.Add(p.Value).Editor = typeof(VTBCANOpenHexEditor);
             }            
@@ -222,7 +222,7 @@ namespace LORDEZO.DocumentViews.Objects
 
                 case 1: p.Index = e.NewText; RaisePDODataModified();      break;
                 case 2: p.Subindex = e.NewText; RaisePDODataModified();   break;
-                // Size and value are parsed in base 10, matching their decimal display.
+                // Size is parsed in base 10, matching its decimal display.
                 case 3: p.Dimension = VTBCANOpenDataConverter.StringToData(e.NewText, 10); RaisePDODataModified();   break;
                 case 4: p.Value = e.NewText; RaisePDODataModified();    break;
             }
