@@ -2,7 +2,7 @@
 // which no package registry serves. DockPanelSuite 3.1.1 shows nothing without a theme: this one
 // takes the library's own default window, splitter and indicator factories and adds a plain
 // pane caption (title and close box) and a plain tab strip, painted in the colours each theme
-// is given. Auto-hidden panels get no tabs of their own.
+// is given. Auto-hidden panels get no tabs of their own: they are shown docked.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -63,6 +63,21 @@ namespace WeifenLuo.WinFormsUI.Docking
             {
                 AutoHideStripBase strip = _inner.CreateAutoHideStrip(panel);
                 panel.Layout += delegate { strip.SendToBack(); };
+                // Without tabs an auto-hidden window could not be brought out: it is docked instead.
+                panel.ContentAdded += delegate(object sender, DockContentEventArgs e)
+                {
+                    DockContentHandler handler = e.Content.DockHandler;
+                    handler.DockStateChanged += delegate
+                    {
+                        // The new state cannot be set while the library is still applying this one.
+                        if (handler.DockState >= DockState.DockTopAutoHide && handler.DockState <= DockState.DockRightAutoHide)
+                            panel.BeginInvoke((MethodInvoker)delegate
+                            {
+                                if (handler.DockState >= DockState.DockTopAutoHide && handler.DockState <= DockState.DockRightAutoHide)
+                                    handler.DockState += DockState.DockTop - DockState.DockTopAutoHide;
+                            });
+                    };
+                };
                 return strip;
             }
         }

@@ -44,6 +44,14 @@ namespace ValmeTix.Forms.Editors.Graphic
         private void Provider_DocumentActivated(object sender, object doc)
         {
             Visible = doc is ValmeTixLDEditor;
+            if (!Visible || Parent == null)
+                return;
+            // Placed after a visible toolbar of the same row that would cover it.
+            foreach (Control c in Parent.Controls)
+            {
+                if (c != this && c is ToolStrip && c.Visible && c.Top == Top && c.Left <= Left && c.Right > Left)
+                    Left = c.Right;
+            }
         }
     }
 }

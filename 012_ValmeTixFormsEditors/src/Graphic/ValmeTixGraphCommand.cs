@@ -17,13 +17,7 @@ namespace ValmeTix.Forms.Editors.Graphic
         ChangeType = 111,
 
         Contact = 120,
-        NegatedContact = 121,
-        PositiveContact = 122,
-        NegativeContact = 123,
-        Coil = 130,
-        NegatedCoil = 131,
-        SetCoil = 132,
-        ResetCoil = 133,
-        Jump = 134
+        Coil = 121,
+        Jump = 122
     }
 }

@@ -8,7 +8,7 @@ namespace ValmeTix.Forms.Editors.Graphic
         public ValmeTixNetworksToolbar()
         {
             AddCommand("+Net", "Aggiungi network", ValmeTixGraphCommand.AddNetwork);
-            AddCommand("Ins Net", "Inserisci network", ValmeTixGraphCommand.InsertNetwork);
+            AddCommand("Ins", "Inserisci network", ValmeTixGraphCommand.InsertNetwork);
             AddCommand("-Net", "Elimina network", ValmeTixGraphCommand.RemoveNetwork);
             AddCommand("Label", "Etichetta del network", ValmeTixGraphCommand.NetworkLabel);
         }

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using LORDEZO.Core.Project.Wizard;
 using LORDEZO.Core.Services;
 using Velrazo.Core.Globalization;
+using Velrazo.Globalization;
 
 namespace LORDEZO.Forms.Wizard
 {
@@ -15,6 +16,7 @@ namespace LORDEZO.Forms.Wizard
         private readonly ELSAVIAWizardStartPage _startPage = new ELSAVIAWizardStartPage();
         private readonly Button btnOk = new Button();
         private readonly Button btnCancel = new Button();
+        private readonly LocaleMng _localeMng = new LocaleMng();
 
         public ELSAVIAProjectWizardForm()
         {
@@ -37,6 +39,8 @@ namespace LORDEZO.Forms.Wizard
             AcceptButton = btnOk;
             CancelButton = btnCancel;
 
+            // The page's texts are keys: they are translated with the form.
+            _localeMng.Form = this;
             _startPage.Init();
         }
 

@@ -42,11 +42,11 @@ namespace LORDEZO
             btnRemove.SetBounds(95, 200, 75, 23);
             btnRemove.Text = loc["@_Rimuovi"];
             btnRemove.Click += delegate { RemoveConfiguration(); };
-            AddLabel(loc["@_Nome"], 10);
+            AddLabel(loc["@_Nome"], 10, 95);
             tbName.SetBounds(280, 10, 190, 20);
-            AddLabel(loc["@_Cartella di uscita"], 40);
+            AddLabel(loc["@_Cartella di uscita"], 40, 95);
             tbTargetPath.SetBounds(280, 40, 190, 20);
-            AddLabel(loc["@_Define (NOME=VALORE;...)"], 70);
+            AddLabel(loc["@_Define (NOME=VALORE;...)"], 70, 290);
             tbDefines.SetBounds(180, 95, 290, 95);
             tbDefines.Multiline = true;
             btnOk.SetBounds(310, 200, 75, 23);
@@ -59,10 +59,10 @@ namespace LORDEZO
             CancelButton = btnCancel;
         }
 
-        private void AddLabel(string text, int top)
+        private void AddLabel(string text, int top, int width)
         {
             Label lb = new Label();
-            lb.SetBounds(180, top + 3, 240, 20);
+            lb.SetBounds(180, top + 3, width, 20);
             lb.Text = text;
             Controls.Add(lb);
         }

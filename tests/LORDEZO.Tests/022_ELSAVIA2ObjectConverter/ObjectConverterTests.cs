@@ -11,6 +11,9 @@ using Xunit;
 
 namespace LORDEZO.Tests.ObjectConverter
 {
+    // The converter's window, not LORDEZO.MainForm of the IDE.
+    using MainForm = ELSAVIA2ObjectConverter.MainForm;
+
     /// <summary>
     /// Converts the sample library (Data/Library: Pompe.mco listing pompe.vco, with the objects Pompa,
     /// whose P16 image is Data/Images/pompa.bmp, and Valvola) through the converter's window and

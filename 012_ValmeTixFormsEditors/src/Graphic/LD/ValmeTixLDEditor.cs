@@ -167,21 +167,9 @@ namespace ValmeTix.Forms.Editors.Graphic.LD
                         return false;
                     break;
                 case ValmeTixGraphCommand.Contact:
-                    return AddContact(ContactType.Normal, name);
-                case ValmeTixGraphCommand.NegatedContact:
-                    return AddContact(ContactType.Negate, name);
-                case ValmeTixGraphCommand.PositiveContact:
-                    return AddContact(ContactType.Positive, name);
-                case ValmeTixGraphCommand.NegativeContact:
-                    return AddContact(ContactType.Negative, name);
+                    return AddContact(name);
                 case ValmeTixGraphCommand.Coil:
-                    return AddOutput(new ValmeTixLDCoil { CoilType = CoilType.Normal }, name);
-                case ValmeTixGraphCommand.NegatedCoil:
-                    return AddOutput(new ValmeTixLDCoil { CoilType = CoilType.Negate }, name);
-                case ValmeTixGraphCommand.SetCoil:
-                    return AddOutput(new ValmeTixLDCoil { CoilType = CoilType.Set }, name);
-                case ValmeTixGraphCommand.ResetCoil:
-                    return AddOutput(new ValmeTixLDCoil { CoilType = CoilType.Reset }, name);
+                    return AddOutput(new ValmeTixLDCoil(), name);
                 case ValmeTixGraphCommand.Jump:
                     return AddOutput(new ValmeTixLDLabel(), null);
                 default:
@@ -248,10 +236,10 @@ namespace ValmeTix.Forms.Editors.Graphic.LD
         /// <summary>
         /// In series after the selected input, else at the end of the rung.
         /// </summary>
-        private bool AddContact(ContactType type, string name)
+        private bool AddContact(string name)
         {
             ValmeTixLDNetwork net = CurrentNetwork();
-            ValmeTixLDContact contact = new ValmeTixLDContact { ContactType = type, Name = name ?? string.Empty };
+            ValmeTixLDContact contact = new ValmeTixLDContact { Name = name ?? string.Empty };
             if (_selObject != null && _selObject.Parent != null && _selObject.GetParentNetwork() == net)
                 _selObject.Parent.Childs.Insert(_selObject.Parent.Childs.IndexOf(_selObject) + 1, contact);
             else

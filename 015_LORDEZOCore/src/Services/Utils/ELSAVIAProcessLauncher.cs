@@ -20,6 +20,13 @@ namespace LORDEZO.Core.Services.Utils
         {
             ProcessStartInfo info = new ProcessStartInfo(fileName, arguments);
             info.UseShellExecute = true;
+            // Mono's shell execute on Unix starts programs only: a document or an address goes
+            // to the desktop's opener, xdg-open.
+            if (Environment.OSVersion.Platform == PlatformID.Unix && !fileName.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+            {
+                info = new ProcessStartInfo("xdg-open", ("\"" + fileName.Trim('"') + "\" " + arguments).TrimEnd());
+                info.UseShellExecute = false;
+            }
             _process = Process.Start(info);
         }
 

@@ -34,7 +34,8 @@ namespace LORDEZO.Tests.DocumentViews.POU
 
             view.ExecCommand((int)ValmeTixGraphCommand.AddNetwork, null);
             view.ExecCommand((int)ValmeTixGraphCommand.Contact, new object[] { "Start" });
-            view.ExecCommand((int)ValmeTixGraphCommand.NegatedContact, new object[] { "Stop" });
+            view.ExecCommand((int)ValmeTixGraphCommand.Contact, new object[] { "Stop" });
+            view.ExecCommand((int)ValmeTixGraphCommand.ChangeType, null);
             view.ExecCommand((int)ValmeTixGraphCommand.Coil, new object[] { "Motor" });
 
             ValmeTixLDNetwork net = Assert.Single(pou.Networks);
