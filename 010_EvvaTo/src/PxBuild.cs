@@ -194,14 +194,14 @@ namespace EvvaTo
                 if (e == null)
                     return false;
 
+                e.BuildExporting += new BuildExporting(Exp_BuildExporting);
+                e.BuildExported += new BuildExported(Exp_BuildExported);
+                e.BuildExportFailed += new BuildExportFailed(Exp_BuildExportFailed);
+
                 if (!e.Init(cfg, this))
                 {
                     return false;
                 }
-
-                e.BuildExporting += new BuildExporting(Exp_BuildExporting);
-                e.BuildExported += new BuildExported(Exp_BuildExported);
-                e.BuildExportFailed += new BuildExportFailed(Exp_BuildExportFailed);
 
                 // The export result is not checked. Export failures surface only as
                 // ExporterWarnings entries and BuildFailed events, and the build continues to the

@@ -236,6 +236,23 @@ namespace LORDEZO.CodeGenerator
         /// <returns></returns>
         public bool Generate(FrameworkDefs defs, ELSAVIACodeGeneratorSettings getSettings)
         {
+            // Runs on the compiler thread: a failure there must still end with
+            // ProjectGenerationFailed, which the IDE and ELSAVIA2Cl wait for.
+            try
+            {
+                return GenerateCode(defs, getSettings);
+            }
+            catch (Exception exc)
+            {
+                ELSAVIAServiceManager.LoggingService.Error(exc.Message, exc);
+                _settings.Output.PrintText(exc.Message + "\n", OutputType.Error);
+                _project.RaiseProjectGenerationFailed(new ELSAVIAProjectManagerEventArgs());
+                return false;
+            }
+        }
+
+        private bool GenerateCode(FrameworkDefs defs, ELSAVIACodeGeneratorSettings getSettings)
+        {
             ELSAVIAProjectManagerEventArgs e = new ELSAVIAProjectManagerEventArgs();
             _project.RaiseProjectGenerating(e);
 

@@ -168,7 +168,7 @@ namespace LORDEZO.DebuggerView.Controls
             if (Project == null)
                 return;
             if (Project.CurrentTarget != null)
-                _list.Items.Add("Target").SubItems.Add(Project.CurrentTarget.ToString());
+                _list.Items.Add("Target").SubItems.Add(Project.CurrentTarget.Name);
             if (Project.Debugger == null)
                 return;
             foreach (ELSAVIADebuggerSysVariable v in new[] { ELSAVIADebuggerSysVariable.vVersion, ELSAVIADebuggerSysVariable.vTAU, ELSAVIADebuggerSysVariable.vTargetType })

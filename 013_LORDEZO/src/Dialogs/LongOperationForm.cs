@@ -19,6 +19,7 @@ namespace LORDEZO.Forms.Dialogs
         private readonly Button btnClose = new Button();
         private IVTBLongOperationManager _operation;
         private Thread _thread;
+        private string _errorText;
 
         public LongOperationForm()
         {
@@ -26,7 +27,6 @@ namespace LORDEZO.Forms.Dialogs
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
             MinimizeBox = false;
-            ControlBox = false;
             ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(400, 170);
             lbMessage.SetBounds(10, 10, 380, 20);
@@ -105,7 +105,14 @@ namespace LORDEZO.Forms.Dialogs
             btnClose.Enabled = true;
             if (result != 0)
                 Failed = true;
-            if (!Failed)
+            if (Failed)
+            {
+                // A message reported after the error does not hide it.
+                pbProgress.Style = ProgressBarStyle.Blocks;
+                if (_errorText != null)
+                    lbMessage.Text = _errorText;
+            }
+            else
             {
                 DialogResult = DialogResult.OK;
                 Close();
@@ -158,7 +165,8 @@ namespace LORDEZO.Forms.Dialogs
                 case LongOperationArgumentType.Error:
                     Failed = true;
                     pbProgress.Style = ProgressBarStyle.Blocks;
-                    lbMessage.Text = Locale.Instance["@_Errore"] + " " + state.ErrorCode;
+                    _errorText = Locale.Instance["@_Errore"] + " " + state.ErrorCode;
+                    lbMessage.Text = _errorText;
                     tbErrors.AppendText(Locale.Instance[state.Message ?? ""] + Environment.NewLine);
                     break;
                 case LongOperationArgumentType.End:

@@ -52,6 +52,7 @@ namespace LORDEZO.Core.Bookmarks
                 // that null is added and announced as it stands.
                 BookmarkBase b = BookmarkFactory.CreateBookmark(filename, line, typ);
                 _allBookmarks.Add(b);
+                tb.Bookmarks.Add(new LORDEZO.Core.Controls.ELSAVIATextBookmark(tb, filename, line) { BookmarkType = typ });
                 RaiseBookmarkAdded(new BookmarkEventArgs(b));
             }
             else

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using LORDEZO.CodeGenerator;
 using LORDEZO.Core;
+using LORDEZO.Core.CodeGenerator;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core.Services.Settings;
@@ -95,6 +96,25 @@ namespace LORDEZO.Tests.CodeGenerator
             Assert.True(File.Exists(Path.Combine(dest, "Monitor", "Demo.mon")));
             using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(dest, "Demo.zip")))
                 Assert.Contains(zip.Entries, e => e.FullName == "Demo.pxp2");
+        }
+
+        [Fact]
+        public void ProjectWithFrameworkExportsItsLibrary()
+        {
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("Lib", "NGQ");
+            AddVariables(project);
+            project.ProjectSettings.FrameworkType = FrameworkType.CSharpPC;
+            project.ProjectSettings.FrameworkName = "PlcLib";
+
+            Assert.True(Compile(project), string.Join("", CoreTestHost.Output.Lines));
+
+            // EXPORT writes the library's source beside the project, from the target's template
+            // and functions file, and builds it.
+            string source = Path.Combine(Path.GetDirectoryName(project.ProjectFile), "PlcLib.cs");
+            string code = File.ReadAllText(source);
+            Assert.Contains("public class PlcLib", code);
+            Assert.Contains("public class NgIfs", code);
+            Assert.True(File.Exists(Path.ChangeExtension(source, ".dll")));
         }
 
         [Fact]

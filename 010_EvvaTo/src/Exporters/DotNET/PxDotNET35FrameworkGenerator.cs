@@ -34,9 +34,9 @@ namespace EvvaTo.Exporters.DotNET
       if (_cfg != null)
         compilerVersion = _cfg.FrameworkData.FrameworkVersion;
 
-      // CompilerVersion picks which installed C# compiler CodeDOM runs. It stays "v3.5" only when
-      // there is no configuration.
-      Dictionary<string, string> providerOptions = new Dictionary<string, string> { { "CompilerVersion", compilerVersion } };
+      // CompilerVersion picks which installed C# compiler CodeDOM runs. It stays "v3.5" when
+      // there is no configuration or no framework was found (Mono's CodeDOM fails on null).
+      Dictionary<string, string> providerOptions = new Dictionary<string, string> { { "CompilerVersion", compilerVersion ?? "v3.5" } };
       CodeDomProvider provider = new CSharpCodeProvider(providerOptions);
 
       string src = srcFile;

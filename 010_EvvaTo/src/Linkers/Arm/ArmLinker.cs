@@ -42,21 +42,18 @@ namespace EvvaTo.Linkers.Arm
             if (verb != null)
                 _verb = verb;
             LinkEventArgs e = new LinkEventArgs();
-            e.Message = "--- Link for target ARM ---\n";
+            e.Message = "--- Link for target " + TargetName + " ---\n";
             RaiseLinkStarting(e);
             Errors.Clear();
             Warnings.Clear();
             bool ret = true;
             try
             {
-                Linkers.Arm.PxArmCod32Net cod = new Linkers.Arm.PxArmCod32Net();
                 e.Message = "Start linking...";
                 RaiseLinkMessage(e);
-                //
-                cod.Verbose = this;
 
                 // A negative result means a memory or list file is missing.
-                if (cod.Scanner(cfg) < 0)
+                if (Scan(cfg) < 0)
                 {
                     e.Message = "Failed\n";
                     RaiseLinkFailed(e);
@@ -94,6 +91,19 @@ namespace EvvaTo.Linkers.Arm
             else
                 RaiseLinkTeminated(e);
             return ret;
+        }
+
+        /// <summary>The CPU named in the link messages.</summary>
+        protected virtual string TargetName { get { return "ARM"; } }
+
+        /// <summary>
+        /// Runs the CPU's scanner over the compiled modules, with its errors reported here.
+        /// </summary>
+        protected virtual int Scan(PxBuildFileManager cfg)
+        {
+            Linkers.Arm.PxArmCod32Net cod = new Linkers.Arm.PxArmCod32Net();
+            cod.Verbose = this;
+            return cod.Scanner(cfg);
         }
 
         public event LinkStarting LinkStarting;

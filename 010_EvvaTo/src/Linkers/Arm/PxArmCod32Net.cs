@@ -8,40 +8,21 @@ namespace EvvaTo.Linkers.Arm
     /// <summary>
     /// ARM counterpart of PxCod32Net: assembles each module listed in list.cmd into the shared
     /// static code buffer with the Arm code generator (Thumb-2, little-endian halfwords), resolves
-    /// its branches and calls, then writes its listing, .COD and S-record files.
+    /// its branches and calls, then writes its listing, .COD and S-record files. The linker's
+    /// state (code buffer, counters, streams) is PxCod32Net's; the Arm code reaches it through
+    /// this class's name.
     /// </summary>
-    public class PxArmCod32Net
+    public class PxArmCod32Net : PxCod32Net
     {
         private StreamReader fc;
         private StreamReader f;
         //
-        public static StreamWriter lb;
-        public static StreamWriter jp;
-        public static StreamWriter global;
-        public static StreamWriter notfoundW;
-        public static StreamWriter fstr;
-        public static StreamWriter fbp;
-        public static StreamWriter t;
-        public static string dati;
-        public static string label;
-        public static string cmd;
-        //
-        public static string versione = "PXARMCODNET32 v. 1.0.0.00";
-
-        public IPxLinkVerbose Verbose { get; set; }
+        public new static string versione = "PXARMCODNET32 v. 1.0.0.00";
 
         //
         private SByte stringhe;
-        public static SByte flag_push, flag_cv, fglobal, expr_float;
-        public static SByte[] codice = new SByte[(1048576 + 100)];
-        //
-        public static Int16 cerr, labela, errore, k;
-        public static int j, pc, task, init, ad_var, ad_vsd, ad_vcb;
         private const int LEN_CODE = 1048576;
-        public static int start, START_CODE, START_VSTATIC, START_VSYS;
         private int cstr;
-
-        public PxBuildFileManager MyParam;
 
         private int START_VCB, START_DATA, START_DLF;
 
@@ -50,7 +31,7 @@ namespace EvvaTo.Linkers.Arm
          *  0  sono stati generati i file per la compilazione
          * -1  mancano dei file necessari per la compilazione
          */
-        public Int16 Scanner(PxBuildFileManager Par)
+        public new Int16 Scanner(PxBuildFileManager Par)
         {
             Int16 retCode = 0;
             PxLinkerMessages.Verbose = Verbose;
@@ -440,7 +421,7 @@ namespace EvvaTo.Linkers.Arm
             BuilderUtils.fprintf(t, "{0:X04} ", (c & 0xFFFF));
         }
 
-        public static void asm_code(Int32 c)
+        public new static void asm_code(Int32 c)
         {
             asm_code_(c);
         }
@@ -453,7 +434,7 @@ namespace EvvaTo.Linkers.Arm
             asm_code_(i);
         }
 
-        public static void asm_8(Int32 c)
+        public new static void asm_8(Int32 c)
         {
             codice[pc++] = (SByte)c;
             BuilderUtils.fprintf(t, "{0:X02} ", (c & (0xFF)));

@@ -1,128 +1,20 @@
-using System;
-using EvvaTo.Utility;
+using EvvaTo.Linkers.Arm;
 
 namespace EvvaTo.Linkers.ColdFire
 {
     /// <summary>
-    /// The ColdFire link front end. It collects errors reported by the scanner and raises link events
-    /// for each stage.
+    /// The ColdFire link front end: the ARM one (errors, stages and events) with ColdFire's
+    /// scanner.
     /// </summary>
-    public class ColdFireLinker : IPxLinker, IPxLinkVerbose, IPxVerbose
+    public class ColdFireLinker : ArmLinker
     {
-        IPxVerbose _verb = new PxBuildVerbose();
-        public PxBuildErrorList _logs = new PxBuildErrorList();
-        public PxBuildErrorList _errors = new PxBuildErrorList();
-        public PxBuildErrorList _warnings = new PxBuildErrorList();
+        protected override string TargetName { get { return "COLDFIRE"; } }
 
-        public PxBuildErrorList Logs { get { return _logs; } }
-        public PxBuildErrorList Errors { get { return _errors; } }
-        public PxBuildErrorList Warnings { get { return _warnings; } }
-
-        public void SetMessage(string msg)
+        protected override int Scan(PxBuildFileManager cfg)
         {
-        }
-        /// <summary>
-        /// Scanner reports errors through this method. Any error recorded here fails the link even
-        /// when Scanner returns a value of 0 or above.
-        /// </summary>
-        public void AddError(int errNumber, string msg)
-        {
-            PxBuildError error = new PxBuildError(errNumber, msg, "", "", -1);
-            Errors.Add(error);
-        }
-        public void AddWarning(int errNumber, string msg)
-        {
-            PxBuildError error = new PxBuildError(errNumber, msg, "", "", -1);
-            Warnings.Add(error);
-        }
-
-        //
-        public bool Link(PxBuildFileManager cfg, IPxVerbose verb)
-        {
-            if (verb != null)
-                _verb = verb;
-            LinkEventArgs e = new LinkEventArgs();
-            e.Message = "--- Link for target COLDFIRE ---\n";
-            RaiseLinkStarting(e);
-            Errors.Clear();
-            Warnings.Clear();
-            bool ret = true;
-            try
-            {
-                PxCod32Net cod = new PxCod32Net();
-                e.Message = "Start linking...";
-                RaiseLinkMessage(e);
-                //
-                cod.Verbose = this;
-
-                // A negative result means a memory or list file is missing.
-                if (cod.Scanner(cfg) < 0)
-                {
-                    e.Message = "Failed\n";
-                    RaiseLinkFailed(e);
-                    return false;
-                }
-                if (Errors.Count > 0)
-                {
-                    e.Message = "Failed\n";
-                    RaiseLinkFailed(e);
-                    return false;
-                }
-                e.Message = "Ok\n";
-                RaiseLinkMessage(e);
-
-
-                Build build = new Linkers.Build();
-                e.Message = "Start build target file...";
-                RaiseLinkMessage(e);
-                // The target file is built only after the scan has finished with no errors.
-                if (!build.Compila(cfg))
-                {
-                    e.Message = "Failed\n";
-                    RaiseLinkFailed(e);
-                    return false;
-                }
-                e.Message = "Ok\n";
-            }
-            catch (Exception ex)
-            {
-                e.Message = ex.Message;
-                ret = false;
-            }
-            if (!ret)
-                RaiseLinkFailed(e);
-            else
-                RaiseLinkTeminated(e);
-            return ret;
-        }
-
-        public event LinkStarting LinkStarting;
-        void RaiseLinkStarting(LinkEventArgs e)
-        {
-            if (LinkStarting != null)
-                LinkStarting(this, e);
-        }
-
-        public event LinkMessage LinkMessage;
-        void RaiseLinkMessage(LinkEventArgs e)
-        {
-            if (LinkMessage != null)
-                LinkMessage(this, e);
-        }
-
-        public event LinkTeminated LinkTeminated;
-        void RaiseLinkTeminated(LinkEventArgs e)
-        {
-            if (LinkTeminated != null)
-                LinkTeminated(this, e);
-        }
-
-        public event LinkFailed LinkFailed;
-        void RaiseLinkFailed(LinkEventArgs e)
-        {
-            if (LinkFailed != null)
-                LinkFailed(this, e);
+            PxCod32Net cod = new PxCod32Net();
+            cod.Verbose = this;
+            return cod.Scanner(cfg);
         }
     }
-
 }

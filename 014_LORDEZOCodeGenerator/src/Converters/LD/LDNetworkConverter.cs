@@ -142,11 +142,22 @@ namespace LORDEZO.CodeGenerator.Converters.LD
 
         public void Visit(LDAndBlockConverter cv)
         {
-            var andBlock = cv.LDObject as ValmeTixLDAndBlock;
+            VisitBlock(cv.LDObject as ValmeTixLDAndBlock, "AND_BLOCK", new LDAstAndBlock());
+        }
 
-            if (andBlock == null)
+        public void Visit(LDOrBlockConverter cv)
+        {
+            VisitBlock(cv.LDObject as ValmeTixLDOrBlock, "OR_BLOCK", new LDAstOrBlock());
+        }
+
+        /// <summary>
+        /// An AND or OR block: its node goes under the current one, its children under its node.
+        /// </summary>
+        private void VisitBlock(ValmeTixLDObject block, string blockName, LDAstNode blockAstNode)
+        {
+            if (block == null)
             {
-                throw new ValmeTixException("Invalid argument object, aspected AND_BLOCK");
+                throw new ValmeTixException("Invalid argument object, aspected " + blockName);
             }
 
             if (_currentNode == null)
@@ -154,13 +165,12 @@ namespace LORDEZO.CodeGenerator.Converters.LD
                 throw new ValmeTixException("There is not parent node");
             }            
 
-            var andAstNode = new LDAstAndBlock();
             // Adding the node to Childs must set its Parent, because the cursor below climbs back
             // through Parent.
-            _currentNode.Childs.Add(andAstNode);            
-            _currentNode = andAstNode;
+            _currentNode.Childs.Add(blockAstNode);            
+            _currentNode = blockAstNode;
                                 
-            foreach (var child in andBlock.Childs)
+            foreach (var child in block.Childs)
             {
                 var converter = LDConverterFactory.CreateConverter(child);
                 if (converter != null)
@@ -169,41 +179,11 @@ namespace LORDEZO.CodeGenerator.Converters.LD
                 }
             }
 
-            // The cursor is restored after the children, so nested AND blocks return to the level
+            // The cursor is restored after the children, so nested blocks return to the level
             // where they started.
             _currentNode = _currentNode.Parent;
         }
         
-        public void Visit(LDOrBlockConverter cv)
-        {
-            var orBlock = cv.LDObject as ValmeTixLDOrBlock;
-
-            if (orBlock == null)
-            {
-                throw new ValmeTixException("Invalid argument object, aspected OR_BLOCK");
-            }
-
-            if (_currentNode == null)
-            {
-                throw new ValmeTixException("There is not parent node");
-            }
-
-            var orAstNode = new LDAstOrBlock();
-            _currentNode.Childs.Add(orAstNode);
-            _currentNode = orAstNode;
-
-            foreach (var child in orBlock.Childs)
-            {
-                var converter = LDConverterFactory.CreateConverter(child);
-                if (converter != null)
-                {
-                    converter.Accept(this);
-                }
-            }
-
-            _currentNode = _currentNode.Parent;
-        }
-
         public void Visit(LDContactConverter cv)
         {
             var contact = cv.LDObject as ValmeTixLDContact;
