@@ -72,6 +72,8 @@ namespace NgProg.Core
             ApplicationFilename = ad.ApplicationFilename;
             CodeFilename = ad.CodeFilename;
             CodePassword = ad.CodePassword;
+            // PSWCODE is also the password given for a code download.
+            InsertedPassword = ad.CodePassword;
             TargetData target = NgProgServices.Targets.FindTarget(ad.Target);
             Target = target;
             // Set last, after all argument values are in place.

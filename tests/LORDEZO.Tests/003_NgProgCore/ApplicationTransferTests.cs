@@ -117,5 +117,17 @@ namespace LORDEZO.Tests.NgProgCore
             Assert.Equal(2, parser.ErrorCode);
             Assert.Contains("IPADDRESS", parser.ErrorMessage);
         }
+
+        [Fact]
+        public void CodePasswordOfTheArgumentsIsTheOneADownloadChecks()
+        {
+            ArgumentsData data = new ArgumentsData();
+            Assert.True(new ArgumentsParser().Parse(new[] { "CMD:download_code", "TARGET:NG35", "COMMTYPE:ETH", "IPADDRESS:127.0.0.1", "CODEFILE:c.zip", "PSWCODE:secret" }, data, true));
+            SessionSettings session = new SessionSettings();
+
+            session.UpdateFrom(data);
+
+            Assert.Equal("secret", session.InsertedPassword);
+        }
     }
 }
