@@ -6,6 +6,7 @@ using System.IO;
 using WeifenLuo.WinFormsUI.Docking;
 using LORDEZO.Forms.Objects;
 using ValmeTix.Forms.Editors;
+using LORDEZO.Forms.Controls;
 using LORDEZO.Core.Controls;
 using LORDEZO.Forms.Panels;
 using LORDEZO.Core.Bookmarks;

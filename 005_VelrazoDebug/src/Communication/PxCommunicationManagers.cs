@@ -14,9 +14,7 @@ namespace Velrazo.Debug.Communication
     {
         SERIAL = 0,
         ETHERNET = 1,
-        VIRTUAL = 100,
-        // The names the code generator writes into the monitor file's ConnectionType.
-        DBG_SERIAL = SERIAL, DBG_ETHERNET = ETHERNET
+        VIRTUAL = 100
     }
 
     public enum CommCommands

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 
+using LORDEZO.Forms.Controls;
 using LORDEZO.Core.Controls;
 
 using LORDEZO.Core.Services;

@@ -50,7 +50,7 @@ namespace LORDEZO.Tests.Debugger
             // The monitor file as the build's monitor generator writes it, with the debugger's port.
             Directory.CreateDirectory(Path.Combine(_dir, "Monitor"));
             string settings = "";
-            foreach (string[] s in new[] { new[] { "TargetName", "NG35" }, new[] { "ConnectionType", "DBG_ETHERNET" }, new[] { "IpAddress", "127.0.0.1" },
+            foreach (string[] s in new[] { new[] { "TargetName", "NG35" }, new[] { "ConnectionType", "ETHERNET" }, new[] { "IpAddress", "127.0.0.1" },
                 new[] { "IpPort", _port.ToString() }, new[] { "Timeout", "1000" }, new[] { "Tau", "4" }, new[] { "TimeMul", "-1" }, new[] { "TimeDiv", "-1" } })
                 settings += "<Setting Name=\"" + s[0] + "\" Value=\"" + s[1] + "\" />";
             string vars = "";
@@ -69,6 +69,7 @@ namespace LORDEZO.Tests.Debugger
             if (_dbg != null)
                 _dbg.Stop();
             _standIn.Stop();
+            Directory.Delete(_dir, true);
         }
 
         private static void WaitFor(Func<bool> condition)
