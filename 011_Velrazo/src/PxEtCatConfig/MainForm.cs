@@ -16,6 +16,7 @@ namespace PxEtCatConfig
         private PxEtCatSettings _settings;
 		private const string KeyName = @"HKEY_CURRENT_USER\Software\Velrazo\ELSAVIA\CfgEthCat";
 		private NumberFormatInfo _ni;
+		private string _dirName = string.Empty;
 
         /// <summary>
         /// Same as the full constructor, but with no provider.
@@ -24,16 +25,17 @@ namespace PxEtCatConfig
         {
         }
 
+        // A name without a folder is taken in the folder of the file the form was opened on.
         public String PxeFile
         {
             get { return mainCtrl.PxeFile; }
-            set { mainCtrl.PxeFile = value; }
+            set { mainCtrl.PxeFile = System.IO.Path.Combine(_dirName, value); }
         }
 
         public String SourceFile
         {
             get { return mainCtrl.SourceFile; }
-            set { mainCtrl.SourceFile = value; }
+            set { mainCtrl.SourceFile = System.IO.Path.Combine(_dirName, value); }
         }
 
         public IPxEtCatProvider Provider
@@ -59,6 +61,7 @@ namespace PxEtCatConfig
             this.Provider = prov;
 
             String dirName = System.IO.Path.GetDirectoryName(file);
+            _dirName = dirName;
             String fileNameWithoutExt = System.IO.Path.GetFileNameWithoutExtension(file);
             SourceFile = file;
             // The .pxe file goes in the source's folder with the same base name, so net.xml gives

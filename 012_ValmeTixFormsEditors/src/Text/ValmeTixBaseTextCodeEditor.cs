@@ -158,7 +158,7 @@ namespace ValmeTix.Forms.Editors.Text
         /// Gets or sets a value indicating whether [read only].
         /// </summary>
         /// <value><c>true</c> if [read only]; otherwise, <c>false</c>.</value>
-        public bool ReadOnly { get; set; }
+        public bool ReadOnly { get { return _textEditor.ReadOnly; } set { _textEditor.ReadOnly = value; } }
 
         /// <summary>
         /// Gets or sets a value indicating whether this <see cref="ValmeTixBaseTextCodeEditor"/> is in debug mode.

@@ -57,19 +57,16 @@ namespace LORDEZO
         public string NewObjectName
         {
             get { return tbName.Text.Trim(); }
-            set { tbName.Text = value; }
         }
 
         public string NewObjectID
         {
             get { return ((int)nudID.Value).ToString(); }
-            set { nudID.Value = Convert.ToInt32(value); }
         }
 
         public string NewObjectVersion
         {
             get { return tbVersion.Text.Trim(); }
-            set { tbVersion.Text = value; }
         }
 
         private void btnOk_Click(object sender, EventArgs e)

@@ -88,31 +88,26 @@ namespace LORDEZO
         public string TargetName
         {
             get { return cbTarget.SelectedItem as string; }
-            set { cbTarget.SelectedItem = value; }
         }
 
         public string IpAddress
         {
             get { return tbIpAddress.Text.Trim(); }
-            set { tbIpAddress.Text = value; }
         }
 
         public string Password
         {
             get { return tbPassword.Text; }
-            set { tbPassword.Text = value; }
         }
 
         public string DestinationFolder
         {
             get { return tbFolder.Text.Trim(); }
-            set { tbFolder.Text = value; }
         }
 
         public bool OpenProject
         {
             get { return cbOpenProject.Checked; }
-            set { cbOpenProject.Checked = value; }
         }
 
         /// <summary>The project file read from the controller; empty until a download succeeds.</summary>

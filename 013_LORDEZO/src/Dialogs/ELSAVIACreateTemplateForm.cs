@@ -72,13 +72,11 @@ namespace LORDEZO
         public string ProjectName
         {
             get { return tbName.Text.Trim(); }
-            set { tbName.Text = value; }
         }
 
         public string ProjectDescription
         {
             get { return tbDescription.Text; }
-            set { tbDescription.Text = value; }
         }
 
         private void btnFolder_Click(object sender, EventArgs e)

@@ -53,11 +53,6 @@ namespace LORDEZO.Forms.Wizard
             get { return ELSAVIAWizardData.Instance; }
         }
 
-        public ELSAVIAWizardStartPage StartPage
-        {
-            get { return _startPage; }
-        }
-
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);

@@ -65,12 +65,6 @@ namespace LORDEZO
         /// <summary>True when at least one object file was replaced.</summary>
         public bool ReopenProject { get; private set; }
 
-        public bool AllObjects
-        {
-            get { return cbAllObjects.Checked; }
-            set { cbAllObjects.Checked = value; }
-        }
-
         /// <summary>The objects to update, all checked at first.</summary>
         public ListView.ListViewItemCollection Items
         {

@@ -387,6 +387,7 @@ namespace LORDEZO.Core.HWConfig
                             {
                                 foreach (ELSAVIATargetHWItem itemN in item)
                                 {
+                                    GetNamedData(itemN.Name, itemN);
                                     // Imposto i valori di default agl campi vuoti
                                     if (String.IsNullOrEmpty(itemN.Value) == false)
                                     {

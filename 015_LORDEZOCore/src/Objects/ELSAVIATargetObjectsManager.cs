@@ -201,6 +201,8 @@ namespace LORDEZO.Core.Objects
             System.Threading.Thread.Sleep(50);
             
             outObj = ELSAVIAObjectDataParser.ParseObjectFile(e.FullPath, null);
+            if (outObj != null)
+              cat.Objects.Add(outObj);
             break;
           case WatcherChangeTypes.Deleted:
             filename = Path.GetFileName(e.FullPath);

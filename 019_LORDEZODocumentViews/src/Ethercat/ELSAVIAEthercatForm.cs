@@ -8,7 +8,8 @@ namespace LORDEZO.Forms.Ethercat
 {
     /// <summary>
     /// EtherCAT configuration of the project inside the IDE: the configurator control on the
-    /// project's EtherCAT source file; the control saves its files and closing asks it first.
+    /// project's EtherCAT source file, with the configurator's Import and Save; Save writes the
+    /// project's .pxe beside it, and closing asks the control first, then loads the .pxe again.
     /// </summary>
     public class ELSAVIAEthercatForm : Form
     {
@@ -20,7 +21,23 @@ namespace LORDEZO.Forms.Ethercat
             Size = new System.Drawing.Size(1000, 700);
             StartPosition = FormStartPosition.CenterParent;
             _mainCtrl.Dock = DockStyle.Fill;
+            _mainCtrl.Provider = new LORDEZO.DocumentViews.Objects.UIEthercaPropEditor();
             Controls.Add(_mainCtrl);
+
+            FlowLayoutPanel buttons = new FlowLayoutPanel();
+            buttons.Dock = DockStyle.Top;
+            buttons.Height = 34;
+            Button import = new Button();
+            import.Text = "Import";
+            import.Click += (s, e) => _mainCtrl.ImportCfg();
+            Button save = new Button();
+            save.Text = "Save";
+            save.Click += (s, e) => _mainCtrl.SaveCfg(null);
+            Button exit = new Button();
+            exit.Text = "Exit";
+            exit.Click += (s, e) => Close();
+            buttons.Controls.AddRange(new Control[] { import, save, exit });
+            Controls.Add(buttons);
         }
 
         public ELSAVIAProjectManager Project { get; set; }
@@ -33,6 +50,7 @@ namespace LORDEZO.Forms.Ethercat
             string source = Project.HWManager.EthercatManager.SourceFilename;
             if (string.IsNullOrEmpty(source))
                 return;
+            _mainCtrl.ExternalTAU = Project.ProjectSettings.Tau;
             _mainCtrl.SourceFile = source;
             _mainCtrl.PxeFile = Path.ChangeExtension(source, ".pxe");
             if (File.Exists(source))
@@ -43,6 +61,8 @@ namespace LORDEZO.Forms.Ethercat
         {
             if (!_mainCtrl.RequestClosing())
                 e.Cancel = true;
+            else if (Project != null && File.Exists(_mainCtrl.PxeFile))
+                Project.HWManager.EthercatManager.Filename = _mainCtrl.PxeFile;
             base.OnFormClosing(e);
         }
     }

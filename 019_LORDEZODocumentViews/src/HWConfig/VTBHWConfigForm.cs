@@ -5,6 +5,7 @@ using LORDEZO.Core.Project;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Core.Services.Target;
+using LORDEZO.Core.Controls;
 using LORDEZO.DocumentViews.HWConfig;
 
 namespace LORDEZO.DocumentViews.HWConfig
@@ -17,12 +18,16 @@ namespace LORDEZO.DocumentViews.HWConfig
         /// </summary>
         private TreeNode _cpuNode;
         private TreeNode _expansionsNode;
+        private TreeNode _canNode;
+        private TreeNode _ethercatNode;
         /// <summary>
         /// Both pages are created once and reused; a selection change only switches the pager and
         /// sets the page's SelectedObject.
         /// </summary>
         private VTBHWTargetPage _targetPage = new VTBHWTargetPage();
         private VTBHWExpansionPage _expansionPage = new VTBHWExpansionPage();
+        private VTBHWCanGeneralPage _canPage = new VTBHWCanGeneralPage();
+        private VTBHWEthercatPage _ethercatPage = new VTBHWEthercatPage();
         private ELSAVIASettings _settings;
         private Velrazo.Core.Globalization.Locale _locale;
         private ELSAVIAProjectManager _project;
@@ -82,7 +87,8 @@ namespace LORDEZO.DocumentViews.HWConfig
         
         public void SaveData()
         {
-            
+            if (_ethercatNode != null)
+                _ethercatPage.OnApply();
         }
 
         #region PROTECTED_MEMBERS            
@@ -101,7 +107,33 @@ namespace LORDEZO.DocumentViews.HWConfig
             _cpuNode.ImageIndex = 0;
             _cpuNode.SelectedImageIndex = 0;
             _cpuNode.Tag = HWManager.CPURecord;
-            
+
+            _expansionsNode = null;
+            if (Project.CurrentTarget.EnableExpansion || HWManager.Expansions.Count > 0)
+            {
+                _expansionsNode = tvHWObjects.Nodes.Add(_locale["@_Espansioni"]);
+                _expansionsNode.ImageIndex = _expansionsNode.SelectedImageIndex = 1;
+                foreach (ELSAVIATargetHWExpansion exp in HWManager.Expansions)
+                {
+                    TreeNode n = _expansionsNode.Nodes.Add(exp.Name);
+                    n.ImageIndex = n.SelectedImageIndex = 1;
+                    n.Tag = exp;
+                }
+            }
+
+            _canNode = tvHWObjects.Nodes.Add("CANOpen");
+            _canNode.ImageIndex = _canNode.SelectedImageIndex = 2;
+            _canPage.CanOpenManager = HWManager.CanOpenManager;
+
+            _ethercatNode = null;
+            if (Project.CurrentTarget.HasEthercat)
+            {
+                _ethercatNode = tvHWObjects.Nodes.Add("EtherCAT");
+                _ethercatNode.ImageIndex = _ethercatNode.SelectedImageIndex = 3;
+                _ethercatPage.PrjManager = Project;
+                _ethercatPage.LoadCfg();
+            }
+
             // 更新VTBHWExpansionPage的引用
             _expansionPage.ObjectsTreeView = tvHWObjects;
             _expansionPage.ExpansionsNode = _expansionsNode;
@@ -115,6 +147,11 @@ namespace LORDEZO.DocumentViews.HWConfig
         {
             if (e.Node == null)
                 return;
+            if (e.Node == _canNode || e.Node == _ethercatNode)
+            {
+                hwPager.CurrentPage = e.Node == _canNode ? (ELSAVIAPageBase)_canPage : _ethercatPage;
+                return;
+            }
             ELSAVIATargetHWExpansion exp = e.Node.Tag as ELSAVIATargetHWExpansion;
             // For the expansions node itself, exp is null, so the expansion page opens with
             // nothing selected.
@@ -144,6 +181,8 @@ namespace LORDEZO.DocumentViews.HWConfig
         {
             hwPager.AddPage(_targetPage);
             hwPager.AddPage(_expansionPage);
+            hwPager.AddPage(_canPage);
+            hwPager.AddPage(_ethercatPage);
             // The target page shows first, before any node is selected.
             hwPager.CurrentPage = _targetPage;
         }

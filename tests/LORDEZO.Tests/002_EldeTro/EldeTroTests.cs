@@ -9,8 +9,13 @@ using Xunit;
 
 namespace LORDEZO.Tests.EldeTroTests
 {
-    public class EldeTroTests
+    public class EldeTroTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         static string DataFile(string part, string name)
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, part, "Data", name);
@@ -18,9 +23,7 @@ namespace LORDEZO.Tests.EldeTroTests
 
         static string TempDir()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "eldetro_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
+            return TempFolder.New(Path.GetTempPath(), "eldetro_");
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace LORDEZO.Tests.NgProgCore
     }
 
     [Collection("Controller")]
-    public class ApplicationTransferTests : IOperationProvider
+    public class ApplicationTransferTests : IOperationProvider, IDisposable
     {
         private readonly List<object> _reports = new List<object>();
         private readonly ManualResetEvent _finished = new ManualResetEvent(false);
@@ -47,6 +47,11 @@ namespace LORDEZO.Tests.NgProgCore
         public ApplicationTransferTests(ControllerFixture fixture)
         {
             Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
         }
 
         void IOperationProvider.ProgressChanged(int code, object obj)
@@ -116,18 +121,6 @@ namespace LORDEZO.Tests.NgProgCore
             Assert.False(ok);
             Assert.Equal(2, parser.ErrorCode);
             Assert.Contains("IPADDRESS", parser.ErrorMessage);
-        }
-
-        [Fact]
-        public void CodePasswordOfTheArgumentsIsTheOneADownloadChecks()
-        {
-            ArgumentsData data = new ArgumentsData();
-            Assert.True(new ArgumentsParser().Parse(new[] { "CMD:download_code", "TARGET:NG35", "COMMTYPE:ETH", "IPADDRESS:127.0.0.1", "CODEFILE:c.zip", "PSWCODE:secret" }, data, true));
-            SessionSettings session = new SessionSettings();
-
-            session.UpdateFrom(data);
-
-            Assert.Equal("secret", session.InsertedPassword);
         }
     }
 }

@@ -7,8 +7,13 @@ using Xunit;
 
 namespace LORDEZO.Tests.Velrazo
 {
-    public class PxVersionReaderTests
+    public class PxVersionReaderTests : System.IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         [Fact]
         public void AssemblyNotesComeInIdOrderAndUnloadableFilesAreSkipped()
         {
@@ -21,8 +26,7 @@ namespace LORDEZO.Tests.Velrazo
             Assert.True(text.IndexOf("1.0 first note") < text.IndexOf("1.1 second note"));
             Assert.True(text.IndexOf("1.0 first note") > 0);
 
-            string dir = Path.Combine(Path.GetTempPath(), "pxversion_" + System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = TempFolder.New(Path.GetTempPath(), "pxversion_");
             File.Copy(path, Path.Combine(dir, "LORDEZO.Tests.dll"));
             File.WriteAllText(Path.Combine(dir, "Broken.dll"), "not an assembly");
             string all = reader.GetAssembliesVersionDescription(dir, "*.dll");

@@ -9,16 +9,20 @@ namespace LORDEZO.Tests.EvvaTo
 {
     // The linkers keep their state in static fields: the classes that link do not run in parallel.
     [Collection("EvvaTo linkers")]
-    public class CompilerTests
+    public class CompilerTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         /// <summary>
         /// Copies Data/Compile (list.cmd, pagina1.pre, mem.cfg, the call table and the target's
         /// memory map) to a new folder, with pagina1.pre changed by edit.
         /// </summary>
         static string Project(Func<string, string> edit)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "evvato_cmp_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = TempFolder.New(Path.GetTempPath(), "evvato_cmp_");
             string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "010_EvvaTo", "Data", "Compile");
             foreach (string f in Directory.GetFiles(data))
                 File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));

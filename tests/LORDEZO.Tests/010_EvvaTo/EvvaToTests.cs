@@ -14,8 +14,13 @@ using Xunit;
 namespace LORDEZO.Tests.EvvaTo
 {
     [Collection("EvvaTo linkers")]
-    public class EvvaToTests
+    public class EvvaToTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         static string DataDir(string name)
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "010_EvvaTo", "Data", name);
@@ -23,9 +28,7 @@ namespace LORDEZO.Tests.EvvaTo
 
         static string TempDir()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "evvato_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
+            return TempFolder.New(Path.GetTempPath(), "evvato_");
         }
 
         /// <summary>

@@ -7,8 +7,13 @@ using Xunit;
 
 namespace LORDEZO.Tests.PxEtCatConfigTests
 {
-    public class MainCtrlTests
+    public class MainCtrlTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         static TreeView FindTree(Control parent)
         {
             foreach (Control c in parent.Controls)
@@ -23,8 +28,7 @@ namespace LORDEZO.Tests.PxEtCatConfigTests
         [Fact]
         public void ImportedConfigurationIsSavedAsPxe()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "pxetcat_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = TempFolder.New(Path.GetTempPath(), "pxetcat_");
             string xml = Path.Combine(dir, "EtherCATConfig.xml");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "011_Velrazo", "Data", "EtherCATConfig.xml"), xml);
 

@@ -1,18 +1,25 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using LORDEZO.Core;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Tests.Core;
+using Velrazo.Core;
 using Xunit;
 
 namespace LORDEZO.Tests.MainWindow
 {
-    public class MainFormTests
+    public class MainFormTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         /// <summary>
         /// A project named on the command line is opened when the main window loads (OnLoad,
         /// LoadProject), and the window's title names it.
@@ -55,6 +62,47 @@ namespace LORDEZO.Tests.MainWindow
             {
                 settings.ShowSplash = showSplash;
                 settings.Output = CoreTestHost.Output;
+                ELSAVIAGlobalProject.GlobalProject = globalProject;
+            }
+        }
+
+        /// <summary>
+        /// LORDEZO.exe &lt;prj&gt; -c -sk opens the command-line window, which compiles the project and
+        /// closes. The parser is given the state that ParseCmdLine leaves for that command line.
+        /// </summary>
+        [Fact]
+        public void CommandLineWindowCompilesTheProjectAndCloses()
+        {
+            CoreTestHost.Start();
+            string dir = CoreTestHost.NewTempFolder();
+            foreach (string f in Directory.GetFiles(Path.Combine(CoreTestHost.AppDir, "020_LORDEZOForms", "Data", "Demo")))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            PxCommandLineParser switches = new PxCommandLineParser("LORDEZO.exe " + Path.Combine(dir, "Demo.pxp2") + " -c -sk");
+            switches.AddSwitch("Compile", "-c", "");
+            switches.AddSwitch("SkipKeyOnError", "-sk", "");
+            switches.AddSwitch("Upload", "-u", "");
+            switches.Parse();
+            ELSAVIACommandLineParser parser = new ELSAVIACommandLineParser();
+            typeof(ELSAVIACommandLineParser).GetField("parser", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(parser, switches);
+            typeof(ELSAVIACommandLineParser).GetField("_prjFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(parser, switches.Parameters[0]);
+            ELSAVIAProjectManager globalProject = ELSAVIAGlobalProject.GlobalProject;
+            try
+            {
+                MainCliForm form = new MainCliForm(parser);
+                form.Show();
+                DateTime end = DateTime.Now.AddSeconds(60);
+                while (!form.IsDisposed && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+
+                Assert.True(form.IsDisposed);
+                Assert.True(new FileInfo(Path.Combine(dir, "Demo.bin")).Length > 0);
+            }
+            finally
+            {
+                ELSAVIAServiceManager.SettingsService.Output = CoreTestHost.Output;
                 ELSAVIAGlobalProject.GlobalProject = globalProject;
             }
         }

@@ -19,8 +19,13 @@ namespace LORDEZO.Tests.CodeGenerator
 {
     // The IDE services are one per process: these tests do not run in parallel with the core's.
     [Collection("LORDEZO.Core")]
-    public class CodeGeneratorTests
+    public class CodeGeneratorTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         /// <summary>
         /// (START or MOTOR) and not STOP drives the coil: the self-holding rung.
         /// </summary>

@@ -79,9 +79,7 @@ namespace LORDEZO.Tests.Core
 
         public static string NewTempFolder()
         {
-            string dir = Path.Combine(AppDir, "TestProjects", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
+            return TempFolder.New(Path.Combine(AppDir, "TestProjects"), "");
         }
 
         private static void SetField(object target, string name, object value)

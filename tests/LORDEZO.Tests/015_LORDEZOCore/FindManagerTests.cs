@@ -11,8 +11,13 @@ namespace LORDEZO.Tests.Core
 {
     // The IDE services are one per process: these tests do not run in parallel.
     [Collection("LORDEZO.Core")]
-    public class FindManagerTests
+    public class FindManagerTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         private class FindList : IVTBFindProvider
         {
             public readonly List<ELSAVIAReference> References = new List<ELSAVIAReference>();

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using LORDEZO.Core;
@@ -11,8 +12,13 @@ namespace LORDEZO.Tests.Core
 {
     // The IDE services are one per process: these tests do not run in parallel.
     [Collection("LORDEZO.Core")]
-    public class ProjectRoundTripTests
+    public class ProjectRoundTripTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         [Fact]
         public void CreateSaveLoad_KeepsPouAndGlobalVariables()
         {

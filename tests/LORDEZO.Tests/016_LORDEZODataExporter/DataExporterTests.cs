@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Xml;
 using LORDEZO.Core.Project;
@@ -8,8 +9,13 @@ using Xunit;
 namespace LORDEZO.Tests.DataExporter
 {
     [Collection("Project")]
-    public class DataExporterTests
+    public class DataExporterTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         [Fact]
         public void Save_WritesTheLoadedDataAsTargetDataXml()
         {

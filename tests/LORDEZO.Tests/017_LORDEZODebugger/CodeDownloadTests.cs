@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using NgProg.Core;
 using NgProg.Core.Communication;
@@ -10,10 +11,10 @@ namespace LORDEZO.Tests.Debugger
 {
     /// <summary>
     /// The code archive sent with its password after the application, and read back, against the
-    /// controller stand-in on port 6000
+    /// controller stand-in on port 6000, each session built from NgProg.exe's command-line arguments
     /// </summary>
     [Collection("Controller")]
-    public class CodeDownloadTests : IOperationProvider
+    public class CodeDownloadTests : IOperationProvider, IDisposable
     {
         private readonly List<object> _reports = new List<object>();
         private readonly ManualResetEvent _finished = new ManualResetEvent(false);
@@ -33,11 +34,13 @@ namespace LORDEZO.Tests.Debugger
             File.WriteAllBytes(Path.Combine(_dir, "app.bin"), app);
             File.WriteAllBytes(Path.Combine(_dir, "code.zip"), _code);
 
-            SessionSettings session = Session();
-            session.ApplicationFilename = Path.Combine(_dir, "app.bin");
-            session.CodeFilename = Path.Combine(_dir, "code.zip");
-            session.CodePassword = "secret";
-            Assert.DoesNotContain(Run(new ApplicationUploader(), session), r => r is ErrorTxArgs);
+            Assert.DoesNotContain(Run("CMD:upload", "APPFILE:" + Path.Combine(_dir, "app.bin"), "CODEFILE:" + Path.Combine(_dir, "code.zip"), "PSWCODE:secret"),
+                r => r is ErrorTxArgs);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
         }
 
         void IOperationProvider.ProgressChanged(int code, object obj)
@@ -48,17 +51,16 @@ namespace LORDEZO.Tests.Debugger
                 _finished.Set();
         }
 
-        private static SessionSettings Session()
+        /// <summary>
+        /// Runs the command of the arguments as NgProg.exe does, on the NG35 at 127.0.0.1.
+        /// </summary>
+        private List<object> Run(params string[] args)
         {
+            ArgumentsData data = new ArgumentsData();
+            Assert.True(new ArgumentsParser().Parse(new[] { "TARGET:NG35", "COMMTYPE:ETH", "IPADDRESS:127.0.0.1" }.Concat(args).ToArray(), data, true));
             SessionSettings session = new SessionSettings();
-            session.CommunicationType = NgProgDefs.COMMTYPE_ETH;
-            session.IpAddress = "127.0.0.1";
-            session.Target = NgProgServices.Targets.FindTarget("NG35");
-            return session;
-        }
-
-        private List<object> Run(BaseUploaderDownloader manager, SessionSettings session)
-        {
+            session.UpdateFrom(data);
+            BaseUploaderDownloader manager = NgProgManagersFactory.CreateManager(data.Command);
             _reports.Clear();
             _finished.Reset();
             manager.Start(this, session);
@@ -72,10 +74,7 @@ namespace LORDEZO.Tests.Debugger
 
         private List<object> DownloadCode(string password, string file)
         {
-            SessionSettings session = Session();
-            session.CodeFilename = file;
-            session.InsertedPassword = password;
-            return Run(new CodeDownloader(), session);
+            return Run("CMD:download_code", "CODEFILE:" + file, "PSWCODE:" + password);
         }
 
         [Fact]

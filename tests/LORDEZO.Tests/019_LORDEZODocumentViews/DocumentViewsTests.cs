@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -17,8 +18,13 @@ using Xunit;
 namespace LORDEZO.Tests.DocumentViews
 {
     [Collection("Project")]
-    public class DocumentViewsTests
+    public class DocumentViewsTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         internal static ELSAVIAProjectManager NewProject(string name)
         {
             CoreTestHost.Start();

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using LORDEZO.Core.Forms;
@@ -9,8 +10,13 @@ using Xunit;
 namespace LORDEZO.Tests.Forms
 {
     [Collection("LORDEZO.Core")]
-    public class PrjObjectsBrowserFormTests
+    public class PrjObjectsBrowserFormTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         private static string[] Rows(ListView lv)
         {
             return Enumerable.Range(0, lv.VirtualListSize).Select(i => lv.Items[i])

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using LORDEZO.Core;
@@ -8,8 +9,13 @@ using Xunit;
 namespace LORDEZO.Tests.Forms
 {
     [Collection("LORDEZO.Core")]
-    public class ProjectPanelTests
+    public class ProjectPanelTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         private static string[] Texts(TreeNode node)
         {
             return node.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();

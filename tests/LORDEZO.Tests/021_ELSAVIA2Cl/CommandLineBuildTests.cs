@@ -11,8 +11,13 @@ namespace LORDEZO.Tests.CommandLineBuild
 {
     // The IDE services are one per process: these tests do not run in parallel with the core's.
     [Collection("LORDEZO.Core")]
-    public class CommandLineBuildTests
+    public class CommandLineBuildTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         static void SetField(object target, string name, object value)
         {
             target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);

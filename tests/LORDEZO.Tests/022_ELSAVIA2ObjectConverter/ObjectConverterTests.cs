@@ -19,8 +19,13 @@ namespace LORDEZO.Tests.ObjectConverter
     /// whose P16 image is Data/Images/pompa.bmp, and Valvola) through the converter's window and
     /// its background worker, as the Convert button starts it.
     /// </summary>
-    public class ObjectConverterTests
+    public class ObjectConverterTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         static readonly string DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "022_ELSAVIA2ObjectConverter", "Data");
 
         static string IniFile
@@ -39,7 +44,7 @@ namespace LORDEZO.Tests.ObjectConverter
         /// </summary>
         static string Convert(string version)
         {
-            string dest = Path.Combine(Path.GetTempPath(), "objconv_" + Guid.NewGuid().ToString("N"));
+            string dest = TempFolder.New(Path.GetTempPath(), "objconv_");
             SynchronizationContext previous = SynchronizationContext.Current;
             MainForm form = new MainForm();
             try

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -11,8 +12,13 @@ using Xunit;
 namespace LORDEZO.Tests.Dialogs
 {
     [Collection("LORDEZO.Core")]
-    public class BackupWorkerTests
+    public class BackupWorkerTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         [Fact]
         public void BackupZipsTheProjectFilesIntoVersionsLeavingOutTheCode()
         {

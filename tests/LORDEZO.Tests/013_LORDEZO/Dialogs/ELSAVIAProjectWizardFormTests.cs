@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using LORDEZO.Core;
@@ -10,8 +11,13 @@ using Xunit;
 namespace LORDEZO.Tests.Dialogs
 {
     [Collection("LORDEZO.Core")]
-    public class ELSAVIAProjectWizardFormTests
+    public class ELSAVIAProjectWizardFormTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         [Fact]
         public void TargetAndNameChosenOnThePageCreateTheProject()
         {
@@ -21,8 +27,8 @@ namespace LORDEZO.Tests.Dialogs
             frm.Data.ProjectPath = folder;
             frm.Show();
 
-            ListView targets = (ListView)frm.StartPage.Controls.Find("lvTargets", true)[0];
-            ((TextBox)frm.StartPage.Controls.Find("tbPrjName", true)[0]).Text = "Plant";
+            ListView targets = (ListView)frm.Controls.Find("lvTargets", true)[0];
+            ((TextBox)frm.Controls.Find("tbPrjName", true)[0]).Text = "Plant";
             Assert.Equal(ELSAVIAWizardData.WizardDataError.wdeTargetNotValid, frm.ApplyData());
             foreach (ListViewItem it in targets.Items)
                 it.Selected = it.Text == "NGM-EVO";

@@ -9,8 +9,13 @@ using Xunit;
 namespace LORDEZO.Tests.Dialogs
 {
     [Collection("LORDEZO.Core")]
-    public class UpdateProjectObjectsFormTests
+    public class UpdateProjectObjectsFormTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         private static ELSAVIAObject SaveObject(string folder, string version)
         {
             ELSAVIAObject item = new ELSAVIAObject();
@@ -30,7 +35,7 @@ namespace LORDEZO.Tests.Dialogs
         public void NewerLibraryObjectIsCopiedIntoTheProject()
         {
             ELSAVIAProjectManager project = CoreTestHost.CreateProject("Objs", "NGQ");
-            string category = Path.Combine(CoreTestHost.AppDir, "Objects", "Cat" + Guid.NewGuid().ToString("N"));
+            string category = TempFolder.New(Path.Combine(CoreTestHost.AppDir, "Objects"), "Cat");
             SaveObject(Path.Combine(category, "Motion"), "2.0");
             ELSAVIAObjectsService.Instance.UpdateList(new[] { category });
             string prjFile = Path.Combine(project.ProjectPath, "Axis.vco");

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using LORDEZO.Core.Project;
 using LORDEZO.DocumentViews.POU;
@@ -12,8 +13,13 @@ using Xunit;
 namespace LORDEZO.Tests.DocumentViews.POU
 {
     [Collection("Project")]
-    public class POUViewsTests
+    public class POUViewsTests : IDisposable
     {
+        public void Dispose()
+        {
+            TempFolder.DeleteAll();
+        }
+
         [Fact]
         public void LDView_ToolbarCommandsAddANetworkWithContactAndCoilToThePOU()
         {
