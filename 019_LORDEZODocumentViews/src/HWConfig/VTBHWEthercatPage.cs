@@ -59,11 +59,12 @@ namespace LORDEZO.DocumentViews.HWConfig
             _etCatCtrl.ExternalTAU = PrjManager.ProjectSettings.Tau;
             string SourceFile = PrjManager.HWManager.EthercatSourceFile;
             _etCatCtrl.LoadXml(SourceFile);
+            _etCatCtrl.SourceFile = SourceFile;
             btnEnableEthercat.Checked=PrjManager.HWManager.EthercatManager.Enable;
         }
         /// <summary>
-        /// Saves under the project file's folder and name without extension, for example
-        /// C:\p\demo.elsavia becomes C:\p\demo. The file names the control reports are then stored in
+        /// Saves under the project file's folder and name with the .pxe extension, for example
+        /// C:\p\demo.elsavia becomes C:\p\demo.pxe. The file names the control reports are then stored in
         /// the HW manager. Does nothing while there is no project.
         /// </summary>
         public override void OnApply()
@@ -73,7 +74,7 @@ namespace LORDEZO.DocumentViews.HWConfig
             esiFile = PrjManager.ProjectFile;
             string path = Path.GetDirectoryName(esiFile);
             string name = Path.GetFileNameWithoutExtension(esiFile);
-            esiFile = Path.Combine(path, name);
+            esiFile = Path.Combine(path, name) + LORDEZO.Core.HWConfig.VTBHWConfigManager.EthercatFileExt;
             _etCatCtrl.SaveCfg(esiFile);
             PrjManager.HWManager.EthercatSourceFile = _etCatCtrl.SourceFile;
             PrjManager.HWManager.EthercatFile = _etCatCtrl.PxeFile;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using LORDEZO.Core;
+using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Objects;
 
 namespace LORDEZO.Forms.MotorDrives
@@ -29,6 +30,8 @@ namespace LORDEZO.Forms.MotorDrives
             split.Orientation = Orientation.Horizontal;
             _parameters.Dock = DockStyle.Fill;
             _monitors.Dock = DockStyle.Fill;
+            _parameters.UpdateColumns();
+            _monitors.UpdateColumns();
             split.Panel1.Controls.Add(_parameters);
             split.Panel2.Controls.Add(_monitors);
             Controls.Add(split);
@@ -49,6 +52,10 @@ namespace LORDEZO.Forms.MotorDrives
         private void Objects_SelectedIndexChanged(object sender, EventArgs e)
         {
             ELSAVIAObject obj = _objects.SelectedItem as ELSAVIAObject;
+            // The drive's definitions (Devices\Drives\<DataFile>) give the names offered in the lists.
+            if (obj != null && !string.IsNullOrEmpty(obj.DriveDataManager.DataFile))
+                ELSAVIAServiceManager.DriveDefinitionsService.LoadFromFile(obj.DriveDataManager.DataFile);
+            _parameters.DriveDefinitionFile = _monitors.DriveDefinitionFile = obj == null ? null : obj.DriveDataManager.DataFile;
             _parameters.Data = obj == null ? null : obj.DriveDataManager.Parameters;
             _monitors.Data = obj == null ? null : obj.DriveDataManager.Monitors;
         }

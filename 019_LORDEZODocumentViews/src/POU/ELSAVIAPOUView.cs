@@ -98,6 +98,11 @@ namespace LORDEZO.DocumentViews.POU
                     _textEditor.CommentSelection((int)pars[0] != 0);
                     break;
                 case ELSAVIAExtensionCommand.ecReplaceTerminated: _editor.UpdateCode(); break;
+                case ELSAVIAExtensionCommand.ecObjectBrowserData:
+                    // The name chosen in the project objects browser goes in at the caret.
+                    if (pars != null && pars.Length > 0 && pars[0] != null)
+                        _textEditor.InsertText(pars[0].ToString());
+                    break;
             }
         }
 

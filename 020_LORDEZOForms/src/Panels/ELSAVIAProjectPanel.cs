@@ -513,16 +513,12 @@ namespace LORDEZO.Forms.Panels
 		}
 		private void elsaviaTreeProject_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
 		{
-			// Editing is refused by default. Only program-unit nodes may be renamed.
-			e.CancelEdit = true;
+			// Only program-unit nodes may be renamed. CancelEdit is set true only to refuse: under
+			// Mono, setting it true ends the edit at once and hides the edit box.
 			TreeNode n = elsaviaTreeProject.SelectedNode;
-			if(n == null)
-				return;
-			ELSAVIAReference r = n.Tag as ELSAVIAReference;
-			if(r == null) 
-				return;
-			if(r.ReferenceObjectType == ReferenceObjectType.rotPOU)
-				e.CancelEdit = false;
+			ELSAVIAReference r = n == null ? null : n.Tag as ELSAVIAReference;
+			if(r == null || r.ReferenceObjectType != ReferenceObjectType.rotPOU)
+				e.CancelEdit = true;
 		}
 		private void elsaviaTreeProject_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
 		{

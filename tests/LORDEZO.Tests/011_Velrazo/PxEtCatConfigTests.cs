@@ -60,5 +60,25 @@ namespace LORDEZO.Tests.PxEtCatConfigTests
             Assert.Contains("#CODE#\r\nec_process_data(12,65536,3,Term_1_DIO_Outputs()+0,Term_1_DIO_Inputs()+0,6)\r\n#ENDCODE#", pxe);
             Assert.Contains("<Name>Speed_Ref</Name>", File.ReadAllText(Path.Combine(dir, "Saved.xml")));
         }
+
+        [Fact]
+        public void FormGivenFileNamesSavesPxeBesideTheSource()
+        {
+            // The IDE hands the form the names stored in the project, without their folder.
+            string dir = TempFolder.New(Path.GetTempPath(), "pxetcat_");
+            string xml = Path.Combine(dir, "Net.xml");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "011_Velrazo", "Data", "EtherCATConfig.xml"), xml);
+
+            using (PxEtCatConfig.MainForm form = new PxEtCatConfig.MainForm(xml, 2.0, null))
+            {
+                form.PxeFile = "Net.pxe";
+                form.SourceFile = "Net.xml";
+                MainCtrl ctrl = (MainCtrl)form.Controls.Find("mainCtrl", true)[0];
+                ctrl.ShowSaveMessage = false;
+                ctrl.SaveCfg(null);
+                Assert.Equal(Path.Combine(dir, "Net.pxe"), form.PxeFile);
+            }
+            Assert.Contains("#VAR_OUTPUT#", File.ReadAllText(Path.Combine(dir, "Net.pxe")));
+        }
     }
 }

@@ -1,14 +1,17 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using LORDEZO.Core;
+using LORDEZO.Core.Controls;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core.Project.Wizard;
 using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core.Services.Target;
 using LORDEZO.DocumentViews.Commons;
+using LORDEZO.DocumentViews.HWConfig;
 using LORDEZO.DocumentViews.Objects;
 using LORDEZO.DocumentViews.Variables;
 using LORDEZO.Tests.Core;
@@ -94,6 +97,33 @@ namespace LORDEZO.Tests.DocumentViews
             Assert.Equal("Axis_OnStart_ev", props["OnStart"].GetValue(record));
             props["Speed"].SetValue(record, "other");
             Assert.Equal("other", record["Speed"]);
+        }
+
+        [Fact]
+        public void HWConfigView_CanPageSettings_AreSavedInTheHwcfg()
+        {
+            ELSAVIAProjectManager project = NewProject("Hw");
+            VTBHWConfigView view = new VTBHWConfigView();
+            view.Init(project);
+            view.Load(project.HWFileName);
+            VTBHWConfigForm form = (VTBHWConfigForm)view.Control;
+            TreeView tree = Field<TreeView>(form, "tvHWObjects");
+
+            // NGQ has no EtherCAT, so the tree holds the CPU and the CAN page only.
+            Assert.Equal(new[] { "CPU", "CANOpen" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            form.GetType().GetMethod("tvHWObjects_AfterSelect", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(form, new object[] { tree, new TreeViewEventArgs(tree.Nodes[1]) });
+            VTBHWCanGeneralPage page = Field<VTBHWCanGeneralPage>(form, "_canPage");
+            Assert.Same(page, Field<ELSAVIAPager>(form, "hwPager").CurrentPage);
+
+            Field<ComboBox>(page, "cbCANProtocoll").SelectedIndex = 1;
+            Field<TextBox>(page, "tbBaudRate").Text = "250000";
+            view.Save(string.Empty);
+            Assert.True(project.Save(string.Empty, false));
+
+            string hw = File.ReadAllText(project.HWFileName);
+            Assert.Contains("<EnableCANOpen>1</EnableCANOpen>", hw);
+            Assert.Contains("<BaudRateCANOpen>250000</BaudRateCANOpen>", hw);
         }
     }
 }

@@ -49,5 +49,29 @@ namespace LORDEZO.Tests.Forms
             panel.OpenStructuresNode();
             Assert.Equal("Project.$struct$", ((ELSAVIAReference)opened.Tag).FileName);
         }
+
+        [Fact]
+        public void RenamingAProgramNode_ShowsTheEditBoxAndRenamesTheUnit()
+        {
+            ELSAVIAProjectPanel panel = new ELSAVIAProjectPanel();
+            ELSAVIAProjectManager project = FormsTestProject.Open(p => panel.Project = p);
+            TreeNode opened = null;
+            panel.ProjectItemDoubleClick += (s, e) => opened = e.Node;
+            panel.OpenVariablesNode();
+            TreeView tree = opened.TreeView;
+            TreeNode cycle = tree.Nodes[0].Nodes[5].Nodes.Cast<TreeNode>().Single(n => n.Text == "Main").Nodes.Cast<TreeNode>().Single(n => n.Text == "Cycle");
+            TreeNode counter = cycle.Nodes[1];
+
+            panel.Show();
+            tree.SelectedNode = counter;
+            counter.BeginEdit();
+            TextBox box = tree.Controls.OfType<TextBox>().Single();
+            Assert.True(box.Visible);
+            box.Text = "Counter2";
+            counter.EndEdit(false);
+            panel.Close();
+            Assert.Equal("Counter2", counter.Text);
+            Assert.NotNull(project.POUDocuments.Find("Counter2"));
+        }
     }
 }
