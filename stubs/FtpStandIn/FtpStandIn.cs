@@ -37,6 +37,19 @@ namespace FtpStandIn
             _services = services.BuildServiceProvider();
             _host = _services.GetRequiredService<IFtpServerHost>();
             _host.StartAsync(CancellationToken.None).Wait();
+            // The listener comes up in the background: wait until it takes connections.
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (new System.Net.Sockets.TcpClient("127.0.0.1", port))
+                        break;
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                    Thread.Sleep(50);
+                }
+            }
         }
 
         public void Dispose()

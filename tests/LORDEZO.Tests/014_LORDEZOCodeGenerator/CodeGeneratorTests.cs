@@ -139,6 +139,23 @@ namespace LORDEZO.Tests.CodeGenerator
         }
 
         [Fact]
+        public void EthercatProjectCompilesToBinary()
+        {
+            // HW configuration ▸ EtherCAT: enabled, an imported XML beside the project, the .pxe
+            // written from it; its process data calls pass the first variable of each area as name().
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("Eth", "NGWARP");
+            string xml = Path.Combine(project.ProjectPath, "Eth.xml");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "011_Velrazo", "Data", "EtherCATConfig.xml"), xml);
+            project.HWManager.EthercatManager.Enable = true;
+            project.HWManager.EthercatSourceFile = xml;
+            project.HWManager.EthercatFile = Path.Combine(project.ProjectPath, "Eth.pxe");
+
+            Assert.True(Compile(project), string.Join("", CoreTestHost.Output.Lines));
+            Assert.Contains("Term_2_Drive_Speed()+0", File.ReadAllText(Path.Combine(project.CompileDirectory, "taskplc.pre")));
+            Assert.True(new FileInfo(Path.Combine(project.DestinationDirectory, "Eth.bin")).Length > 0);
+        }
+
+        [Fact]
         public void ProjectWithoutCodeGeneratorReportsTheFailure()
         {
             // A project saved for a language that no Plugins/*.codegen names opens without a

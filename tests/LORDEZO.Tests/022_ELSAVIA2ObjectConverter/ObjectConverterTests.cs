@@ -49,8 +49,11 @@ namespace LORDEZO.Tests.ObjectConverter
             MainForm form = new MainForm();
             try
             {
-                // The worker reports to the window's thread, as in the program.
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                // The worker reports to the window's thread, as in the program. Mono's WinForms
+                // context posts through one control of the thread that first made such a context,
+                // which may be another test's thread, so this thread queues the reports itself.
+                WindowThreadContext context = new WindowThreadContext();
+                SynchronizationContext.SetSynchronizationContext(context);
                 form.SourceFolder = Path.Combine(DataDir, "Library");
                 form.ImageFolder = Path.Combine(DataDir, "Images");
                 form.DestinationFolder = dest;
@@ -69,6 +72,7 @@ namespace LORDEZO.Tests.ObjectConverter
                 DateTime end = DateTime.Now.AddSeconds(60);
                 while (Field<object>(form, "_worker") != null && DateTime.Now < end)
                 {
+                    context.RunQueued();
                     Application.DoEvents();
                     Thread.Sleep(20);
                 }
@@ -82,6 +86,23 @@ namespace LORDEZO.Tests.ObjectConverter
                 SynchronizationContext.SetSynchronizationContext(previous);
             }
             return Path.Combine(dest, "Pompe", "pompe");
+        }
+
+        class WindowThreadContext : SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> _queue = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _queue.Enqueue(() => d(state));
+            }
+
+            public void RunQueued()
+            {
+                Action a;
+                while (_queue.TryDequeue(out a))
+                    a();
+            }
         }
 
         static Image FromBase64(string text)

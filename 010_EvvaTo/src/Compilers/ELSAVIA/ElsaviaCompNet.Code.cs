@@ -558,6 +558,18 @@ namespace EvvaTo.Compilers.ELSAVIA
                 if (IsNome(t))
                 {
                     if (!operando) { ErrorRaise(SyntaxError[12], NlineaReal, t, 12); return false; }
+                    // name() of a variable is its address (pointer): insert_operator pushes it with PUSP.
+                    if (i + 2 < end && tok[i + 1] == "(" && tok[i + 2] == ")" && ContrVar(t) >= 0)
+                    {
+                        IsAddr = 1;
+                        bool errore = insert_operator(t, 0);
+                        IsAddr = 0;
+                        if (errore)
+                            return false;
+                        i += 2;
+                        operando = false;
+                        continue;
+                    }
                     if (i + 1 < end && tok[i + 1] == "(" && ContrFunMat(t) == 0)
                     {
                         int chiusa = TrovaChiusa(tok, i + 1, end);
