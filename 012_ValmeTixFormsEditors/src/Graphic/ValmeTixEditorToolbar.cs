@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 using ValmeTix.Forms.Editors.Graphic.LD;
 
@@ -44,14 +47,48 @@ namespace ValmeTix.Forms.Editors.Graphic
         private void Provider_DocumentActivated(object sender, object doc)
         {
             Visible = doc is ValmeTixLDEditor;
-            if (!Visible || Parent == null)
+        }
+
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (Parent != null)
+                Parent.Layout += Parent_Layout;
+        }
+
+        private static bool _layingOut;
+
+        // The toolbars of the panel stand side by side in rows that wrap at its width, and the
+        // other controls below them, whatever widths the toolbars take on this platform.
+        private static void Parent_Layout(object sender, LayoutEventArgs e)
+        {
+            Control panel = (Control)sender;
+            if (_layingOut)
                 return;
-            // Placed after a visible toolbar of the same row that would cover it.
-            foreach (Control c in Parent.Controls)
+            _layingOut = true;
+            List<Control> strips = new List<Control>();
+            foreach (Control c in panel.Controls)
+                if (c is ToolStrip && c.Visible)
+                    strips.Add(c);
+            strips.Sort((a, b) => a.TabIndex.CompareTo(b.TabIndex));
+            int x = 0, y = 0, rowHeight = 0;
+            foreach (Control c in strips)
             {
-                if (c != this && c is ToolStrip && c.Visible && c.Top == Top && c.Left <= Left && c.Right > Left)
-                    Left = c.Right;
+                if (x > 0 && x + c.Width > panel.ClientSize.Width)
+                {
+                    x = 0;
+                    y += rowHeight;
+                    rowHeight = 0;
+                }
+                c.Location = new Point(x, y);
+                x += c.Width;
+                rowHeight = Math.Max(rowHeight, c.Height);
             }
+            y += rowHeight;
+            foreach (Control c in panel.Controls)
+                if (!(c is ToolStrip))
+                    c.SetBounds(0, y, panel.ClientSize.Width, Math.Max(0, panel.ClientSize.Height - y));
+            _layingOut = false;
         }
     }
 }

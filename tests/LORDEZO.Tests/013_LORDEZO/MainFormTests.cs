@@ -53,6 +53,12 @@ namespace LORDEZO.Tests.MainWindow
                     Assert.Equal(projectFile, project.ProjectFile);
                     Assert.Equal("NGQ", project.CurrentTarget.Name);
                     Assert.EndsWith(" - " + projectFile, form.Text);
+                    // The toolbars stand side by side and above the documents, none covering another.
+                    ToolStripContainer container = (ToolStripContainer)typeof(MainForm).GetField("toolStripContainer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    foreach (Control a in container.ContentPanel.Controls)
+                        foreach (Control b in container.ContentPanel.Controls)
+                            if (a != b && a is ToolStrip && a.Visible && b.Visible)
+                                Assert.False(a.Bounds.IntersectsWith(b.Bounds), a.Name + " covers " + b.Name);
 
                     form.Close();
                     Assert.False(project.Opened);
