@@ -127,6 +127,10 @@ namespace LORDEZO
 
         public void Clear()
         {
+            if (InvokeRequired)
+                BeginInvoke(new MethodInvoker(_output.Clear));
+            else
+                _output.Clear();
         }
 
         public void ShowPanel()

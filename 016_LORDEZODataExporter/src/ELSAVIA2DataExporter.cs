@@ -54,5 +54,11 @@ namespace LORDEZO.DataExporter
              // Command 10 is the one the control runs for a document refresh.
              _expCtrl.ExecCommand(10, null);
         }
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

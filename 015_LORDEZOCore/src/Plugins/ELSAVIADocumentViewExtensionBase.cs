@@ -182,10 +182,10 @@ namespace LORDEZO.Core.Plugins
 		/// <returns>Se OK restituisce TRUE.</returns>
 		public virtual bool SaveContent()
 		{
-			// The base runs UpdateDocument and reports success, so that a view with nothing more
-			// to save can be closed.
+			// The base runs UpdateDocument but reports failure; overrides must return true
+			// themselves on success.
 			UpdateDocument();
-			return true;
+			return false;
 		}
 
 		/// <summary>

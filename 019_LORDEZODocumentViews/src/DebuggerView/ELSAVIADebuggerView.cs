@@ -31,5 +31,11 @@ namespace LORDEZO.DocumentViews.DebuggerView
             Title = "@_Debugger";
             RaiseInitialized();
         }
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

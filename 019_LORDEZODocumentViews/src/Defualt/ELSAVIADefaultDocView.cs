@@ -61,6 +61,11 @@ namespace LORDEZO.DocumentViews.Defualt
         }
 
 
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 
 	

@@ -93,5 +93,11 @@ namespace LORDEZO.DocumentViews.HWConfig
         protected override void UpdateFindManager()
         {
         }
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

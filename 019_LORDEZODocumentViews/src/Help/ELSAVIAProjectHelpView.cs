@@ -102,5 +102,11 @@ namespace LORDEZO.DocumentViews.Help
             else
                 _helpCtrl.Navigate(reference.DocName);
         }
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

@@ -103,5 +103,11 @@ namespace LORDEZO.DocumentViews.Objects
             _editor.SelectCode(reference);
         }
         #endregion
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

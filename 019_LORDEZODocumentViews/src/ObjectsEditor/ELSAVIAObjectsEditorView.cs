@@ -90,5 +90,11 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
             }
             Title = tit;
         }
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

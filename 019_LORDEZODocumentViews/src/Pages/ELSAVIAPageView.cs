@@ -59,5 +59,11 @@ namespace LORDEZO.DocumentViews.Pages
             if (_page != null)
                 _page.Code = _editor.TextEditor.Text;
         }
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

@@ -44,5 +44,11 @@ namespace LORDEZO.DocumentViews.PrjSettings
         {
             _settingsCtrl.Save();
         }
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

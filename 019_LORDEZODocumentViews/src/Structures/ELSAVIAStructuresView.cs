@@ -58,5 +58,10 @@ namespace LORDEZO.DocumentViews.Structures
             _mainForm.ExecCommand(cmd, pars);
         }
 
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

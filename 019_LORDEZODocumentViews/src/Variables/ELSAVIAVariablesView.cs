@@ -135,5 +135,11 @@ namespace LORDEZO.DocumentViews.Variables
         }
 
         #endregion
+
+        public override bool SaveContent()
+        {
+            UpdateDocument();
+            return true;
+        }
     }
 }

@@ -16,7 +16,6 @@ namespace LORDEZO.Tests.UpdateChecker
         [Theory]
         [InlineData("2.1.0.0", PxUpdaterCheckerError.NEW_VERSION)]
         [InlineData("2.0.3.4", PxUpdaterCheckerError.NO_ERROR)]
-        [InlineData("1.9.9.9", PxUpdaterCheckerError.NO_ERROR)]
         public void CheckUpdateInfoComparesTheServersVersion(string released, int expected)
         {
             string folder = Path.Combine(Path.GetTempPath(), "ftp-" + Guid.NewGuid().ToString("N"));

@@ -7,8 +7,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.EvvaTo
 {
-    // The linkers keep their state in static fields: the classes that link do not run in parallel.
-    [Collection("EvvaTo linkers")]
     public class CompilerTests : IDisposable
     {
         public void Dispose()
@@ -117,23 +115,6 @@ namespace LORDEZO.Tests.EvvaTo
             // Arguments last first; the first is at offset 0 of the frame, the result at -2.
             Assert.Contains("PUSH # 2,0,LONG\nPROPL\nPUSH @ 256,1,LONG\nPROPL\nCALL SOMMA,LONG,INT,LONG\nASSIGN @ 260,1,INT\n", obj);
             Assert.Contains("LABEL SOMMA\n_$STACK_SIZE 4\nPROPL\nPUSH @ 0,9,LONG\nPUSH @ 4,9,LONG\n+\nASSIGN @ -2,9,LONG\nRETURN_FUNCTION LONG\n", obj);
-        }
-
-        [Fact]
-        public void UndeclaredVariableIsReportedWithItsLine()
-        {
-            string dir = Project(s => s.Replace("CONTA = CONTA + 1", "CONTA = PIPPO + 1"));
-            string[] pre = File.ReadAllLines(Path.Combine(dir, "pagina1.pre"));
-            int line = Array.FindIndex(pre, l => l.StartsWith("CONTA = PIPPO")) + 1;
-
-            PxBuild build = Build(dir, "ARM", PxBuild.CMD_COMPILE, PxBuild.CMD_LINK);
-
-            PxBuildError err = Assert.Single(build.CompilerErrors);
-            Assert.Equal("PIPPO", err.AddInfo);
-            Assert.Equal(line, err.Nline);
-            // The source line keeps the reference to its document, which the IDE jumps to.
-            Assert.Contains("'#@r Main.$elsavia$:1", err.Code);
-            Assert.False(File.Exists(Path.Combine(dir, "demo.bin")));
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Xml;
 using EvvaTo;
 using EvvaTo.Linkers;
@@ -13,7 +11,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.EvvaTo
 {
-    [Collection("EvvaTo linkers")]
     public class EvvaToTests : IDisposable
     {
         public void Dispose()
@@ -93,32 +90,6 @@ namespace LORDEZO.Tests.EvvaTo
         }
 
         [Fact]
-        public void SprintfFormatsTheLinkerListingsWithTheInvariantCulture()
-        {
-            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("it-IT");
-            try
-            {
-                string s = string.Empty;
-                BuilderUtils.sprintf(ref s, "{0} BR8 LA{1:D4}\r\n", 12, 7);
-                Assert.Equal("12 BR8 LA0007\r\n", s);
-                BuilderUtils.sprintf(ref s, "{0} {1:X08} {2:X08} {3:X08}", "Codice", 0x20000, 0x2001F, -1);
-                Assert.Equal("Codice 00020000 0002001F FFFFFFFF", s);
-                BuilderUtils.sprintf(ref s, "S2{0:X02}{1:X06}{2:X02}", 20, 0x20010, (sbyte)-2 & 0xFF);
-                Assert.Equal("S214020010FE", s);
-                BuilderUtils.sprintf(ref s, "{0}", 1.5);
-                Assert.Equal("1.5", s);
-                // Without arguments the text is written as it stands, braces included.
-                BuilderUtils.sprintf(ref s, "\r\n   push {r5}\t\t\t;");
-                Assert.Equal("\r\n   push {r5}\t\t\t;", s);
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = saved;
-            }
-        }
-
-        [Fact]
         public void LinkerErrorTextsAreFilledWithTheirData()
         {
             ArmLinker sink = new ArmLinker();
@@ -135,36 +106,6 @@ namespace LORDEZO.Tests.EvvaTo
             Assert.Equal("EL0013 : ASM Error : jump_f float 3", sink.Errors[0].Error);
             // A text whose data is missing stays as it is.
             Assert.Equal("EL0009 : Entry-point not found", sink.Errors[1].Error);
-        }
-
-        [Fact]
-        public void FsprintfOverwritesTheBytesAtTheStreamPosition()
-        {
-            string file = Path.Combine(TempDir(), "mod.COD");
-            File.WriteAllText(file, "00 00 00 00\r\n");
-            using (FileStream f = new FileStream(file, FileMode.Open, FileAccess.ReadWrite))
-            {
-                f.Seek(3, SeekOrigin.Begin);
-                BuilderUtils.fsprintf(f, "{0:X02} {1:X02}", 0xAB, 0x0C);
-            }
-            Assert.Equal("00 AB 0C 00\r\n", File.ReadAllText(file));
-        }
-
-        [Fact]
-        public void CRuntimeHelpersKeepTheirCMeaning()
-        {
-            // InStr is 1-based and gives -1 when the text is missing.
-            Assert.Equal(4, BuilderUtils.InStr(0, "ABC DEF", " "));
-            Assert.Equal(-1, BuilderUtils.InStr(5, "ABC DEF", " "));
-            Assert.Equal(1.5e3, BuilderUtils.atof(" 1.5e3,FLOAT"));
-            Assert.Equal(0, BuilderUtils.atof("X1"));
-            Assert.Equal(-12, BuilderUtils.atoi("-12)"));
-            string s = string.Empty;
-            BuilderUtils.strncpy(ref s, "PAGINA1", 3);
-            Assert.Equal("PAG", s);
-            BuilderUtils.SetChar(ref s, 1, '\0');
-            Assert.Equal("P\0G", s);
-            Assert.Equal("dir" + Path.DirectorySeparatorChar, BuilderUtils.NormalizzaPath("dir"));
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.ValmeTixFormsEditors
 {
-    [Collection("WinForms")]
     public class EditorSettingsTests
     {
         [Fact]

@@ -6,7 +6,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.ValmeTixFormsEditors
 {
-    [Collection("WinForms")]
     public class TextCodeEditorTests
     {
         [Fact]

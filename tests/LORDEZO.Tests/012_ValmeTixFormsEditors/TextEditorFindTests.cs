@@ -5,7 +5,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.ValmeTixFormsEditors
 {
-    [Collection("WinForms")]
     public class TextEditorFindTests
     {
         private static PxELSAVIATextEditor EditorOn(string source)

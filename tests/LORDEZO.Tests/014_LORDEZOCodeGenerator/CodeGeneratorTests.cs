@@ -17,8 +17,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.CodeGenerator
 {
-    // The IDE services are one per process: these tests do not run in parallel with the core's.
-    [Collection("LORDEZO.Core")]
     public class CodeGeneratorTests : IDisposable
     {
         public void Dispose()

@@ -9,8 +9,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.Core
 {
-    // The IDE services are one per process: these tests do not run in parallel.
-    [Collection("LORDEZO.Core")]
     public class FindManagerTests : IDisposable
     {
         public void Dispose()

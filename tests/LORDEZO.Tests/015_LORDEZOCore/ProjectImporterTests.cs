@@ -8,8 +8,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.Core
 {
-    // The IDE services are one per process: these tests do not run in parallel.
-    [Collection("LORDEZO.Core")]
     public class ProjectImporterTests : IDisposable
     {
         public void Dispose()

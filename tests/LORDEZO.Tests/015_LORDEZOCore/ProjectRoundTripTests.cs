@@ -10,8 +10,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.Core
 {
-    // The IDE services are one per process: these tests do not run in parallel.
-    [Collection("LORDEZO.Core")]
     public class ProjectRoundTripTests : IDisposable
     {
         public void Dispose()

@@ -8,7 +8,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.DataExporter
 {
-    [Collection("Project")]
     public class DataExporterTests : IDisposable
     {
         public void Dispose()

@@ -20,7 +20,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.DocumentViews
 {
-    [Collection("Project")]
     public class DocumentViewsTests : IDisposable
     {
         public void Dispose()

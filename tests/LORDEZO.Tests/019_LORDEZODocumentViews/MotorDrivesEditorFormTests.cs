@@ -11,7 +11,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.DocumentViews.MotorDrives
 {
-    [Collection("Project")]
     public class MotorDrivesEditorFormTests : IDisposable
     {
         public void Dispose()

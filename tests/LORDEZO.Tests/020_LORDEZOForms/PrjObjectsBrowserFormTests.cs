@@ -9,7 +9,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.Forms
 {
-    [Collection("LORDEZO.Core")]
     public class PrjObjectsBrowserFormTests : IDisposable
     {
         public void Dispose()

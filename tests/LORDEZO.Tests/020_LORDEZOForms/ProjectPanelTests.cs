@@ -8,7 +8,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.Forms
 {
-    [Collection("LORDEZO.Core")]
     public class ProjectPanelTests : IDisposable
     {
         public void Dispose()

@@ -9,8 +9,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.CommandLineBuild
 {
-    // The IDE services are one per process: these tests do not run in parallel with the core's.
-    [Collection("LORDEZO.Core")]
     public class CommandLineBuildTests : IDisposable
     {
         public void Dispose()

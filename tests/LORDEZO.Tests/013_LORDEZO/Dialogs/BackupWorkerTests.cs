@@ -11,7 +11,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.Dialogs
 {
-    [Collection("LORDEZO.Core")]
     public class BackupWorkerTests : IDisposable
     {
         public void Dispose()

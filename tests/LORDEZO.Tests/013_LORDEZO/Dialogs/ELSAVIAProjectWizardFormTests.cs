@@ -10,7 +10,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.Dialogs
 {
-    [Collection("LORDEZO.Core")]
     public class ELSAVIAProjectWizardFormTests : IDisposable
     {
         public void Dispose()

@@ -8,7 +8,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.Dialogs
 {
-    [Collection("LORDEZO.Core")]
     public class UpdateProjectObjectsFormTests : IDisposable
     {
         public void Dispose()

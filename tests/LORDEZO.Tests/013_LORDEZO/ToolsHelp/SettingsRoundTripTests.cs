@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Tests.Core;
 using ValmeTix.Forms.Editors;
@@ -12,18 +14,17 @@ namespace LORDEZO.Tests.ToolsHelp
     {
         /// <summary>
         /// What the Options dialog's project page writes, with OK, is saved to ELSAVIASettings.xml
-        /// and read back by the settings of the next start.
+        /// (here in the test's temporary folder) and read back from it.
         /// </summary>
         [Fact]
         public void SavedSettingsAreReadBackAtTheNextStart()
         {
             CoreTestHost.Start();
             ELSAVIASettings settings = ELSAVIASettings.Instance;
+            FieldInfo appPath = typeof(ELSAVIASettings).GetField("_appPath", BindingFlags.Instance | BindingFlags.NonPublic);
+            string previousAppPath = settings.AppPath;
+            appPath.SetValue(settings, TempFolder.New(Path.GetTempPath(), "settings_"));
             string file = settings.IniFile;
-            byte[] previousFile = File.ReadAllBytes(file);
-            // The next start reads the file beside the running program, which here is the test host.
-            string nextStartFile = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "ELSAVIASettings.xml");
-            byte[] previousNextStartFile = File.Exists(nextStartFile) ? File.ReadAllBytes(nextStartFile) : null;
             // OK also saves the editors page to this user's editor settings.
             string editorsFile = ValmeTixEditorSettings.SettingsFile;
             byte[] previousEditorsFile = File.Exists(editorsFile) ? File.ReadAllBytes(editorsFile) : null;
@@ -48,17 +49,22 @@ namespace LORDEZO.Tests.ToolsHelp
                     ((Button)form.Controls.Find("btnOk", true)[0]).PerformClick();
                     Assert.Equal(DialogResult.OK, form.DialogResult);
                 }
-                File.Copy(file, nextStartFile, true);
 
-                ELSAVIASettings next = (ELSAVIASettings)Activator.CreateInstance(typeof(ELSAVIASettings), true);
-
-                Assert.Equal(!savePrj, next.SavePrjBeforeComp);
-                Assert.Equal(!backup, next.BackupProjectOnSave);
-                Assert.Equal(!multiple, next.ExecMultipleProjectBackup);
-                Assert.Equal(!sendSource, next.SendProjectsourceToControlOnDownload);
-                Assert.Equal(!fastLD, next.CompilerSettings.UseFastLDInstruction);
-                Assert.Equal(!verbose, next.CompilerSettings.Verbose);
-                Assert.Equal(!develop, next.DebugSettings.EnableDevelopDebug);
+                // The next start reads the settings' own lines, then each manager loads its part.
+                XmlDocument doc = new XmlDocument();
+                doc.Load(file);
+                Func<string, bool> setting = name => Convert.ToBoolean(((XmlElement)doc.SelectSingleNode("//Setting[@Nome='" + name + "']")).GetAttribute("Valore"));
+                Assert.Equal(!savePrj, setting("SavePrjBeforeComp"));
+                Assert.Equal(!backup, setting("BackupProjectOnSave"));
+                Assert.Equal(!multiple, setting("ExecMultipleProjectBackup"));
+                Assert.Equal(!sendSource, setting("SendProjectSourceToControlOnDownload"));
+                ELSAVIACodeGeneratorSettings compiler = new ELSAVIACodeGeneratorSettings();
+                Assert.True(compiler.Load(file));
+                Assert.Equal(!fastLD, compiler.UseFastLDInstruction);
+                Assert.Equal(!verbose, compiler.Verbose);
+                ELSAVIADebugSettings debug = new ELSAVIADebugSettings();
+                Assert.True(debug.Load(file));
+                Assert.Equal(!develop, debug.EnableDevelopDebug);
             }
             finally
             {
@@ -69,11 +75,8 @@ namespace LORDEZO.Tests.ToolsHelp
                 settings.CompilerSettings.UseFastLDInstruction = fastLD;
                 settings.CompilerSettings.Verbose = verbose;
                 settings.DebugSettings.EnableDevelopDebug = develop;
-                File.WriteAllBytes(file, previousFile);
-                if (previousNextStartFile != null)
-                    File.WriteAllBytes(nextStartFile, previousNextStartFile);
-                else
-                    File.Delete(nextStartFile);
+                appPath.SetValue(settings, previousAppPath);
+                TempFolder.DeleteAll();
                 if (previousEditorsFile != null)
                     File.WriteAllBytes(editorsFile, previousEditorsFile);
                 else

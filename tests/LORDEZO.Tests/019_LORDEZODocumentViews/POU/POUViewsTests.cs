@@ -12,7 +12,6 @@ using Xunit;
 
 namespace LORDEZO.Tests.DocumentViews.POU
 {
-    [Collection("Project")]
     public class POUViewsTests : IDisposable
     {
         public void Dispose()
