@@ -120,6 +120,40 @@ namespace LORDEZO.Tests.EvvaTo
         }
 
         [Fact]
+        public void LoopsAndSelectJumpToTheirLabels()
+        {
+            string dir = Project(s => s.Replace("return\nEND CODE",
+                "while CONTA < 5\ndo\nI = I + 1\nloop until I > 3\nCONTA = CONTA + 1\nloop\n" +
+                "do\nselect CONTA\ncase 1, 2\nVEL = 1\ncase else\nVEL = 3\nend select\nloop while VEL = 1\nreturn\nEND CODE"));
+            PxBuild build = Build(dir, "COLDFIRE", PxBuild.CMD_COMPILE, PxBuild.CMD_LINK);
+
+            Assert.Empty(build.CompilerErrors);
+            Assert.Empty(build.LinkerErrors);
+            string obj = File.ReadAllText(Path.Combine(dir, "pagina1.OBJ"));
+            // WHILE tests at the top and leaves by $L6; DO ... LOOP UNTIL goes back while false.
+            Assert.Contains("LABEL $L5\nPROPL\nPUSH @ 256,1,LONG\nPUSH # 5,0,LONG\n<\nJMPF $L6\nLABEL $L7\n", obj);
+            Assert.Contains(">\nJMPF $L7\nLABEL $L8\n", obj);
+            Assert.Contains("JMP $L5\nLABEL $L6\nLABEL $L9\n", obj);
+            // CASE 1, 2 is either comparison; a CASE ends at the end of the SELECT, CASE ELSE is the next test.
+            Assert.Contains("PUSH @ 256,1,LONG\nPUSH # 1,0,LONG\n=\nPUSH @ 256,1,LONG\nPUSH # 2,0,LONG\n=\n||\nJMPF $L12\n", obj);
+            Assert.Contains("JMP $L11\nLABEL $L12\nPROPL\nPUSH # 3,0,LONG\nASSIGN @ 260,1,INT\nLABEL $L11\n", obj);
+            // LOOP WHILE leaves when false, else goes back to DO.
+            Assert.Contains("=\nJMPF $L10\nJMP $L9\nLABEL $L10\n", obj);
+        }
+
+        [Fact]
+        public void StrayLoopAndEndselectAreReportedWithTheirLines()
+        {
+            string dir = Project(s => s.Replace("return\nEND CODE", "loop\nif CONTA > 1\nendselect\nendif\nreturn\nEND CODE"));
+            string[] pre = File.ReadAllLines(Path.Combine(dir, "pagina1.pre"));
+
+            PxBuild build = Build(dir, "ARM", PxBuild.CMD_COMPILE);
+
+            Assert.Equal(new[] { Array.IndexOf(pre, "loop") + 1, Array.IndexOf(pre, "endselect") + 1 }, build.CompilerErrors.Select(e => e.Nline));
+            Assert.All(build.CompilerErrors, e => Assert.StartsWith("E0010 : Block closed without opening", e.Error));
+        }
+
+        [Fact]
         public void UndeclaredVariableIsReportedWithItsLine()
         {
             string dir = Project(s => s.Replace("CONTA = CONTA + 1", "CONTA = PIPPO + 1"));

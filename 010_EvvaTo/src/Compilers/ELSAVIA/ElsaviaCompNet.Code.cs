@@ -12,7 +12,8 @@ namespace EvvaTo.Compilers.ELSAVIA
     public partial class ElsaviaCompNet
     {
         /// <summary>
-        /// One open IF, WHILE or FOR block with its labels.
+        /// One open IF, WHILE, DO, FOR or SELECT block with its labels; a SELECT keeps its
+        /// expression, which each CASE compares.
         /// </summary>
         private class Blocco
         {
@@ -20,6 +21,7 @@ namespace EvvaTo.Compilers.ELSAVIA
             public string LabelInizio;
             public string LabelAltro;
             public string LabelFine;
+            public string Selettore;
         }
 
         private readonly List<Blocco> _blocchi = new List<Blocco>();
@@ -121,9 +123,10 @@ namespace EvvaTo.Compilers.ELSAVIA
                     b.LabelAltro = null;
                     return;
                 case "ENDIF":
-                    b = BloccoAperto("IF");
+                case "ENDSELECT":
+                    b = BloccoAperto(w == "ENDIF" ? "IF" : "SELECT");
                     if (b == null) return;
-                    if (b.LabelAltro != null)
+                    if (!string.IsNullOrEmpty(b.LabelAltro))
                         InsertBox("LABEL " + b.LabelAltro);
                     InsertBox("LABEL " + b.LabelFine);
                     _blocchi.Remove(b);
@@ -135,13 +138,49 @@ namespace EvvaTo.Compilers.ELSAVIA
                         return;
                     _blocchi.Add(b);
                     return;
-                case "ENDWHILE":
-                case "WEND":
-                    b = BloccoAperto("WHILE");
+                case "DO":
+                    if (resto.Length > 0) { Errore12(riga); return; }
+                    b = new Blocco { Tipo = "DO", LabelInizio = NuovaLabel(), LabelFine = NuovaLabel() };
+                    InsertBox("LABEL " + b.LabelInizio);
+                    _blocchi.Add(b);
+                    return;
+                case "LOOP":
+                    // LOOP closes a WHILE; after DO it may carry WHILE or UNTIL and its condition.
+                    b = BloccoAperto(_blocchi.Count > 0 && _blocchi[_blocchi.Count - 1].Tipo == "WHILE" ? "WHILE" : "DO");
                     if (b == null) return;
-                    InsertBox("JMP " + b.LabelInizio);
+                    string parola = PrimaParola(resto);
+                    if (resto.Length > 0 && (b.Tipo == "WHILE" || parola != "WHILE" && parola != "UNTIL")) { Errore12(riga); return; }
+                    if (parola.Length > 0)
+                        Condizione(resto.Substring(parola.Length).Trim(), parola == "WHILE" ? b.LabelFine : b.LabelInizio);
+                    if (parola != "UNTIL")
+                        InsertBox("JMP " + b.LabelInizio);
                     InsertBox("LABEL " + b.LabelFine);
                     _blocchi.Remove(b);
+                    return;
+                case "SELECT":
+                    if (resto.Length == 0) { Errore12(riga); return; }
+                    // LabelAltro is the test of the next CASE: empty before the first, null after CASE ELSE.
+                    _blocchi.Add(new Blocco { Tipo = "SELECT", Selettore = resto, LabelAltro = string.Empty, LabelFine = NuovaLabel() });
+                    return;
+                case "CASE":
+                    b = BloccoAperto("SELECT");
+                    if (b == null) return;
+                    if (b.LabelAltro == null) { Errore12(riga); return; }
+                    if (b.LabelAltro.Length > 0)
+                    {
+                        InsertBox("JMP " + b.LabelFine);
+                        InsertBox("LABEL " + b.LabelAltro);
+                    }
+                    if (resto == "ELSE")
+                    {
+                        b.LabelAltro = null;
+                        return;
+                    }
+                    b.LabelAltro = NuovaLabel();
+                    string uguale = string.Empty;
+                    foreach (string valore in resto.Split(','))
+                        uguale += (uguale.Length > 0 ? " || " : "") + "(" + b.Selettore + ") = (" + valore + ")";
+                    Condizione(uguale, b.LabelAltro);
                     return;
                 case "FOR":
                     CompilaFor(riga);
