@@ -142,15 +142,17 @@ namespace LORDEZO.Tests.EvvaTo
         }
 
         [Fact]
-        public void StrayLoopAndEndselectAreReportedWithTheirLines()
+        public void BlocksClosedWithoutOpeningOrNeverClosedAreReportedWithTheirLines()
         {
-            string dir = Project(s => s.Replace("return\nEND CODE", "loop\nif CONTA > 1\nendselect\nendif\nreturn\nEND CODE"));
+            // The WHILE is open when ENDSELECT comes, and at the end of the code.
+            string dir = Project(s => s.Replace("return\nEND CODE", "loop\nwhile CONTA > 1\nendselect\nreturn\nEND CODE"));
             string[] pre = File.ReadAllLines(Path.Combine(dir, "pagina1.pre"));
 
             PxBuild build = Build(dir, "ARM", PxBuild.CMD_COMPILE);
 
-            Assert.Equal(new[] { Array.IndexOf(pre, "loop") + 1, Array.IndexOf(pre, "endselect") + 1 }, build.CompilerErrors.Select(e => e.Nline));
-            Assert.All(build.CompilerErrors, e => Assert.StartsWith("E0010 : Block closed without opening", e.Error));
+            Assert.Equal(new[] { "10 " + (Array.IndexOf(pre, "loop") + 1), "10 " + (Array.IndexOf(pre, "endselect") + 1), "9 " + (Array.IndexOf(pre, "while CONTA > 1") + 1) },
+                build.CompilerErrors.Select(e => e.ErroNumber + " " + e.Nline));
+            Assert.Equal("while CONTA > 1", build.CompilerErrors[2].Code);
         }
 
         [Fact]

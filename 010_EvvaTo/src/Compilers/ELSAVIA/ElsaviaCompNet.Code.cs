@@ -12,8 +12,8 @@ namespace EvvaTo.Compilers.ELSAVIA
     public partial class ElsaviaCompNet
     {
         /// <summary>
-        /// One open IF, WHILE, DO, FOR or SELECT block with its labels; a SELECT keeps its
-        /// expression, which each CASE compares.
+        /// One open IF, WHILE, DO, FOR or SELECT block with its labels and the line that opened
+        /// it; a SELECT keeps its expression, which each CASE compares.
         /// </summary>
         private class Blocco
         {
@@ -22,6 +22,8 @@ namespace EvvaTo.Compilers.ELSAVIA
             public string LabelAltro;
             public string LabelFine;
             public string Selettore;
+            public int Nlinea;
+            public string Linea;
         }
 
         private readonly List<Blocco> _blocchi = new List<Blocco>();
@@ -105,7 +107,7 @@ namespace EvvaTo.Compilers.ELSAVIA
                     b = new Blocco { Tipo = "IF", LabelAltro = NuovaLabel(), LabelFine = NuovaLabel() };
                     if (!Condizione(TogliThen(resto), b.LabelAltro))
                         return;
-                    _blocchi.Add(b);
+                    Apri(b);
                     return;
                 case "ELSEIF":
                     b = BloccoAperto("IF");
@@ -136,13 +138,13 @@ namespace EvvaTo.Compilers.ELSAVIA
                     InsertBox("LABEL " + b.LabelInizio);
                     if (!Condizione(resto, b.LabelFine))
                         return;
-                    _blocchi.Add(b);
+                    Apri(b);
                     return;
                 case "DO":
                     if (resto.Length > 0) { Errore12(riga); return; }
                     b = new Blocco { Tipo = "DO", LabelInizio = NuovaLabel(), LabelFine = NuovaLabel() };
                     InsertBox("LABEL " + b.LabelInizio);
-                    _blocchi.Add(b);
+                    Apri(b);
                     return;
                 case "LOOP":
                     // LOOP closes a WHILE; after DO it may carry WHILE or UNTIL and its condition.
@@ -160,7 +162,7 @@ namespace EvvaTo.Compilers.ELSAVIA
                 case "SELECT":
                     if (resto.Length == 0) { Errore12(riga); return; }
                     // LabelAltro is the test of the next CASE: empty before the first, null after CASE ELSE.
-                    _blocchi.Add(new Blocco { Tipo = "SELECT", Selettore = resto, LabelAltro = string.Empty, LabelFine = NuovaLabel() });
+                    Apri(new Blocco { Tipo = "SELECT", Selettore = resto, LabelAltro = string.Empty, LabelFine = NuovaLabel() });
                     return;
                 case "CASE":
                     b = BloccoAperto("SELECT");
@@ -181,6 +183,14 @@ namespace EvvaTo.Compilers.ELSAVIA
                     foreach (string valore in resto.Split(','))
                         uguale += (uguale.Length > 0 ? " || " : "") + "(" + b.Selettore + ") = (" + valore + ")";
                     Condizione(uguale, b.LabelAltro);
+                    return;
+                case "ENDCODE":
+                    // The blocks still open at the end of the code, each at the line that opened it.
+                    foreach (Blocco aperto in _blocchi)
+                    {
+                        LineaSorgente = aperto.Linea;
+                        ErrorRaise(SyntaxError[9], aperto.Nlinea, aperto.Tipo, 9);
+                    }
                     return;
                 case "FOR":
                     CompilaFor(riga);
@@ -258,6 +268,13 @@ namespace EvvaTo.Compilers.ELSAVIA
             return "$L" + NumLabel.ToString(CultureInfo.InvariantCulture);
         }
 
+        private void Apri(Blocco b)
+        {
+            b.Nlinea = NlineaReal;
+            b.Linea = LineaSorgente;
+            _blocchi.Add(b);
+        }
+
         /// <summary>
         /// The innermost open block, which must be of the given kind.
         /// </summary>
@@ -312,7 +329,7 @@ namespace EvvaTo.Compilers.ELSAVIA
             if (!Condizione(tok[0] + confronto + "(" + StrFor2 + ")", b.LabelFine))
                 return;
             PuntFor++;
-            _blocchi.Add(b);
+            Apri(b);
         }
 
         /// <summary>

@@ -398,8 +398,8 @@ namespace EvvaTo.Compilers.ELSAVIA
 
         /// <summary>
         /// Prepares the source of the module: defines and sizeof replaced (code121_1.$$$), then
-        /// each code line numbered as "N&lt;line&gt; code" and the lines of false #IF blocks
-        /// emptied (code121.$$$), which Compila1 then reads.
+        /// each code line and END CODE numbered as "N&lt;line&gt; code" and the lines of false #IF
+        /// blocks emptied (code121.$$$), which Compila1 then reads.
         /// </summary>
         private void PresetFile()
         {
@@ -431,7 +431,8 @@ namespace EvvaTo.Compilers.ELSAVIA
                     }
                     if (line == "END CODE")
                     {
-                        w.Write(line + "\n");
+                        // Numbered, so that Compila1 compiles it: it finds the blocks not closed.
+                        w.Write("N" + n.ToString() + " " + line + "\n");
                         break;
                     }
                     string t = line.Trim();
