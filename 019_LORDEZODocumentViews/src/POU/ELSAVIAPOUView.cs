@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -107,12 +108,16 @@ namespace LORDEZO.DocumentViews.POU
         }
 
         /// <summary>
-        /// Writes the text back into the POU.
+        /// Writes the text back into the POU and lists its functions again; the project manager
+        /// refreshes the Funzioni panel when the parse ends.
         /// </summary>
         public override void UpdateDocument()
         {
             if (_editor != null && _editor.Pou != null)
+            {
                 _editor.MenageCommand(1, null);
+                _project.Functions.UpdateFunctionsList(_editor.Pou.Name, new List<string>(_editor.Pou.SourceCode.Split('\n')), _project.CodeGenerator);
+            }
         }
 
         public override bool SaveContent()

@@ -552,8 +552,8 @@ namespace LORDEZO.Forms.Panels
 			if(!this._project.RenamePOU(pc, POUItem, e.Label))
 				return;
 
-			// After the rename, the file name is built again from the unit's Name.
-			r.FileName = "Project."+POUItem.Name+".$elsavia$";
+			// After the rename, the file name is built again from the unit's Name and its source kind.
+			r.FileName = "Project."+POUItem.Name+(POUItem.SourceType == ValmeTixPOUSourceType.LD ? ".$ld$" : ".$elsavia$");
 			e.CancelEdit = false;
 		}
 		/// <summary>

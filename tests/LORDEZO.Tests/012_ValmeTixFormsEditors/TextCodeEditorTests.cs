@@ -36,6 +36,18 @@ namespace LORDEZO.Tests.ValmeTixFormsEditors
         }
 
         [Fact]
+        public void CommentSelectionPutsTheELSAVIAApostrophe()
+        {
+            using (PxELSAVIATextEditor editor = new PxELSAVIATextEditor())
+            {
+                editor.Text = "SPEED = 1";
+                editor.SelectAll();
+                editor.CommentSelection(true);
+                Assert.Equal("'SPEED = 1", editor.Text);
+            }
+        }
+
+        [Fact]
         public void LeftWordAndCommentRulesThatCompletionAndHelpUse()
         {
             using (PxELSAVIATextEditor editor = new PxELSAVIATextEditor())

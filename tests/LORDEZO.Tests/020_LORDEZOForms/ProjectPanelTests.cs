@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using LORDEZO.Core;
 using LORDEZO.Core.Project;
 using LORDEZO.Forms.Panels;
+using ValmeTix.Data.Graphic.LD;
 using Xunit;
 
 namespace LORDEZO.Tests.Forms
@@ -50,6 +51,16 @@ namespace LORDEZO.Tests.Forms
             Assert.Equal("Project.$struct$", ((ELSAVIAReference)opened.Tag).FileName);
         }
 
+        private static void Rename(TreeNode node, string name)
+        {
+            node.TreeView.SelectedNode = node;
+            node.BeginEdit();
+            TextBox box = node.TreeView.Controls.OfType<TextBox>().Single();
+            Assert.True(box.Visible);
+            box.Text = name;
+            node.EndEdit(false);
+        }
+
         [Fact]
         public void RenamingAProgramNode_ShowsTheEditBoxAndRenamesTheUnit()
         {
@@ -63,15 +74,19 @@ namespace LORDEZO.Tests.Forms
             TreeNode counter = cycle.Nodes[1];
 
             panel.Show();
-            tree.SelectedNode = counter;
-            counter.BeginEdit();
-            TextBox box = tree.Controls.OfType<TextBox>().Single();
-            Assert.True(box.Visible);
-            box.Text = "Counter2";
-            counter.EndEdit(false);
-            panel.Close();
+            Rename(counter, "Counter2");
             Assert.Equal("Counter2", counter.Text);
             Assert.NotNull(project.POUDocuments.Find("Counter2"));
+            Assert.Equal("Project.Counter2.$elsavia$", ((ELSAVIAReference)counter.Tag).FileName);
+
+            // A new LD unit goes into the selected section; renamed, it keeps the LD file name.
+            tree.SelectedNode = cycle;
+            project.POUDocuments.Add(new ValmeTixLDProgram { Name = "Lamp" });
+            TreeNode lamp = cycle.Nodes[2];
+            Assert.Same(lamp, opened);
+            Rename(lamp, "Lamp2");
+            panel.Close();
+            Assert.Equal("Project.Lamp2.$ld$", ((ELSAVIAReference)lamp.Tag).FileName);
         }
     }
 }

@@ -21,6 +21,8 @@ namespace ValmeTix.Forms.Editors.Text.ELSAVIA
             // highlighter assigned below does the colouring.
             Language = Language.Custom;
             AutoIndent = true;
+            // An ELSAVIA comment starts with an apostrophe, as in the other ELSAVIA editors.
+            CommentPrefix = "'";
             InitializeComponent();
             // Any highlighter already present is disposed before it is replaced, so the replaced
             // one is not left undisposed.

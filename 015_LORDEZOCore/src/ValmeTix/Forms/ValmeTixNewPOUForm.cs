@@ -70,6 +70,17 @@ namespace ValmeTix.Forms
             _sourceTypes.Add(type);
         }
 
+        /// <summary>
+        /// Ok with an empty name is refused, as the rename in the project tree refuses it: the
+        /// dialog stays open.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (DialogResult == DialogResult.OK && POUName.Length == 0)
+                e.Cancel = true;
+            base.OnFormClosing(e);
+        }
+
         public string POUName
         {
             get { return txtName.Text.Trim(); }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using LORDEZO.Core.Project;
 using LORDEZO.DocumentViews.POU;
 using LORDEZO.Tests.DocumentViews;
@@ -82,6 +84,30 @@ namespace LORDEZO.Tests.DocumentViews.POU
             // The host saves every open document before it writes the project.
             view.Save(string.Empty);
             Assert.Equal("a = 2", pou.SourceCode);
+        }
+
+        [Fact]
+        public void TextView_WriteBackListsTheFunctionsOfTheText()
+        {
+            ELSAVIAProjectManager project = DocumentViewsTests.NewProject("Funcs");
+            ValmeTixPOU pou = project.POUDocuments.First();
+            ELSAVIAPOUView view = new ELSAVIAPOUView();
+            view.Init(project);
+            Assert.True(view.Load("Project." + pou.Name + ".$elsavia$"));
+            bool updated = false;
+            project.ProjectFunctionsUpdated += (s, e) => updated = true;
+            PxELSAVIATextEditor editor = (PxELSAVIATextEditor)((PxELSAVIATextCodeEditor)view.Control).EditorControl;
+            editor.Text = "function Foo() as long\r\nFoo = 1\r\nendfunction";
+
+            view.UpdateDocument();
+            // The parse runs on a worker; the Funzioni panel's event comes on a timer tick.
+            for (int i = 0; i < 300 && !updated; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(updated);
+            Assert.NotNull(project.Functions[pou.Name].FindFunction("Foo"));
         }
     }
 }
