@@ -174,8 +174,15 @@ namespace LORDEZO.Forms.CANOpen
         {
             if (_loading || _current == null || _current.CANOpenData == null)
                 return;
+            // A PDO on its default COB-ID follows the node; one set by hand keeps its own.
+            foreach (ELSAVIAObjectCANOpenPDO pdo in _current.CANOpenData.PDOs)
+                if (pdo.CobId == pdo.CalculateCobId(_current.CANOpenData.Node))
+                    pdo.CobId = pdo.CalculateCobId((int)_node.Value);
             _current.CANOpenData.Node = (int)_node.Value;
+            // The project reads the node back from the object's node property.
+            _current.Properties.SetValue("Nodo|Node", _current.CANOpenData.Node.ToString());
             _pdoList.Node = _current.CANOpenData.Node;
+            _pdoList.UpdateData();
             Data_Modified(this, EventArgs.Empty);
         }
 

@@ -140,15 +140,13 @@ namespace LORDEZO.DocumentViews.HWConfig
             this.CanOpenManager.Project.Modified = true;
         }
 
-        /// <summary>
-        /// Unlike its sibling handlers, this one does not set Project.Modified.
-        /// </summary>
         private void rbCANErrStandard_CheckedChanged(object sender, EventArgs e)
         {
             if (this.CanOpenManager == null)
                 return;
 
             this.CanOpenManager.CanErrManage = 1;
+            this.CanOpenManager.Project.Modified = true;
         }
 
         private void rbCANErrCustom_CheckedChanged(object sender, EventArgs e)

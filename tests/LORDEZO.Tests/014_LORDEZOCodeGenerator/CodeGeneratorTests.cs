@@ -3,11 +3,14 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading;
+using EldeTro.CANOpen;
 using LORDEZO.CodeGenerator;
 using LORDEZO.Core;
 using LORDEZO.Core.CodeGenerator;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Project.Variables;
+using LORDEZO.Core.Services;
+using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Core.Services.Target;
 using LORDEZO.Tests.Core;
@@ -153,6 +156,32 @@ namespace LORDEZO.Tests.CodeGenerator
             Assert.True(Compile(project), string.Join("", CoreTestHost.Output.Lines));
             Assert.Contains("Term_2_Drive_Speed()+0", File.ReadAllText(Path.Combine(project.CompileDirectory, "taskplc.pre")));
             Assert.True(new FileInfo(Path.Combine(project.DestinationDirectory, "Eth.bin")).Length > 0);
+        }
+
+        [Theory]
+        [InlineData(0)]  // error management off: pxco_cfg per node
+        [InlineData(1)]  // on: pxco_cfg1 inside cancfgerr
+        public void CanopenProjectCompilesToBinary(int errManage)
+        {
+            // HW configuration ▸ CANopen: enabled, with a node object from an EDS file; the tasks
+            // call the master's target functions and pass the node's data as CANOPEN_CFG_NODE_5.
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("Can", "NG35");
+            ELSAVIAObject node = new ELSAVIAObject();
+            node.ObjectType = "SampleIO";
+            node.Properties.CreateDefault(true);
+            node.Tasks.CreateNew();
+            node.CANOpenData = new ELSAVIAObjectCANOpenNodeData();
+            string eds = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "002_EldeTro", "Data", "SampleIO.eds");
+            ELSAVIAServiceManager.SettingsService.CanopenDefinitionDeviceManager.CreateFromEds(eds).SetObjectCANOpenData(node.CANOpenData);
+            project.ProjectObjects.Add(node);
+            node.SetPropertyValue("Nodo", "5");
+            project.HWManager.CanOpenManager.Enable = true;
+            project.HWManager.CanOpenManager.CanErrManage = errManage;
+            project.HWManager.CanOpenManager.CANOpenDataManager.UpdateFromObjects(project.ProjectObjects.CANOpenInfos);
+
+            Assert.True(Compile(project), string.Join("", CoreTestHost.Output.Lines));
+            Assert.Contains("CANOPEN_CFG_NODE_5)", File.ReadAllText(Path.Combine(project.CompileDirectory, "pagina1.pre")));
+            Assert.True(new FileInfo(Path.Combine(project.DestinationDirectory, "Can.bin")).Length > 0);
         }
 
         [Fact]
