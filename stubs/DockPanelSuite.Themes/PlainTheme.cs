@@ -162,6 +162,12 @@ namespace WeifenLuo.WinFormsUI.Docking
             protected override void EnsureTabVisible(IDockContent content)
             {
                 Invalidate();
+                // Called when the pane shows another content (a tab click, Show, Activate). On
+                // Windows the focus that follows makes the panel refresh its active document and
+                // raise ActiveDocumentChanged; under Mono the library tracks no focus, so the
+                // refresh is asked for here (resuming the focus tracking refreshes the panel).
+                DockPane.DockPanel.SuspendLayout(false);
+                DockPane.DockPanel.ResumeLayout(false, false);
             }
 
             protected override void OnRefreshChanges()

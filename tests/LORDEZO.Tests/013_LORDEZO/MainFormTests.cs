@@ -4,11 +4,13 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using LORDEZO.Core;
+using LORDEZO.Core.Plugins;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Tests.Core;
 using Velrazo.Core;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace LORDEZO.Tests.MainWindow
@@ -62,6 +64,59 @@ namespace LORDEZO.Tests.MainWindow
 
                     form.Close();
                     Assert.False(project.Opened);
+                }
+            }
+            finally
+            {
+                settings.ShowSplash = showSplash;
+                settings.Output = CoreTestHost.Output;
+                ELSAVIAGlobalProject.GlobalProject = globalProject;
+            }
+        }
+
+        /// <summary>
+        /// With two POUs open, showing one's tab (what a tab click or a jump from a panel does to the
+        /// documents pane) makes it the document that the Edit commands act on, and raises
+        /// DocumentActivated for it, which the LD toolbars follow.
+        /// </summary>
+        [Fact]
+        public void DocumentShownInThePaneIsTheOneTheCommandsActOn()
+        {
+            CoreTestHost.Start();
+            string dir = CoreTestHost.NewTempFolder();
+            foreach (string f in Directory.GetFiles(Path.Combine(CoreTestHost.AppDir, "020_LORDEZOForms", "Data", "Demo")))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            ELSAVIACommandLineParser parser = new ELSAVIACommandLineParser();
+            typeof(ELSAVIACommandLineParser).GetField("_prjFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(parser, Path.Combine(dir, "Demo.pxp2"));
+            ELSAVIASettings settings = ELSAVIAServiceManager.SettingsService;
+            bool showSplash = settings.ShowSplash;
+            ELSAVIAProjectManager globalProject = ELSAVIAGlobalProject.GlobalProject;
+            settings.ShowSplash = false;
+            try
+            {
+                using (MainForm form = new MainForm(parser))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    foreach (string pou in new[] { "Counter", "Main_Cycle" })
+                    {
+                        ELSAVIAReference reference = new ELSAVIAReference();
+                        reference.ReferenceObjectType = ReferenceObjectType.rotPOU;
+                        reference.FileName = "Project." + pou + ".$elsavia$";
+                        form.SelectFileReference(reference);
+                    }
+                    object activated = null;
+                    form.DocumentActivated += (sender, doc) => activated = doc;
+                    DockPanel panel = (DockPanel)typeof(MainForm).GetField("mainDockPanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    foreach (ELSAVIAExtensionForm document in panel.DocumentsToArray())
+                    {
+                        document.Pane.ActiveContent = document;
+
+                        IVTBDocumentViewExtension current = (IVTBDocumentViewExtension)typeof(MainForm).GetMethod("GetCurrentDocument", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                        Assert.Same(document.Extension, current);
+                        Assert.Same(document.Extension.Control, activated);
+                    }
+                    form.Close();
                 }
             }
             finally
