@@ -29,49 +29,25 @@ namespace LORDEZO.Tests.MainWindow
         [Fact]
         public void ProjectOfTheCommandLineIsOpenedWhenTheWindowLoads()
         {
-            CoreTestHost.Start();
             string dir = Path.Combine(CoreTestHost.NewTempFolder(), "Demo");
-            Directory.CreateDirectory(dir);
-            foreach (string f in Directory.GetFiles(Path.Combine(CoreTestHost.AppDir, "020_LORDEZOForms", "Data", "Demo")))
-                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-            string projectFile = Path.Combine(dir, "Demo.pxp2");
-
-            ELSAVIACommandLineParser parser = new ELSAVIACommandLineParser();
-            typeof(ELSAVIACommandLineParser).GetField("_prjFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(parser, projectFile);
-
-            ELSAVIASettings settings = ELSAVIAServiceManager.SettingsService;
-            bool showSplash = settings.ShowSplash;
-            ELSAVIAProjectManager globalProject = ELSAVIAGlobalProject.GlobalProject;
-            settings.ShowSplash = false;
-            try
+            string projectFile = Path.Combine(CopyDemo(dir), "Demo.pxp2");
+            RunMainForm(projectFile, form =>
             {
-                using (MainForm form = new MainForm(parser))
-                {
-                    form.Show();
-                    Application.DoEvents();
+                ELSAVIAProjectManager project = (ELSAVIAProjectManager)typeof(MainForm).GetField("_project", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Assert.True(project.Opened);
+                Assert.Equal(projectFile, project.ProjectFile);
+                Assert.Equal("NGQ", project.CurrentTarget.Name);
+                Assert.EndsWith(" - " + projectFile, form.Text);
+                // The toolbars stand side by side and above the documents, none covering another.
+                ToolStripContainer container = (ToolStripContainer)typeof(MainForm).GetField("toolStripContainer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                foreach (Control a in container.ContentPanel.Controls)
+                    foreach (Control b in container.ContentPanel.Controls)
+                        if (a != b && a is ToolStrip && a.Visible && b.Visible)
+                            Assert.False(a.Bounds.IntersectsWith(b.Bounds), a.Name + " covers " + b.Name);
 
-                    ELSAVIAProjectManager project = (ELSAVIAProjectManager)typeof(MainForm).GetField("_project", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                    Assert.True(project.Opened);
-                    Assert.Equal(projectFile, project.ProjectFile);
-                    Assert.Equal("NGQ", project.CurrentTarget.Name);
-                    Assert.EndsWith(" - " + projectFile, form.Text);
-                    // The toolbars stand side by side and above the documents, none covering another.
-                    ToolStripContainer container = (ToolStripContainer)typeof(MainForm).GetField("toolStripContainer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                    foreach (Control a in container.ContentPanel.Controls)
-                        foreach (Control b in container.ContentPanel.Controls)
-                            if (a != b && a is ToolStrip && a.Visible && b.Visible)
-                                Assert.False(a.Bounds.IntersectsWith(b.Bounds), a.Name + " covers " + b.Name);
-
-                    form.Close();
-                    Assert.False(project.Opened);
-                }
-            }
-            finally
-            {
-                settings.ShowSplash = showSplash;
-                settings.Output = CoreTestHost.Output;
-                ELSAVIAGlobalProject.GlobalProject = globalProject;
-            }
+                form.Close();
+                Assert.False(project.Opened);
+            });
         }
 
         /// <summary>
@@ -82,12 +58,49 @@ namespace LORDEZO.Tests.MainWindow
         [Fact]
         public void DocumentShownInThePaneIsTheOneTheCommandsActOn()
         {
-            CoreTestHost.Start();
-            string dir = CoreTestHost.NewTempFolder();
+            RunMainForm(Path.Combine(CopyDemo(CoreTestHost.NewTempFolder()), "Demo.pxp2"), form =>
+            {
+                foreach (string pou in new[] { "Counter", "Main_Cycle" })
+                {
+                    ELSAVIAReference reference = new ELSAVIAReference();
+                    reference.ReferenceObjectType = ReferenceObjectType.rotPOU;
+                    reference.FileName = "Project." + pou + ".$elsavia$";
+                    form.SelectFileReference(reference);
+                }
+                object activated = null;
+                form.DocumentActivated += (sender, doc) => activated = doc;
+                DockPanel panel = (DockPanel)typeof(MainForm).GetField("mainDockPanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                foreach (ELSAVIAExtensionForm document in panel.DocumentsToArray())
+                {
+                    document.Pane.ActiveContent = document;
+
+                    IVTBDocumentViewExtension current = (IVTBDocumentViewExtension)typeof(MainForm).GetMethod("GetCurrentDocument", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                    Assert.Same(document.Extension, current);
+                    Assert.Same(document.Extension.Control, activated);
+                }
+                form.Close();
+            });
+        }
+
+        /// <summary>
+        /// The Demo project copied into the folder.
+        /// </summary>
+        static string CopyDemo(string dir)
+        {
+            Directory.CreateDirectory(dir);
             foreach (string f in Directory.GetFiles(Path.Combine(CoreTestHost.AppDir, "020_LORDEZOForms", "Data", "Demo")))
                 File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            return dir;
+        }
+
+        /// <summary>
+        /// The main window started with the project on its command line, without the splash.
+        /// </summary>
+        static void RunMainForm(string projectFile, Action<MainForm> check)
+        {
+            CoreTestHost.Start();
             ELSAVIACommandLineParser parser = new ELSAVIACommandLineParser();
-            typeof(ELSAVIACommandLineParser).GetField("_prjFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(parser, Path.Combine(dir, "Demo.pxp2"));
+            typeof(ELSAVIACommandLineParser).GetField("_prjFile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(parser, projectFile);
             ELSAVIASettings settings = ELSAVIAServiceManager.SettingsService;
             bool showSplash = settings.ShowSplash;
             ELSAVIAProjectManager globalProject = ELSAVIAGlobalProject.GlobalProject;
@@ -98,25 +111,7 @@ namespace LORDEZO.Tests.MainWindow
                 {
                     form.Show();
                     Application.DoEvents();
-                    foreach (string pou in new[] { "Counter", "Main_Cycle" })
-                    {
-                        ELSAVIAReference reference = new ELSAVIAReference();
-                        reference.ReferenceObjectType = ReferenceObjectType.rotPOU;
-                        reference.FileName = "Project." + pou + ".$elsavia$";
-                        form.SelectFileReference(reference);
-                    }
-                    object activated = null;
-                    form.DocumentActivated += (sender, doc) => activated = doc;
-                    DockPanel panel = (DockPanel)typeof(MainForm).GetField("mainDockPanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                    foreach (ELSAVIAExtensionForm document in panel.DocumentsToArray())
-                    {
-                        document.Pane.ActiveContent = document;
-
-                        IVTBDocumentViewExtension current = (IVTBDocumentViewExtension)typeof(MainForm).GetMethod("GetCurrentDocument", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
-                        Assert.Same(document.Extension, current);
-                        Assert.Same(document.Extension.Control, activated);
-                    }
-                    form.Close();
+                    check(form);
                 }
             }
             finally
@@ -135,9 +130,7 @@ namespace LORDEZO.Tests.MainWindow
         public void CommandLineWindowCompilesTheProjectAndCloses()
         {
             CoreTestHost.Start();
-            string dir = CoreTestHost.NewTempFolder();
-            foreach (string f in Directory.GetFiles(Path.Combine(CoreTestHost.AppDir, "020_LORDEZOForms", "Data", "Demo")))
-                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            string dir = CopyDemo(CoreTestHost.NewTempFolder());
             PxCommandLineParser switches = new PxCommandLineParser("LORDEZO.exe " + Path.Combine(dir, "Demo.pxp2") + " -c -sk");
             switches.AddSwitch("Compile", "-c", "");
             switches.AddSwitch("SkipKeyOnError", "-sk", "");
