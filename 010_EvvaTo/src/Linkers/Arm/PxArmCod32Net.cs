@@ -194,22 +194,6 @@ namespace EvvaTo.Linkers.Arm
             return dataStart + (offset / 16) * 50 + (offset % 16) * 3;
         }
 
-        private string ReadLine(FileStream File)
-        {
-            string s = "";
-            while (true)
-            {
-                int i = File.ReadByte();
-                if ((i == (-1)) || (i == 0x0A))
-                    break;
-                if (i != 0x0D)
-                    s += ((Char)i).ToString();
-            }
-            if (s == "")
-                return null;
-            return s;
-        }
-
         private void compila_modulo(string path)
         {
             int of, of1, aid;
@@ -432,12 +416,6 @@ namespace EvvaTo.Linkers.Arm
         public static void asm_16_(Int32 i)
         {
             asm_code_(i);
-        }
-
-        public new static void asm_8(Int32 c)
-        {
-            codice[pc++] = (SByte)c;
-            BuilderUtils.fprintf(t, "{0:X02} ", (c & (0xFF)));
         }
     }
 }

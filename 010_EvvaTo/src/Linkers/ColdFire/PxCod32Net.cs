@@ -409,7 +409,7 @@ namespace EvvaTo.Linkers.ColdFire
         }
         //
         //
-        private string ReadLine(FileStream File)
+        protected string ReadLine(FileStream File)
         {
             string s = "";
             while (true)
