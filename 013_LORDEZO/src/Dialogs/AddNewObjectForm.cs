@@ -8,7 +8,7 @@ namespace LORDEZO
     /// <summary>
     /// Asks the type name, the numeric ID and the version of a new object type.
     /// </summary>
-    public class AddNewObjectForm : Form
+    public class AddNewObjectForm : DialogForm
     {
         private readonly TextBox tbName = new TextBox();
         private readonly NumericUpDown nudID = new NumericUpDown();
@@ -20,18 +20,13 @@ namespace LORDEZO
         {
             Locale loc = Locale.Instance;
             Text = loc["@_Nuovo oggetto"];
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(300, 130);
-            AddLabel(loc["@_Nome"], 10);
+            AddLabel(loc["@_Nome"], 10, 10, 85);
             tbName.SetBounds(100, 10, 190, 20);
-            AddLabel(loc["@_ID"], 40);
+            AddLabel(loc["@_ID"], 10, 40, 85);
             nudID.SetBounds(100, 40, 100, 20);
             nudID.Maximum = int.MaxValue;
-            AddLabel(loc["@_Versione"], 70);
+            AddLabel(loc["@_Versione"], 10, 70, 85);
             tbVersion.SetBounds(100, 70, 100, 20);
             tbVersion.Text = "1.0";
             btnOk.SetBounds(130, 100, 75, 23);
@@ -43,14 +38,6 @@ namespace LORDEZO
             Controls.AddRange(new Control[] { tbName, nudID, tbVersion, btnOk, btnCancel });
             AcceptButton = btnOk;
             CancelButton = btnCancel;
-        }
-
-        private void AddLabel(string text, int top)
-        {
-            Label lb = new Label();
-            lb.SetBounds(10, top + 3, 85, 20);
-            lb.Text = text;
-            Controls.Add(lb);
         }
 
         /// <summary>The object type; it also names the .vco file.</summary>

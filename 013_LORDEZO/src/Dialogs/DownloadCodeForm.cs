@@ -16,7 +16,7 @@ namespace LORDEZO
     /// long-operation form) into a folder. ProjectFile is the project found there; OpenProject
     /// asks the caller to open it.
     /// </summary>
-    public class DownloadCodeForm : Form
+    public class DownloadCodeForm : DialogForm
     {
         private readonly ComboBox cbTarget = new ComboBox();
         private readonly TextBox tbIpAddress = new TextBox();
@@ -31,25 +31,20 @@ namespace LORDEZO
         {
             Locale loc = Locale.Instance;
             Text = loc["@_Scarica progetto"];
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(400, 190);
-            AddLabel(loc["@_Target"], 10);
+            AddLabel(loc["@_Target"], 10, 10, 105);
             cbTarget.SetBounds(120, 10, 270, 21);
             cbTarget.DropDownStyle = ComboBoxStyle.DropDownList;
-            AddLabel(loc["@_Indirizzo IP"], 38);
+            AddLabel(loc["@_Indirizzo IP"], 10, 38, 105);
             tbIpAddress.SetBounds(120, 38, 150, 20);
-            AddLabel(loc["@_Password"], 66);
+            AddLabel(loc["@_Password"], 10, 66, 105);
             tbPassword.SetBounds(120, 66, 150, 20);
             tbPassword.UseSystemPasswordChar = true;
-            AddLabel(loc["@_Cartella"], 94);
+            AddLabel(loc["@_Cartella"], 10, 94, 105);
             tbFolder.SetBounds(120, 94, 230, 20);
             btnFolder.SetBounds(355, 93, 35, 22);
             btnFolder.Text = "...";
-            btnFolder.Click += new EventHandler(btnFolder_Click);
+            btnFolder.Click += delegate { BrowseFolder(tbFolder); };
             cbOpenProject.SetBounds(120, 122, 270, 24);
             cbOpenProject.Text = loc["@_Apri il progetto"];
             cbOpenProject.Checked = true;
@@ -75,14 +70,6 @@ namespace LORDEZO
             }
             if (cbTarget.SelectedIndex < 0 && cbTarget.Items.Count > 0)
                 cbTarget.SelectedIndex = 0;
-        }
-
-        private void AddLabel(string text, int top)
-        {
-            Label lb = new Label();
-            lb.SetBounds(10, top + 3, 105, 20);
-            lb.Text = text;
-            Controls.Add(lb);
         }
 
         public string TargetName
@@ -112,14 +99,6 @@ namespace LORDEZO
 
         /// <summary>The project file read from the controller; empty until a download succeeds.</summary>
         public string ProjectFile { get; private set; }
-
-        private void btnFolder_Click(object sender, EventArgs e)
-        {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            fbd.SelectedPath = tbFolder.Text;
-            if (fbd.ShowDialog() == DialogResult.OK)
-                tbFolder.Text = fbd.SelectedPath;
-        }
 
         private void btnOk_Click(object sender, EventArgs e)
         {

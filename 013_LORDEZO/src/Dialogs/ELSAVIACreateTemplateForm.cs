@@ -10,7 +10,7 @@ namespace LORDEZO
     /// Asks the folder, the name and the description of a template made from the open project.
     /// TemplateFolder is the folder proposed; TargetFolder is the one chosen.
     /// </summary>
-    public class ELSAVIACreateTemplateForm : Form
+    public class ELSAVIACreateTemplateForm : DialogForm
     {
         private readonly TextBox tbFolder = new TextBox();
         private readonly Button btnFolder = new Button();
@@ -23,20 +23,15 @@ namespace LORDEZO
         {
             Locale loc = Locale.Instance;
             Text = loc["@_Genera template"];
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(420, 190);
-            AddLabel(loc["@_Cartella"], 10);
+            AddLabel(loc["@_Cartella"], 10, 10, 95);
             tbFolder.SetBounds(110, 10, 260, 20);
             btnFolder.SetBounds(375, 9, 35, 22);
             btnFolder.Text = "...";
-            btnFolder.Click += new EventHandler(btnFolder_Click);
-            AddLabel(loc["@_Nome"], 40);
+            btnFolder.Click += delegate { BrowseFolder(tbFolder); };
+            AddLabel(loc["@_Nome"], 10, 40, 95);
             tbName.SetBounds(110, 40, 300, 20);
-            AddLabel(loc["@_Descrizione"], 70);
+            AddLabel(loc["@_Descrizione"], 10, 70, 95);
             tbDescription.SetBounds(110, 70, 300, 75);
             tbDescription.Multiline = true;
             btnOk.SetBounds(250, 157, 75, 23);
@@ -48,14 +43,6 @@ namespace LORDEZO
             Controls.AddRange(new Control[] { tbFolder, btnFolder, tbName, tbDescription, btnOk, btnCancel });
             AcceptButton = btnOk;
             CancelButton = btnCancel;
-        }
-
-        private void AddLabel(string text, int top)
-        {
-            Label lb = new Label();
-            lb.SetBounds(10, top + 3, 95, 20);
-            lb.Text = text;
-            Controls.Add(lb);
         }
 
         public string TemplateFolder
@@ -77,14 +64,6 @@ namespace LORDEZO
         public string ProjectDescription
         {
             get { return tbDescription.Text; }
-        }
-
-        private void btnFolder_Click(object sender, EventArgs e)
-        {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            fbd.SelectedPath = tbFolder.Text;
-            if (fbd.ShowDialog() == DialogResult.OK)
-                tbFolder.Text = fbd.SelectedPath;
         }
 
         private void btnOk_Click(object sender, EventArgs e)

@@ -11,7 +11,7 @@ namespace LORDEZO.Forms.Wizard
     /// New project wizard: hosts the start page (target or template, folder and name) and, on OK,
     /// leaves the choices in the shared wizard data that ELSAVIAProjectManager.Create reads.
     /// </summary>
-    public class ELSAVIAProjectWizardForm : Form
+    public class ELSAVIAProjectWizardForm : DialogForm
     {
         private readonly ELSAVIAWizardStartPage _startPage = new ELSAVIAWizardStartPage();
         private readonly Button btnOk = new Button();
@@ -22,11 +22,6 @@ namespace LORDEZO.Forms.Wizard
         {
             Locale loc = Locale.Instance;
             Text = loc["@_Nuovo progetto"];
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(_startPage.Width + 10, _startPage.Height + 45);
             _startPage.Location = new System.Drawing.Point(5, 5);
             btnOk.SetBounds(ClientSize.Width - 170, ClientSize.Height - 33, 75, 23);

@@ -11,7 +11,7 @@ namespace LORDEZO.Forms.Dialogs
     /// progress reports. The form closes by itself when the operation ends without errors; after
     /// an error it stays open with the message until the user closes it.
     /// </summary>
-    public class LongOperationForm : Form, IVTBLongOperationProvider
+    public class LongOperationForm : DialogForm, IVTBLongOperationProvider
     {
         private readonly Label lbMessage = new Label();
         private readonly ProgressBar pbProgress = new ProgressBar();
@@ -23,11 +23,6 @@ namespace LORDEZO.Forms.Dialogs
 
         public LongOperationForm()
         {
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(400, 170);
             lbMessage.SetBounds(10, 10, 380, 20);
             pbProgress.SetBounds(10, 35, 380, 20);

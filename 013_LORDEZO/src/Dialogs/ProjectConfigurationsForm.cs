@@ -10,7 +10,7 @@ namespace LORDEZO
     /// Edits the build configurations of the project: name, output folder (TargetPath) and the
     /// defines ("NAME=VALUE;NAME"). The caller hands in a copy and takes it back on OK.
     /// </summary>
-    public class ProjectConfigurationsForm : Form
+    public class ProjectConfigurationsForm : DialogForm
     {
         private readonly ListBox lbConfigurations = new ListBox();
         private readonly Button btnAdd = new Button();
@@ -28,11 +28,6 @@ namespace LORDEZO
         {
             Locale loc = Locale.Instance;
             Text = loc["@_Configurazioni di progetto"];
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(480, 240);
             lbConfigurations.SetBounds(10, 10, 160, 180);
             lbConfigurations.SelectedIndexChanged += new EventHandler(lbConfigurations_SelectedIndexChanged);
@@ -42,11 +37,11 @@ namespace LORDEZO
             btnRemove.SetBounds(95, 200, 75, 23);
             btnRemove.Text = loc["@_Rimuovi"];
             btnRemove.Click += delegate { RemoveConfiguration(); };
-            AddLabel(loc["@_Nome"], 10, 95);
+            AddLabel(loc["@_Nome"], 180, 10, 95);
             tbName.SetBounds(280, 10, 190, 20);
-            AddLabel(loc["@_Cartella di uscita"], 40, 95);
+            AddLabel(loc["@_Cartella di uscita"], 180, 40, 95);
             tbTargetPath.SetBounds(280, 40, 190, 20);
-            AddLabel(loc["@_Define (NOME=VALORE;...)"], 70, 290);
+            AddLabel(loc["@_Define (NOME=VALORE;...)"], 180, 70, 290);
             tbDefines.SetBounds(180, 95, 290, 95);
             tbDefines.Multiline = true;
             btnOk.SetBounds(310, 200, 75, 23);
@@ -57,14 +52,6 @@ namespace LORDEZO
             btnCancel.DialogResult = DialogResult.Cancel;
             Controls.AddRange(new Control[] { lbConfigurations, btnAdd, btnRemove, tbName, tbTargetPath, tbDefines, btnOk, btnCancel });
             CancelButton = btnCancel;
-        }
-
-        private void AddLabel(string text, int top, int width)
-        {
-            Label lb = new Label();
-            lb.SetBounds(180, top + 3, width, 20);
-            lb.Text = text;
-            Controls.Add(lb);
         }
 
         public ELSAVIAProjectConfigurationsCollection Configurations

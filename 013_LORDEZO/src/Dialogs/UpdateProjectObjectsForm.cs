@@ -13,7 +13,7 @@ namespace LORDEZO
     /// checked ones from the objects library into the project folder (ELSAVIAProjectObjectUpdater).
     /// ReopenProject tells the caller to load the project again.
     /// </summary>
-    public class UpdateProjectObjectsForm : Form
+    public class UpdateProjectObjectsForm : DialogForm
     {
         private readonly ListView lvObjects = new ListView();
         private readonly CheckBox cbAllObjects = new CheckBox();
@@ -25,11 +25,6 @@ namespace LORDEZO
         {
             Locale loc = Locale.Instance;
             Text = loc["@_Aggiornamento oggetti"];
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(520, 300);
             lvObjects.SetBounds(10, 10, 500, 245);
             lvObjects.View = View.Details;

@@ -6,9 +6,8 @@ namespace LORDEZO
     /// <summary>
     /// Help > About: the product's name, version and maker.
     /// </summary>
-    public class AboutBox : Form
+    public class AboutBox : DialogForm
     {
-        private System.ComponentModel.IContainer components;
         private Velrazo.Globalization.LocaleMng localeMng;
         private Label lbProduct;
         private Label lbVersion;
@@ -24,16 +23,8 @@ namespace LORDEZO
             lbCompany.Text = Application.CompanyName;
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new System.ComponentModel.Container();
             this.localeMng = new Velrazo.Globalization.LocaleMng();
             this.lbProduct = new System.Windows.Forms.Label();
             this.lbVersion = new System.Windows.Forms.Label();
@@ -82,13 +73,8 @@ namespace LORDEZO
             this.Controls.Add(this.lbVersion);
             this.Controls.Add(this.lbCompany);
             this.Controls.Add(this.btnOk);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
             this.Name = "AboutBox";
             this.ShowIcon = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "@_Informazioni su";
             this.ResumeLayout(false);
         }

@@ -9,9 +9,8 @@ namespace LORDEZO.Forms.Dialogs
     /// Tools > External tools > Manage: edits copies of the tools; OK hands them back to the
     /// tools manager, Cancel leaves it as it was.
     /// </summary>
-    public class ELSAVIAExtToolsForm : Form
+    public class ELSAVIAExtToolsForm : DialogForm
     {
-        private System.ComponentModel.IContainer components;
         private Velrazo.Globalization.LocaleMng localeMng;
         private ListBox lbTools;
         private PropertyGrid pgTool;
@@ -79,16 +78,8 @@ namespace LORDEZO.Forms.Dialogs
             DialogResult = DialogResult.OK;
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new System.ComponentModel.Container();
             this.localeMng = new Velrazo.Globalization.LocaleMng();
             this.lbTools = new System.Windows.Forms.ListBox();
             this.pgTool = new System.Windows.Forms.PropertyGrid();
@@ -166,13 +157,8 @@ namespace LORDEZO.Forms.Dialogs
             this.Controls.Add(this.btnRemove);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.btnCancel);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
             this.Name = "ELSAVIAExtToolsForm";
             this.ShowIcon = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "@_Strumenti esterni";
             this.ResumeLayout(false);
         }

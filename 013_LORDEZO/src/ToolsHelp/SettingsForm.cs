@@ -13,7 +13,6 @@ namespace LORDEZO
     /// </summary>
     public class SettingsForm : Form
     {
-        private System.ComponentModel.IContainer components;
         private Velrazo.Globalization.LocaleMng localeMng;
         private TabControl tcPages;
         private TabPage tpProject;
@@ -40,16 +39,8 @@ namespace LORDEZO
             DialogResult = DialogResult.OK;
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new System.ComponentModel.Container();
             this.localeMng = new Velrazo.Globalization.LocaleMng();
             this.tcPages = new System.Windows.Forms.TabControl();
             this.tpProject = new System.Windows.Forms.TabPage();

@@ -7,9 +7,8 @@ namespace LORDEZO
     /// Help > Send a suggestion / Report a problem: the title, the description and an optional
     /// file to attach to the mail.
     /// </summary>
-    public class TipsAndBugsForm : Form
+    public class TipsAndBugsForm : DialogForm
     {
-        private System.ComponentModel.IContainer components;
         private Velrazo.Globalization.LocaleMng localeMng;
         private Label lbTitle;
         private TextBox tbTitle;
@@ -50,16 +49,8 @@ namespace LORDEZO
             }
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-                components.Dispose();
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new System.ComponentModel.Container();
             this.localeMng = new Velrazo.Globalization.LocaleMng();
             this.lbTitle = new System.Windows.Forms.Label();
             this.tbTitle = new System.Windows.Forms.TextBox();
@@ -161,13 +152,8 @@ namespace LORDEZO
             this.Controls.Add(this.btnBrowse);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.btnCancel);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
             this.Name = "TipsAndBugsForm";
             this.ShowIcon = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.ResumeLayout(false);
             this.PerformLayout();
         }
