@@ -1,3 +1,4 @@
+using EldeTro.CANOpen.COP;
 using System;
 using System.Globalization;
 using System.IO;
