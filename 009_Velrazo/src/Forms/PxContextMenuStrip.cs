@@ -12,11 +12,6 @@ namespace Velrazo.Forms
     {
         private readonly LocaleMng _localeMng = new LocaleMng();
 
-        public PxContextMenuStrip()
-        {
-            _localeMng.Form = this;
-        }
-
         public PxContextMenuStrip(IContainer container) : base(container)
         {
             _localeMng.Form = this;
