@@ -45,15 +45,12 @@ namespace LORDEZO.DebuggerView.Controls
                 return res;
             }
         }
-    }
 
-    /// <summary>
-    /// Picks the members of a structure variable to watch ("var.member").
-    /// </summary>
-    public class StructDataForm : CheckListDataForm
-    {
         private ELSAVIADebugValueVariable _variable;
 
+        /// <summary>
+        /// Variable whose names the list shows; setting it fills the list.
+        /// </summary>
         public ELSAVIADebugValueVariable Variable
         {
             get { return _variable; }
@@ -64,9 +61,29 @@ namespace LORDEZO.DebuggerView.Controls
                 if (value == null)
                     return;
                 Text = value.Name;
-                foreach (string item in value.Items)
-                    _list.Items.Add(value.Name + "." + item);
+                foreach (string name in ItemNames(value))
+                    _list.Items.Add(name);
             }
+        }
+
+        /// <summary>
+        /// Names listed for the variable.
+        /// </summary>
+        protected virtual IEnumerable<string> ItemNames(ELSAVIADebugValueVariable value)
+        {
+            yield break;
+        }
+    }
+
+    /// <summary>
+    /// Picks the members of a structure variable to watch ("var.member").
+    /// </summary>
+    public class StructDataForm : CheckListDataForm
+    {
+        protected override IEnumerable<string> ItemNames(ELSAVIADebugValueVariable value)
+        {
+            foreach (string item in value.Items)
+                yield return value.Name + "." + item;
         }
     }
 
@@ -76,26 +93,15 @@ namespace LORDEZO.DebuggerView.Controls
     /// </summary>
     public class VectorDataForm : CheckListDataForm
     {
-        private ELSAVIADebugValueVariable _variable;
-
-        public ELSAVIADebugValueVariable Variable
+        protected override IEnumerable<string> ItemNames(ELSAVIADebugValueVariable value)
         {
-            get { return _variable; }
-            set
+            for (int i = 0; i < value.VectorSize; i++)
             {
-                _variable = value;
-                _list.Items.Clear();
-                if (value == null)
-                    return;
-                Text = value.Name;
-                for (int i = 0; i < value.VectorSize; i++)
-                {
-                    string element = value.Name + "[" + i + "]";
-                    if (value.Items.Length == 0)
-                        _list.Items.Add(element);
-                    foreach (string item in value.Items)
-                        _list.Items.Add(element + "." + item);
-                }
+                string element = value.Name + "[" + i + "]";
+                if (value.Items.Length == 0)
+                    yield return element;
+                foreach (string item in value.Items)
+                    yield return element + "." + item;
             }
         }
     }
