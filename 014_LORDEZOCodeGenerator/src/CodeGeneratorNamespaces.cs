@@ -8,3 +8,4 @@ namespace LORDEZO.Core.Services.Debug { }
 namespace LORDEZO.Core.Services.Log { }
 namespace LORDEZO.Core.Errors { }
 namespace EldeTro.EldeTroGeneratorEventArgs { }
+namespace Velrazo.Core.Logging { }

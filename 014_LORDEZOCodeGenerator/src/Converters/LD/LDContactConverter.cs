@@ -1,4 +1,5 @@
 using ValmeTix;
+using Velrazo.Core.Logging;
 using ValmeTix.Data.Graphic.LD;
 using LORDEZO.Core.Services.Settings;
 

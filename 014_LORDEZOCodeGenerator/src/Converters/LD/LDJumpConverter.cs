@@ -1,5 +1,6 @@
 using ValmeTix;
 using ValmeTix.Data.Graphic.LD;
+using Velrazo.Core.Logging;
 using LORDEZO.CodeGenerator.CodeData;
 using LORDEZO.Core.Services.Settings;
 

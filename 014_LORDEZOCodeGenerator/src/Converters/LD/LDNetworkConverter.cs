@@ -1,4 +1,5 @@
 using System.Text;
+using Velrazo.Core.Logging;
 using ValmeTix;
 using ValmeTix.Data.Graphic;
 using ValmeTix.Data.Graphic.LD;

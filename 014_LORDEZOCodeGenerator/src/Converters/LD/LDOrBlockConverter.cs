@@ -1,6 +1,7 @@
 using System;
 using ValmeTix;
 using ValmeTix.Data.Graphic.LD;
+using Velrazo.Core.Logging;
 using LORDEZO.Core.Services.Settings;
 
 namespace LORDEZO.CodeGenerator.Converters.LD

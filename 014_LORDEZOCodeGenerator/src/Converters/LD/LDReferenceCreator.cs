@@ -2,6 +2,7 @@ using ValmeTix;
 using ValmeTix.Data;
 using ValmeTix.Data.Graphic;
 using ValmeTix.Data.Graphic.LD;
+using Velrazo.Core.Logging;
 using LORDEZO.Core;
 
 namespace LORDEZO.CodeGenerator.Converters.LD
