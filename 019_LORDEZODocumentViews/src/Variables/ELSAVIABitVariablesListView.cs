@@ -59,16 +59,14 @@ namespace LORDEZO.DocumentViews.Variables
         /// </summary>
         public void RemoveVariable()
         {
-            if (SelectedItems.Count != 1)
-                return;
-            ELSAVIABitVariable bit = SelectedItems[0].Tag as ELSAVIABitVariable;
+            ELSAVIABitVariable bit = SelectedTag<ELSAVIABitVariable>();
             if (bit == null || bit.BaseVariable == null)
                 return;
             ELSAVIAVectorVariable baseVar = bit.BaseVariable;
             int idx = baseVar.Parent.IsVector ? baseVar.Index : -1;
             if (!VarsManager.RemoveBitVariable(baseVar.Parent, idx, true))
                 return;
-            RebuildItems();
+            ReloadItems();
         }
 
         private PxTreeListViewItem FindFirstItem(ELSAVIAVectorVariable var)
@@ -93,28 +91,14 @@ namespace LORDEZO.DocumentViews.Variables
             return item;
         }
 
-        private void RebuildItems()
-        {
-            SendEvents = false;
-            Items.Clear();
-            UpdateVariables();
-            SendEvents = true;
-            Invalidate();
-        }
-
         public override void UpdateColumns()
         {
             Columns.Clear();
-            colName = new PxTreeListViewColumn();
-            colName.Width = 180;
-            colBase = new PxTreeListViewColumn();
-            colBase.Width = 150;
-            colBit = new PxTreeListViewColumn();
-            colBit.Width = 50;
-            colDescr = new PxTreeListViewColumn();
-            colDescr.Width = 250;
-            colShared = new PxTreeListViewColumn();
-            colShared.Width = 90;
+            colName = new PxTreeListViewColumn("", 180);
+            colBase = new PxTreeListViewColumn("", 150);
+            colBit = new PxTreeListViewColumn("", 50);
+            colDescr = new PxTreeListViewColumn("", 250);
+            colShared = new PxTreeListViewColumn("", 90);
             Columns.AddRange(new PxTreeListViewColumn[] { colName, colBase, colBit, colDescr, colShared });
             UpdateColumnsText();
         }
@@ -146,18 +130,18 @@ namespace LORDEZO.DocumentViews.Variables
         protected override void VarsManager_VariableAdded(object sender, ELSAVIAVariablesManagerEventArgs e)
         {
             if (e.IsMainBitVariable)
-                RebuildItems();
+                ReloadItems();
         }
 
         protected override void VarsManager_VariableRemoved(object sender, ELSAVIAVariablesManagerEventArgs e)
         {
-            RebuildItems();
+            ReloadItems();
         }
 
         protected override void VarsManager_VariableModified(object sender, ELSAVIAVariablesManagerEventArgs e)
         {
             if (e.IsMainBitVariable)
-                RebuildItems();
+                ReloadItems();
         }
 
         public override object[] GetData(object sender, PxTreeListViewSubitem si)
@@ -169,9 +153,7 @@ namespace LORDEZO.DocumentViews.Variables
         {
             get
             {
-                if (SelectedItems.Count != 1)
-                    return "";
-                ELSAVIABitVariable bit = SelectedItems[0].Tag as ELSAVIABitVariable;
+                ELSAVIABitVariable bit = SelectedTag<ELSAVIABitVariable>();
                 return bit == null ? "" : bit.Name;
             }
         }

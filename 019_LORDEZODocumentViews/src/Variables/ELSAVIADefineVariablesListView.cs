@@ -1,5 +1,3 @@
-using System;
-using System.Windows.Forms;
 using Velrazo.Core.Globalization;
 using Velrazo.TreeListView;
 using LORDEZO.Core.Project.Variables;
@@ -23,10 +21,7 @@ namespace LORDEZO.DocumentViews.Variables
 
         public void AddNewVariable()
         {
-            int pos = -1;
-            if (SelectedItems.Count > 0)
-                pos = Items.IndexOf(SelectedItems[0]);
-            VarsManager.AddDefineVariable(null, pos);
+            VarsManager.AddDefineVariable(null, SelectedIndex);
         }
 
         public void AddMultipleValues(string prefixName, string multipleValues)
@@ -36,26 +31,18 @@ namespace LORDEZO.DocumentViews.Variables
 
         public void RemoveVariables()
         {
-            if (SelectedItems.Count != 1)
-                return;
-            ELSAVIADefineVariable v = SelectedItems[0].Tag as ELSAVIADefineVariable;
-            if (v == null)
-                return;
-            if (MessageBox.Show(Locale.Instance["@_Eliminare la variabile selezionata ?"], Locale.Instance["@_Attenzione"], MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
-                return;
-            VarsManager.RemoveDefineVariable(v);
+            ELSAVIADefineVariable v = SelectedToRemove<ELSAVIADefineVariable>();
+            if (v != null)
+                VarsManager.RemoveDefineVariable(v);
         }
 
         public override void UpdateColumns()
         {
             Columns.Clear();
-            colName = new PxTreeListViewColumn();
-            colName.Width = 180;
+            colName = new PxTreeListViewColumn("", 180);
             colName.AllowItemsSort = true;
-            colValue = new PxTreeListViewColumn();
-            colValue.Width = 180;
-            colDescr = new PxTreeListViewColumn();
-            colDescr.Width = 250;
+            colValue = new PxTreeListViewColumn("", 180);
+            colDescr = new PxTreeListViewColumn("", 250);
             Columns.AddRange(new PxTreeListViewColumn[] { colName, colValue, colDescr });
             UpdateColumnsText();
         }
@@ -90,12 +77,9 @@ namespace LORDEZO.DocumentViews.Variables
         {
             if (idxCol != 0)
                 return;
-            SendEvents = false;
-            VarsManager.DefineVariables.Sort((a, b) => string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase));
-            Items.Clear();
-            UpdateVariables();
+            VarsManager.DefineVariables.Sort(idxCol);
+            ReloadItems();
             VarsManager.Project.Modified = true;
-            SendEvents = true;
         }
 
         protected override void VarsManager_VariableAdded(object sender, ELSAVIAVariablesManagerEventArgs e)
@@ -103,45 +87,29 @@ namespace LORDEZO.DocumentViews.Variables
             ELSAVIADefineVariable v = e.Variable as ELSAVIADefineVariable;
             if (v == null)
                 return;
-            PxTreeListViewItem item = CreateItem(v);
-            int idx = VarsManager.DefineVariables.IndexOf(v);
-            if (idx < 0 || idx >= Items.Count)
-                Items.Add(item);
-            else
-                Items.Insert(idx, item);
-            ResetSelection();
-            EnsureVisible(item);
-            SelectItem(item);
+            InsertItem(CreateItem(v), VarsManager.DefineVariables.IndexOf(v));
         }
 
         public override string TextSelection
         {
             get
             {
-                if (SelectedItems.Count != 1)
-                    return "";
-                ELSAVIAVariable v = SelectedItems[0].Tag as ELSAVIAVariable;
+                ELSAVIAVariable v = SelectedTag<ELSAVIAVariable>();
                 return v == null ? "" : v.Name;
             }
         }
 
         public override ELSAVIAVariable CopyVariable()
         {
-            if (SelectedItems.Count != 1)
-                return null;
-            ELSAVIADefineVariable v = SelectedItems[0].Tag as ELSAVIADefineVariable;
+            ELSAVIADefineVariable v = SelectedTag<ELSAVIADefineVariable>();
             return v == null ? null : v.Clone();
         }
 
         public override void PasteVariable(ELSAVIAVariable v)
         {
             ELSAVIADefineVariable d = v as ELSAVIADefineVariable;
-            if (d == null)
-                return;
-            int pos = -1;
-            if (SelectedItems.Count > 0)
-                pos = Items.IndexOf(SelectedItems[0]);
-            VarsManager.AddDefineVariable(d, pos);
+            if (d != null)
+                VarsManager.AddDefineVariable(d, SelectedIndex);
         }
 
         private void This_SubItemEndEdit(object sender, PxTreeListViewEventArgs e)

@@ -26,15 +26,6 @@ namespace LORDEZO.DocumentViews.Variables
         }
 
         /// <summary>
-        /// Address (row index) of the selected row, or -1.
-        /// </summary>
-        [Browsable(false)]
-        public int SelectedIndex
-        {
-            get { return SelectedItems.Count > 0 ? Items.IndexOf(SelectedItems[0]) : -1; }
-        }
-
-        /// <summary>
         /// Fixed variable of the selected row; setting it selects the row where it starts.
         /// </summary>
         [Browsable(false)]
@@ -55,16 +46,11 @@ namespace LORDEZO.DocumentViews.Variables
         public override void UpdateColumns()
         {
             Columns.Clear();
-            colAddr = new PxTreeListViewColumn();
-            colAddr.Width = 80;
-            colName = new PxTreeListViewColumn();
-            colName.Width = 180;
-            colType = new PxTreeListViewColumn();
-            colType.Width = 120;
-            colExported = new PxTreeListViewColumn();
-            colExported.Width = 150;
-            colDescr = new PxTreeListViewColumn();
-            colDescr.Width = 250;
+            colAddr = new PxTreeListViewColumn("", 80);
+            colName = new PxTreeListViewColumn("", 180);
+            colType = new PxTreeListViewColumn("", 120);
+            colExported = new PxTreeListViewColumn("", 150);
+            colDescr = new PxTreeListViewColumn("", 250);
             Columns.AddRange(new PxTreeListViewColumn[] { colAddr, colName, colType, colExported, colDescr });
             UpdateColumnsText();
         }
@@ -106,12 +92,8 @@ namespace LORDEZO.DocumentViews.Variables
         private void RebuildItems()
         {
             int sel = SelectedIndex;
-            SendEvents = false;
-            Items.Clear();
-            UpdateVariables();
-            SendEvents = true;
+            ReloadItems();
             SelectItem(sel);
-            Invalidate();
         }
 
         protected override void VarsManager_VariableAdded(object sender, ELSAVIAVariablesManagerEventArgs e)

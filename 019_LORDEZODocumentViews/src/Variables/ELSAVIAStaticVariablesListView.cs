@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 using Velrazo.Core.Globalization;
 using Velrazo.TreeListView;
 using Velrazo.TreeListView.Editors;
@@ -27,36 +25,24 @@ namespace LORDEZO.DocumentViews.Variables
 
         public void AddNewVariable()
         {
-            int pos = -1;
-            if (SelectedItems.Count > 0)
-                pos = Items.IndexOf(SelectedItems[0]);
-            VarsManager.AddStaticVariable(null, pos);
+            VarsManager.AddStaticVariable(null, SelectedIndex);
         }
 
         public void RemoveVariables()
         {
-            if (SelectedItems.Count != 1)
-                return;
-            ELSAVIAStaticVariable v = SelectedItems[0].Tag as ELSAVIAStaticVariable;
-            if (v == null)
-                return;
-            if (MessageBox.Show(Locale.Instance["@_Eliminare la variabile selezionata ?"], Locale.Instance["@_Attenzione"], MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
-                return;
-            VarsManager.RemoveStaticVariable(v);
+            ELSAVIAStaticVariable v = SelectedToRemove<ELSAVIAStaticVariable>();
+            if (v != null)
+                VarsManager.RemoveStaticVariable(v);
         }
 
         public override void UpdateColumns()
         {
             Columns.Clear();
-            colName = new PxTreeListViewColumn();
-            colName.Width = 180;
+            colName = new PxTreeListViewColumn("", 180);
             colName.AllowItemsSort = true;
-            colType = new PxTreeListViewColumn();
-            colType.Width = 180;
-            colShared = new PxTreeListViewColumn();
-            colShared.Width = 90;
-            colDescr = new PxTreeListViewColumn();
-            colDescr.Width = 250;
+            colType = new PxTreeListViewColumn("", 180);
+            colShared = new PxTreeListViewColumn("", 90);
+            colDescr = new PxTreeListViewColumn("", 250);
             Columns.AddRange(new PxTreeListViewColumn[] { colName, colType, colShared, colDescr });
             UpdateColumnsText();
         }
@@ -93,12 +79,9 @@ namespace LORDEZO.DocumentViews.Variables
         {
             if (idxCol != 0)
                 return;
-            SendEvents = false;
-            VarsManager.StaticVariables.Sort((a, b) => string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase));
-            Items.Clear();
-            UpdateVariables();
+            VarsManager.StaticVariables.Sort(idxCol);
+            ReloadItems();
             VarsManager.Project.Modified = true;
-            SendEvents = true;
         }
 
         protected override void VarsManager_VariableAdded(object sender, ELSAVIAVariablesManagerEventArgs e)
@@ -106,15 +89,7 @@ namespace LORDEZO.DocumentViews.Variables
             ELSAVIAStaticVariable v = e.Variable as ELSAVIAStaticVariable;
             if (v == null || e.IsMainBitVariable)
                 return;
-            PxTreeListViewItem item = CreateItem(v);
-            int idx = VarsManager.StaticVariables.IndexOf(v);
-            if (idx < 0 || idx >= Items.Count)
-                Items.Add(item);
-            else
-                Items.Insert(idx, item);
-            ResetSelection();
-            EnsureVisible(item);
-            SelectItem(item);
+            InsertItem(CreateItem(v), VarsManager.StaticVariables.IndexOf(v));
         }
 
         protected override void VarsManager_VariableRemoved(object sender, ELSAVIAVariablesManagerEventArgs e)
@@ -144,30 +119,22 @@ namespace LORDEZO.DocumentViews.Variables
         {
             get
             {
-                if (SelectedItems.Count != 1)
-                    return "";
-                ELSAVIAVariable v = SelectedItems[0].Tag as ELSAVIAVariable;
+                ELSAVIAVariable v = SelectedTag<ELSAVIAVariable>();
                 return v == null ? "" : v.Name;
             }
         }
 
         public override ELSAVIAVariable CopyVariable()
         {
-            if (SelectedItems.Count != 1)
-                return null;
-            ELSAVIAStaticVariable v = SelectedItems[0].Tag as ELSAVIAStaticVariable;
+            ELSAVIAStaticVariable v = SelectedTag<ELSAVIAStaticVariable>();
             return v == null ? null : v.Clone();
         }
 
         public override void PasteVariable(ELSAVIAVariable v)
         {
             ELSAVIAStaticVariable s = v as ELSAVIAStaticVariable;
-            if (s == null)
-                return;
-            int pos = -1;
-            if (SelectedItems.Count > 0)
-                pos = Items.IndexOf(SelectedItems[0]);
-            VarsManager.AddStaticVariable(s, pos);
+            if (s != null)
+                VarsManager.AddStaticVariable(s, SelectedIndex);
         }
 
         private void This_SubItemEndEdit(object sender, PxTreeListViewEventArgs e)

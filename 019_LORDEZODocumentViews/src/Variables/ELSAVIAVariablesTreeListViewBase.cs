@@ -6,6 +6,7 @@ using Velrazo.TreeListView.Editors;
 using LORDEZO.Core.Project.Variables;
 using LORDEZO.Core.Services.Target;
 using LORDEZO.Core.ELSAVIAApplication;
+using Velrazo.Core.Globalization;
 
 namespace LORDEZO.DocumentViews.Variables
 {
@@ -131,6 +132,67 @@ namespace LORDEZO.DocumentViews.Variables
                 p = p.Parent;
             }
             return null;
+        }
+
+        /// <summary>
+        /// Index of the first selected row, or -1.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public int SelectedIndex
+        {
+            get { return SelectedItems.Count > 0 ? Items.IndexOf(SelectedItems[0]) : -1; }
+        }
+
+        #endregion
+
+        #region membri protetti
+
+        /// <summary>
+        /// Tag of the only selected row as T, or null when not exactly one row is selected.
+        /// </summary>
+        protected T SelectedTag<T>() where T : class
+        {
+            return SelectedItems.Count == 1 ? SelectedItems[0].Tag as T : null;
+        }
+
+        /// <summary>
+        /// Variable of the only selected row once the user has confirmed its removal, or null.
+        /// </summary>
+        protected T SelectedToRemove<T>() where T : class
+        {
+            T v = SelectedTag<T>();
+            if (v == null)
+                return null;
+            if (MessageBox.Show(Locale.Instance["@_Eliminare la variabile selezionata ?"], Locale.Instance["@_Attenzione"], MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+                return null;
+            return v;
+        }
+
+        /// <summary>
+        /// Rebuilds every row from the manager, with the list's events off.
+        /// </summary>
+        protected void ReloadItems()
+        {
+            SendEvents = false;
+            Items.Clear();
+            UpdateVariables();
+            SendEvents = true;
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Puts the row of an added variable at its index in the manager's collection, or at the
+        /// end, and selects it alone.
+        /// </summary>
+        protected void InsertItem(PxTreeListViewItem item, int idx)
+        {
+            if (idx < 0 || idx >= Items.Count)
+                Items.Add(item);
+            else
+                Items.Insert(idx, item);
+            ResetSelection();
+            EnsureVisible(item);
+            SelectItem(item);
         }
 
         #endregion

@@ -15,6 +15,21 @@ namespace LORDEZO.Forms.Ethercat
         /// </summary>
         public virtual void UpdateNodeData() { }
 
+        public EthercatTreeNode()
+        {
+        }
+
+        /// <summary>
+        /// Node with its text, one image for both states and the object it displays.
+        /// </summary>
+        protected EthercatTreeNode(string text, int imageIndex, object tag)
+        {
+            Text = text;
+            ImageIndex = imageIndex;
+            SelectedImageIndex = imageIndex;
+            Tag = tag;
+        }
+
         /// <summary>
         /// Adds a read-only "key = value" row.
         /// </summary>
@@ -351,12 +366,8 @@ namespace LORDEZO.Forms.Ethercat
     public class TreeNodeSlaveInitCmd : EthercatTreeNode
     {
         public TreeNodeSlaveInitCmd(ELSAVIAEthercatInitCmdSlaveCollection cmds)
+            : base("InitCmds", 3, cmds)
         {
-            Text = "InitCmds";
-            ImageIndex = 3;
-            SelectedImageIndex = 3;
-            Tag = cmds;
-
             foreach (ELSAVIAEthercatInitCmdSlave s in cmds)
                 foreach (ELSAVIAEthercatInitCmd cmd in s.InitCmdSlave)
                     Nodes.Add(new TreeNodeInitCmd(cmd));
@@ -366,12 +377,8 @@ namespace LORDEZO.Forms.Ethercat
     public class TreeNodeSlaveDC : EthercatTreeNode
     {
         public TreeNodeSlaveDC(ELSAVIAEthercatDCSlave dc)
+            : base("DC", 12, dc)
         {
-            Text = "DC";
-            ImageIndex = 12;
-            SelectedImageIndex = 12;
-            Tag = dc;
-
             AddValue("ReferenceClock = " + dc.ReferenceClock);
             AddValue("CycleTime0 = " + dc.CycleTime0);
             AddValue("CycleTime1 = " + dc.CycleTime1);
@@ -382,12 +389,8 @@ namespace LORDEZO.Forms.Ethercat
     public class TreeNodeCyclic : EthercatTreeNode
     {
         public TreeNodeCyclic(ELSAVIAEthercatCmdCyclic cmd)
+            : base("Cmd (" + cmd.Cmd + ")", 5, cmd)
         {
-            Text = "Cmd (" + cmd.Cmd + ")";
-            ImageIndex = 5;
-            SelectedImageIndex = 5;
-            Tag = cmd;
-
             AddValue("State = " + (cmd.State == null ? string.Empty : cmd.StateList));
             AddValue("Comment = " + cmd.Comment);
             AddValue("Cmd = " + cmd.Cmd);
@@ -404,12 +407,8 @@ namespace LORDEZO.Forms.Ethercat
     public class TreeNodeVariable : EthercatTreeNode
     {
         public TreeNodeVariable(ELSAVIAEthercatVariable v)
+            : base(v.Name, 15, v)
         {
-            Text = v.Name;
-            ImageIndex = 15;
-            SelectedImageIndex = 15;
-            Tag = v;
-
             AddValue("DataType = " + v.DataType);
             AddValue("BitSize = " + v.BitSize);
             AddValue("BitOffs = " + v.BitOffs);
@@ -419,12 +418,8 @@ namespace LORDEZO.Forms.Ethercat
     public class TreeNodeSlaveMailboxInitCmd : EthercatTreeNode
     {
         public TreeNodeSlaveMailboxInitCmd(ELSAVIAEthercatInitCmdMailBox cmd)
+            : base("InitCmd (" + cmd.IndexInit + ")", 5, cmd)
         {
-            Text = "InitCmd (" + cmd.IndexInit + ")";
-            ImageIndex = 5;
-            SelectedImageIndex = 5;
-            Tag = cmd;
-
             AddValue("Transition = " + (cmd.Transition == null ? string.Empty : string.Join(",", cmd.Transition)));
             AddValue("BeforeSlave = " + cmd.BeforeSlave);
             AddValue("Comment = " + cmd.Comment);
