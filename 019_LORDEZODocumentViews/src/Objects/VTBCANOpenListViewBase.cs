@@ -43,5 +43,17 @@ namespace LORDEZO.DocumentViews.Objects
         {
             return null;
         }
+
+        /// <summary>
+        /// Draws the drop-down button of a combo cell; without visual styles (Mono) the renderer
+        /// throws, so the classic combo button is drawn instead.
+        /// </summary>
+        internal static void DrawDropDownButton(System.Drawing.Graphics g, System.Drawing.Rectangle rect, System.Windows.Forms.VisualStyles.ComboBoxState state)
+        {
+            if (System.Windows.Forms.ComboBoxRenderer.IsSupported)
+                System.Windows.Forms.ComboBoxRenderer.DrawDropDownButton(g, rect, state);
+            else
+                System.Windows.Forms.ControlPaint.DrawComboButton(g, rect, System.Windows.Forms.ButtonState.Normal);
+        }
     }
 }

@@ -428,11 +428,7 @@ namespace LORDEZO.DocumentViews.Objects
                 // The button is square, one pixel shorter than the row height, and placed 2 pixels
                 // from the right edge. For example, a 20 px high cell gets a 19×19 button.
                 var _r = new System.Drawing.Rectangle(e.Rect.Right - e.Rect.Height - 2, e.Rect.Top + 1, e.Rect.Height - 1, e.Rect.Height - 1);
-                // Without visual styles (Mono) the renderer throws; the classic combo button is drawn instead.
-                if (System.Windows.Forms.ComboBoxRenderer.IsSupported)
-                    System.Windows.Forms.ComboBoxRenderer.DrawDropDownButton(e.Graphics, _r, st);
-                else
-                    System.Windows.Forms.ControlPaint.DrawComboButton(e.Graphics, _r, System.Windows.Forms.ButtonState.Normal);
+                VTBCANOpenListViewBase.DrawDropDownButton(e.Graphics, _r, st);
                 return;
             }
             //Obtengo el subitem actual

@@ -242,11 +242,7 @@ namespace LORDEZO.DocumentViews.Objects
             // The square button sits against the right edge. For example, a cell with Right 300,
             // Top 40 and Height 20 gives x 277, y 41 and a 19 by 19 button.
             System.Drawing.Rectangle dropDownRect = new System.Drawing.Rectangle(e.Rect.Right - (e.Rect.Height) - 3, e.Rect.Top + 1, e.Rect.Height - 1, e.Rect.Height - 1);
-            // Without visual styles (Mono) the renderer throws; the classic combo button is drawn instead.
-            if (System.Windows.Forms.ComboBoxRenderer.IsSupported)
-                System.Windows.Forms.ComboBoxRenderer.DrawDropDownButton(e.Graphics, dropDownRect, state);
-            else
-                System.Windows.Forms.ControlPaint.DrawComboButton(e.Graphics, dropDownRect, System.Windows.Forms.ButtonState.Normal);
+            VTBCANOpenListViewBase.DrawDropDownButton(e.Graphics, dropDownRect, state);
         }
 
         #endregion Allenamento

@@ -303,11 +303,7 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
             // Square button with side Height - 1, inset 3 px from the right edge. For a 20 px row
             // it is 19 x 19 at Right - 23.
             System.Drawing.Rectangle rect = new System.Drawing.Rectangle(e.Rect.Right - e.Rect.Height - 3, e.Rect.Top+1, e.Rect.Height-1, e.Rect.Height-1);
-            // Without visual styles (Mono) the renderer throws; the classic combo button is drawn instead.
-            if (System.Windows.Forms.ComboBoxRenderer.IsSupported)
-                System.Windows.Forms.ComboBoxRenderer.DrawDropDownButton(e.Graphics, rect, state);
-            else
-                System.Windows.Forms.ControlPaint.DrawComboButton(e.Graphics, rect, System.Windows.Forms.ButtonState.Normal);
+            LORDEZO.DocumentViews.Objects.VTBCANOpenListViewBase.DrawDropDownButton(e.Graphics, rect, state);
         }
     }
 }
