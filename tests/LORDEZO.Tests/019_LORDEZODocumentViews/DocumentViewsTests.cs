@@ -3,13 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using LORDEZO.Core;
 using LORDEZO.Core.Controls;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Project.Variables;
-using LORDEZO.Core.Project.Wizard;
 using LORDEZO.Core.Services.Objects;
-using LORDEZO.Core.Services.Target;
 using LORDEZO.DocumentViews.Commons;
 using LORDEZO.DocumentViews.HWConfig;
 using LORDEZO.DocumentViews.Objects;
@@ -29,19 +26,10 @@ namespace LORDEZO.Tests.DocumentViews
 
         internal static ELSAVIAProjectManager NewProject(string name)
         {
-            CoreTestHost.Start();
-            ELSAVIAProjectManager project = new ELSAVIAProjectManager();
-            ELSAVIAGlobalProject.GlobalProject = project;
-            ELSAVIAWizardData data = ELSAVIAWizardData.Instance;
-            data.FromTemplate = false;
-            data.ProjectPath = CoreTestHost.NewTempFolder();
-            data.ProjectName = name;
-            data.Target = ELSAVIATargetManager.Instance.TargetsDefinitions["NGQ"];
-            Assert.True(project.Create(data));
-            return project;
+            return CoreTestHost.CreateProject(name, "NGQ");
         }
 
-        private static T Field<T>(object obj, string name)
+        internal static T Field<T>(object obj, string name)
         {
             return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
         }

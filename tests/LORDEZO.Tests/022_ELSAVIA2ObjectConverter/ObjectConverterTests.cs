@@ -1,13 +1,13 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using ELSAVIA2ObjectConverter;
 using LORDEZO.Core.Services.Objects;
 using Xunit;
+using static LORDEZO.Tests.DocumentViews.DocumentViewsTests;
 
 namespace LORDEZO.Tests.ObjectConverter
 {
@@ -31,11 +31,6 @@ namespace LORDEZO.Tests.ObjectConverter
         static string IniFile
         {
             get { return Path.Combine(Application.StartupPath, "ELSAVIA2ObjectConverter.ini"); }
-        }
-
-        static T Field<T>(MainForm form, string name)
-        {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
         /// <summary>
