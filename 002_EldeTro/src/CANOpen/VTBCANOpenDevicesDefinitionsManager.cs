@@ -37,18 +37,20 @@ namespace EldeTro.CANOpen
 			if (string.IsNullOrEmpty(path) || !Directory.Exists(path))
 				return;
 			foreach (string file in Directory.GetFiles(path, "*.*", SearchOption.AllDirectories))
+				AddDefinition(ReadDefinition(file));
+		}
+
+		void AddDefinition(VTBCANOpenDeviceFile def)
+		{
+			if (def == null || FindDefinitionsData(def.FileName) != null)
+				return;
+			VTBCANOpenDeviceVendor vendor = _vendors.Find(v => v.Name == def.Vendor);
+			if (vendor == null)
 			{
-				VTBCANOpenDeviceFile def = ReadDefinition(file);
-				if (def == null)
-					continue;
-				VTBCANOpenDeviceVendor vendor = _vendors.Find(v => v.Name == def.Vendor);
-				if (vendor == null)
-				{
-					vendor = new VTBCANOpenDeviceVendor() { Name = def.Vendor };
-					_vendors.Add(vendor);
-				}
-				vendor.Files.Add(def);
+				vendor = new VTBCANOpenDeviceVendor() { Name = def.Vendor };
+				_vendors.Add(vendor);
 			}
+			vendor.Files.Add(def);
 		}
 
 		/// <summary>
@@ -66,12 +68,14 @@ namespace EldeTro.CANOpen
 		}
 
 		/// <summary>
-		/// Reads one device file into a node device; an unreadable file gives a device with no
-		/// definition, which leaves the node data as it is.
+		/// Reads one device file into a node device and adds it to the loaded definitions; an
+		/// unreadable file gives a device with no definition, which leaves the node data as it is.
 		/// </summary>
 		public CANOpenNodeDevice CreateFromEds(string filename)
 		{
-			return new CANOpenNodeDevice(ReadDefinition(filename));
+			VTBCANOpenDeviceFile def = ReadDefinition(filename);
+			AddDefinition(def);
+			return new CANOpenNodeDevice(def);
 		}
 
 		protected VTBCANOpenDeviceFile ReadDefinition(string filename)

@@ -38,6 +38,8 @@ namespace LORDEZO.Core.Services {
 				return false;
 			}
 
+			// The project's paths are combined from its folder, which must be a full path.
+			_prjFile = Path.GetFullPath(_prjFile);
 			return true;
 		}
 

@@ -59,10 +59,12 @@ namespace LORDEZO.Forms.CANOpen
             _parList.Dock = DockStyle.Fill;
             pdoSplit.Panel1.Controls.Add(_pdoList);
             pdoSplit.Panel2.Controls.Add(_mapList);
+            pdoSplit.Panel2.Controls.Add(ListToolStrip(MapAdd_Click, MapDelete_Click));
             TabPage tpPdo = new TabPage("PDO");
             tpPdo.Controls.Add(pdoSplit);
             TabPage tpPar = new TabPage(loc["@_Parametri"]);
             tpPar.Controls.Add(_parList);
+            tpPar.Controls.Add(ListToolStrip(ParAdd_Click, ParDelete_Click));
             tabs.TabPages.Add(tpPdo);
             tabs.TabPages.Add(tpPar);
 
@@ -183,6 +185,64 @@ namespace LORDEZO.Forms.CANOpen
             _current.Properties.SetValue("Nodo|Node", _current.CANOpenData.Node.ToString());
             _pdoList.Node = _current.CANOpenData.Node;
             _pdoList.UpdateData();
+            Data_Modified(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The Aggiungi and Elimina commands over a list.
+        /// </summary>
+        private static ToolStrip ListToolStrip(EventHandler add, EventHandler delete)
+        {
+            Locale loc = Locale.Instance;
+            ToolStrip ts = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
+            ts.Items.Add(new ToolStripButton(loc["@_Aggiungi"], null, add));
+            ts.Items.Add(new ToolStripButton(loc["@_Elimina"], null, delete));
+            return ts;
+        }
+
+        private static bool ConfirmDelete(Velrazo.TreeListView.PxTreeListView list)
+        {
+            return list.SelectedItems.Count > 0 && list.SelectedItems[0].Tag != null
+                && MessageBox.Show(Locale.Instance["@_Eliminare l'elemento selezionato ?"], Locale.Instance["@_Attenzione"], MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes;
+        }
+
+        private void MapAdd_Click(object sender, EventArgs e)
+        {
+            ELSAVIAObjectCANOpenPDO pdo = _mapList.PDO;
+            if (pdo == null)
+                return;
+            pdo.Nmap.AddNew();
+            _mapList.PDO = pdo;
+            Data_Modified(this, EventArgs.Empty);
+        }
+
+        private void MapDelete_Click(object sender, EventArgs e)
+        {
+            ELSAVIAObjectCANOpenPDO pdo = _mapList.PDO;
+            if (pdo == null || !ConfirmDelete(_mapList))
+                return;
+            pdo.Nmap.Remove((ELSAVIAObjectCANOpenData)_mapList.SelectedItems[0].Tag);
+            _mapList.PDO = pdo;
+            Data_Modified(this, EventArgs.Empty);
+        }
+
+        private void ParAdd_Click(object sender, EventArgs e)
+        {
+            ELSAVIAObjectCANOpenParametersCollection pars = _parList.Parameters;
+            if (pars == null)
+                return;
+            pars.AddNew();
+            _parList.Parameters = pars;
+            Data_Modified(this, EventArgs.Empty);
+        }
+
+        private void ParDelete_Click(object sender, EventArgs e)
+        {
+            ELSAVIAObjectCANOpenParametersCollection pars = _parList.Parameters;
+            if (pars == null || !ConfirmDelete(_parList))
+                return;
+            pars.Remove((ELSAVIAObjectCANOpenParameter)_parList.SelectedItems[0].Tag);
+            _parList.Parameters = pars;
             Data_Modified(this, EventArgs.Empty);
         }
 

@@ -3,7 +3,9 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using EldeTro.CANOpen;
+using EldeTro.CANOpen.DeviceInfo;
 using LORDEZO.CodeGenerator;
 using LORDEZO.Core;
 using LORDEZO.Core.CodeGenerator;
@@ -13,9 +15,12 @@ using LORDEZO.Core.Services;
 using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core.Services.Settings;
 using LORDEZO.Core.Services.Target;
+using LORDEZO.DocumentViews.Objects;
+using LORDEZO.Forms.CANOpen;
 using LORDEZO.Tests.Core;
 using ValmeTix.Data;
 using ValmeTix.Data.Graphic.LD;
+using Velrazo.TreeListView;
 using Xunit;
 
 namespace LORDEZO.Tests.CodeGenerator
@@ -176,9 +181,28 @@ namespace LORDEZO.Tests.CodeGenerator
             project.HWManager.CanOpenManager.Enable = true;
             project.HWManager.CanOpenManager.CanErrManage = errManage;
             project.HWManager.CanOpenManager.CANOpenDataManager.UpdateFromObjects(project.ProjectObjects.CANOpenInfos);
+            node.CANOpenData.PDOs[0].Mode = PDOModality.Fast;
+
+            // Progetto ▸ Configurazione CANOpen: TX1 selected, Aggiungi, then the object picked from the EDS.
+            using (VTBCANOpenEditorForm frm = new VTBCANOpenEditorForm())
+            {
+                frm.VTBCANOpenDevicesDefinitionsManager = ELSAVIAServiceManager.SettingsService.CanopenDefinitionDeviceManager;
+                frm.SetCurrentNode(node);
+                VTBCANOpenMapObjListView map = DocumentViews.DocumentViewsTests.Field<VTBCANOpenMapObjListView>(frm, "_mapList");
+                ToolStripItem add = map.Parent.Controls.OfType<ToolStrip>().Single().Items[0];
+                add.PerformClick();
+                Assert.Equal(0, map.Items.Count);
+                DocumentViews.DocumentViewsTests.Field<VTBCANOpenPDOListView>(frm, "_pdoList").SelectItem(0);
+                add.PerformClick();
+                VTBCANOpenDeviceObject din = frm.VTBCANOpenDevicesDefinitionsManager.FindDefinitionsData("SampleIO.eds").FindFromData("0x6000", "0x1");
+                map.RaiseSubItemEndEdit(new PxTreeListViewEventArgs(0, 1) { NewText = din.ToString(), Tag = din });
+            }
 
             Assert.True(Compile(project), string.Join("", CoreTestHost.Output.Lines));
             Assert.Contains("CANOPEN_CFG_NODE_5)", File.ReadAllText(Path.Combine(project.CompileDirectory, "pagina1.pre")));
+            string cop = File.ReadAllText(Path.Combine(project.ProjectPath, "Can.cop"));
+            Assert.Contains("NMAP,1\n", cop);
+            Assert.Contains("OBJECT,h6000,1\n", cop);
             Assert.True(new FileInfo(Path.Combine(project.DestinationDirectory, "Can.bin")).Length > 0);
         }
 

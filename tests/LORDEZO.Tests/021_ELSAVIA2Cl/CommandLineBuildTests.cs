@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using LORDEZO.Core.Services;
@@ -55,15 +56,40 @@ namespace LORDEZO.Tests.CommandLineBuild
             Assert.Equal(1, Build(Path.Combine(CoreTestHost.NewTempFolder(), "Missing.pxp2") + " -c -sk"));
         }
 
+        static string CopyDemo(string dir)
+        {
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(Path.Combine(CoreTestHost.AppDir, "020_LORDEZOForms", "Data", "Demo")))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            return dir;
+        }
+
         [Fact]
         public void ProjectThatCompilesGivesExitCode0AndTheTargetFile()
         {
-            string dir = CoreTestHost.NewTempFolder();
-            foreach (string f in Directory.GetFiles(Path.Combine(CoreTestHost.AppDir, "020_LORDEZOForms", "Data", "Demo")))
-                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            string dir = CopyDemo(CoreTestHost.NewTempFolder());
 
             Assert.Equal(0, Build(Path.Combine(dir, "Demo.pxp2") + " -c -sk"));
             Assert.True(new FileInfo(Path.Combine(dir, "Demo.bin")).Length > 0);
+        }
+
+        [Fact]
+        public void RelativeProjectPathCompilesWithCANopenOn()
+        {
+            // "ELSAVIA2Cl.exe rel/Demo.pxp2 -c -sk" from the project folder's parent; with CANopen
+            // on, the .cop is written beside the project.
+            string parent = CoreTestHost.NewTempFolder();
+            string hwcfg = Path.Combine(CopyDemo(Path.Combine(parent, "rel")), "Demo.hwcfg");
+            File.WriteAllText(hwcfg, File.ReadAllText(hwcfg).Replace("<EnableCANOpen>0<", "<EnableCANOpen>1<"));
+            ProcessStartInfo start = new ProcessStartInfo(Path.Combine(CoreTestHost.AppDir, "ELSAVIA2Cl.exe"), "rel/Demo.pxp2 -c -sk");
+            start.WorkingDirectory = parent;
+            start.UseShellExecute = false;
+            using (Process cl = Process.Start(start))
+            {
+                Assert.True(cl.WaitForExit(120000));
+                Assert.Equal(0, cl.ExitCode);
+            }
+            Assert.True(File.Exists(hwcfg.Replace(".hwcfg", ".cop")));
         }
     }
 }
