@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using LORDEZO.Core;
 using LORDEZO.Core.Bookmarks;
@@ -108,8 +109,9 @@ namespace LORDEZO.DocumentViews.POU
         }
 
         /// <summary>
-        /// Writes the text back into the POU and lists its functions again; the project manager
-        /// refreshes the Funzioni panel when the parse ends.
+        /// Writes the text back into the POU and lists its functions again, waiting for the parse
+        /// as the project manager does, since the dictionary drops a request while one runs; the
+        /// Funzioni panel is refreshed when the parse ends.
         /// </summary>
         public override void UpdateDocument()
         {
@@ -117,6 +119,7 @@ namespace LORDEZO.DocumentViews.POU
             {
                 _editor.MenageCommand(1, null);
                 _project.Functions.UpdateFunctionsList(_editor.Pou.Name, new List<string>(_editor.Pou.SourceCode.Split('\n')), _project.CodeGenerator);
+                while (!_project.Functions.ParseTerminated) Thread.Sleep(10);
             }
         }
 

@@ -444,6 +444,8 @@ namespace LORDEZO.Forms.Panels
 			// stay in step.
 			ts.ProgramObjects.Add(e.POUObject.Name);
 			TreeNode n = ns.Nodes.Add(e.POUObject.Name);
+			if(ts.EnableAddProgram)
+				n.ContextMenuStrip = cmsPOUItem;
 			r = new ELSAVIAReference();
 			r.ReferenceObjectType = ReferenceObjectType.rotPOU;
 			switch(e.POUObject.SourceType)

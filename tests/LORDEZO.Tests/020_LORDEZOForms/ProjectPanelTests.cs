@@ -78,11 +78,14 @@ namespace LORDEZO.Tests.Forms
             Assert.NotNull(project.POUDocuments.Find("Counter2"));
             Assert.Equal("Project.Counter2.$elsavia$", ((ELSAVIAReference)counter.Tag).FileName);
 
-            // A new LD unit goes into the selected section; renamed, it keeps the LD file name.
+            // A new LD unit goes into the selected section, with the loaded units' menu (Rinomina,
+            // Elimina); renamed, it keeps the LD file name.
             tree.SelectedNode = cycle;
             project.POUDocuments.Add(new ValmeTixLDProgram { Name = "Lamp" });
             TreeNode lamp = cycle.Nodes[2];
             Assert.Same(lamp, opened);
+            Assert.NotNull(lamp.ContextMenuStrip);
+            Assert.Same(counter.ContextMenuStrip, lamp.ContextMenuStrip);
             Rename(lamp, "Lamp2");
             panel.Close();
             Assert.Equal("Project.Lamp2.$ld$", ((ELSAVIAReference)lamp.Tag).FileName);

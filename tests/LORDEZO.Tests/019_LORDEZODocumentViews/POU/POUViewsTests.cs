@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using LORDEZO.Core.Project;
 using LORDEZO.DocumentViews.POU;
+using LORDEZO.Tests.Core;
 using LORDEZO.Tests.DocumentViews;
 using ValmeTix.Data;
 using ValmeTix.Data.Graphic.LD;
@@ -86,19 +87,24 @@ namespace LORDEZO.Tests.DocumentViews.POU
         }
 
         [Fact]
-        public void TextView_WriteBackListsTheFunctionsOfTheText()
+        public void TextView_WriteBackListsTheFunctionsOfEveryOpenText()
         {
             ELSAVIAProjectManager project = DocumentViewsTests.NewProject("Funcs");
-            ValmeTixPOU pou = project.POUDocuments.First();
-            ELSAVIAPOUView view = new ELSAVIAPOUView();
-            view.Init(project);
-            Assert.True(view.Load("Project." + pou.Name + ".$elsavia$"));
             bool updated = false;
             project.ProjectFunctionsUpdated += (s, e) => updated = true;
-            PxELSAVIATextEditor editor = (PxELSAVIATextEditor)((PxELSAVIATextCodeEditor)view.Control).EditorControl;
-            editor.Text = "function Foo() as long\r\nFoo = 1\r\nendfunction";
+            ELSAVIAPOUView[] views = new[] { "Foo", "Bar" }.Select(fn =>
+            {
+                ValmeTixPOU pou = CoreTestHost.AddPou(project, "Pou" + fn, "");
+                ELSAVIAPOUView view = new ELSAVIAPOUView();
+                view.Init(project);
+                Assert.True(view.Load("Project." + pou.Name + ".$elsavia$"));
+                ((PxELSAVIATextEditor)((PxELSAVIATextCodeEditor)view.Control).EditorControl).Text = "function " + fn + "() as long\r\n" + fn + " = 1\r\nendfunction";
+                return view;
+            }).ToArray();
 
-            view.UpdateDocument();
+            // File > Salva writes back every open POU, one after the other.
+            foreach (ELSAVIAPOUView view in views)
+                view.UpdateDocument();
             // The parse runs on a worker; the Funzioni panel's event comes on a timer tick.
             for (int i = 0; i < 300 && !updated; i++)
             {
@@ -106,7 +112,8 @@ namespace LORDEZO.Tests.DocumentViews.POU
                 Thread.Sleep(10);
             }
             Assert.True(updated);
-            Assert.NotNull(project.Functions[pou.Name].FindFunction("Foo"));
+            Assert.NotNull(project.Functions["PouFoo"].FindFunction("Foo"));
+            Assert.NotNull(project.Functions["PouBar"].FindFunction("Bar"));
         }
     }
 }
