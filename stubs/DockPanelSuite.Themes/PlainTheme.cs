@@ -1,8 +1,9 @@
 // Stand-in for the DockPanelSuite theme packages (VS2005Theme, ThemeVS2012Light, ThemeVS2013Blue),
 // which no package registry serves. DockPanelSuite 3.1.1 shows nothing without a theme: this one
 // takes the library's own default window, splitter and indicator factories and adds a plain
-// pane caption (title and close box) and a plain tab strip, painted in the colours each theme
-// is given. Auto-hidden panels get no tabs of their own: they are shown docked.
+// pane caption (title and close box) and a plain tab strip (with a close box for documents),
+// painted in the colours each theme is given. Auto-hidden panels get no tabs of their own: they
+// are shown docked.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -149,6 +150,35 @@ namespace WeifenLuo.WinFormsUI.Docking
                 get { return Appearance == DockPane.AppearanceStyle.Document; }
             }
 
+            // The document strip carries the close box that a tool window has in its caption.
+            private Rectangle CloseBox
+            {
+                get { int h = Height - 4; return IsDocument ? new Rectangle(Width - h - 2, 2, h, h) : Rectangle.Empty; }
+            }
+
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                // The library closes a tab on the middle button's press; under Mono the release then
+                // goes to a window that is gone and the button stays held, so the release closes it.
+                if (e.Button != MouseButtons.Middle)
+                    base.OnMouseDown(e);
+            }
+
+            protected override void OnMouseUp(MouseEventArgs e)
+            {
+                if (e.Button == MouseButtons.Middle && HitTest(e.Location) >= 0)
+                {
+                    TryCloseTab(HitTest(e.Location));
+                    return;
+                }
+                if (e.Button == MouseButtons.Left && CloseBox.Contains(e.Location))
+                {
+                    DockPane.CloseActiveContent();
+                    return;
+                }
+                base.OnMouseUp(e);
+            }
+
             protected override int MeasureHeight()
             {
                 // A tool window with a single content shows no tabs, as the caption names it.
@@ -231,6 +261,11 @@ namespace WeifenLuo.WinFormsUI.Docking
                     e.Graphics.DrawRectangle(SystemPens.ControlDark, r.X, r.Y, r.Width - 1, r.Height - 1);
                     TextRenderer.DrawText(e.Graphics, Tabs[i].Content.DockHandler.TabText, Font, r, fore,
                         TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+                }
+                if (IsDocument)
+                {
+                    TextRenderer.DrawText(e.Graphics, "x", Font, CloseBox, SystemColors.ControlText,
+                        TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                 }
             }
         }

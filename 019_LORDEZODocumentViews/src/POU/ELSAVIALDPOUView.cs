@@ -24,6 +24,7 @@ namespace LORDEZO.DocumentViews.POU
             _project = obj as ELSAVIAProjectManager;
             _editor = new ValmeTixLDEditor();
             _editor.ModelChanged += Editor_ModelChanged;
+            _project.ProjectPOURenamed += Project_POURenamed;
             _control = _editor;
             RaiseInitialized();
         }
@@ -76,6 +77,18 @@ namespace LORDEZO.DocumentViews.POU
         public override bool SaveContent()
         {
             return true;
+        }
+
+        /// <summary>
+        /// A renamed POU keeps its view: the document name and the tab follow the new name.
+        /// </summary>
+        private void Project_POURenamed(object sender, ELSAVIAProjectManagerEventArgs e)
+        {
+            if (e.POUObject != _document)
+                return;
+            FileName = ELSAVIAPathObjectSplitter.ProjectRef + e.NewPOUName + ".$ld$";
+            Title = e.NewPOUName;
+            RaiseModified(true);
         }
 
         private void Editor_ModelChanged(object sender, EventArgs e)

@@ -45,6 +45,7 @@ namespace LORDEZO.DocumentViews.POU
             _editor.AutocompleteProvider = this;
             _editor.HelpTooltipProvider = this;
             _editor.TextChangedDelayed += Editor_TextChangedDelayed;
+            _project.ProjectPOURenamed += Project_POURenamed;
             _control = _editor;
             RaiseInitialized();
         }
@@ -127,6 +128,18 @@ namespace LORDEZO.DocumentViews.POU
         {
             UpdateDocument();
             return true;
+        }
+
+        /// <summary>
+        /// A renamed POU keeps its view: the document name and the tab follow the new name.
+        /// </summary>
+        private void Project_POURenamed(object sender, ELSAVIAProjectManagerEventArgs e)
+        {
+            if (e.POUObject != _document)
+                return;
+            FileName = ELSAVIAPathObjectSplitter.ProjectRef + e.NewPOUName + ".$elsavia$";
+            Title = e.NewPOUName;
+            RaiseModified(true);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using LORDEZO.Core.Project;
+using LORDEZO.Core.Services.Target;
 using LORDEZO.DocumentViews.POU;
 using LORDEZO.Tests.Core;
 using LORDEZO.Tests.DocumentViews;
@@ -84,6 +85,36 @@ namespace LORDEZO.Tests.DocumentViews.POU
             // The host saves every open document before it writes the project.
             view.Save(string.Empty);
             Assert.Equal("a = 2", pou.SourceCode);
+        }
+
+        [Fact]
+        public void Views_FollowTheirPOUWhenItIsRenamed()
+        {
+            ELSAVIAProjectManager project = DocumentViewsTests.NewProject("Rename");
+            ELSAVIATargetTaskSection sec = (ELSAVIATargetTaskSection)project.CurrentTarget.Tasks["Main"].Sections["Cycle"];
+            ValmeTixPOU text = CoreTestHost.AddPou(project, "PouB", "");
+            ValmeTixLDProgram ladder = new ValmeTixLDProgram { Name = "Rung" };
+            project.POUDocuments.Add(ladder);
+            sec.ProgramObjects.Add("Rung");
+            ELSAVIAPOUView textView = new ELSAVIAPOUView();
+            textView.Init(project);
+            Assert.True(textView.Load("Project.PouB.$elsavia$"));
+            ELSAVIALDPOUView ladderView = new ELSAVIALDPOUView();
+            ladderView.Init(project);
+            Assert.True(ladderView.Load("Project.Rung.$ld$"));
+            // The host refreshes the tab when a view says it is modified.
+            string tab = null;
+            textView.Modified += (s, m) => tab = textView.Title;
+
+            Assert.True(project.RenamePOU(sec, text, "PouD"));
+            Assert.Equal("Project.PouD.$elsavia$", textView.FileName);
+            Assert.Equal("PouD", tab);
+            Assert.Equal("Project.Rung.$ld$", ladderView.FileName);
+
+            Assert.True(project.RenamePOU(sec, ladder, "Ladder"));
+            Assert.Equal("Project.Ladder.$ld$", ladderView.FileName);
+            Assert.Equal("Ladder", ladderView.Title);
+            Assert.Equal("Project.PouD.$elsavia$", textView.FileName);
         }
 
         [Fact]
