@@ -945,6 +945,8 @@ namespace FastColoredTextBoxNS
             using (Form form = new Form { Text = "Go to line", FormBorderStyle = FormBorderStyle.FixedToolWindow, ClientSize = new Size(220, 34), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false })
             {
                 NumericUpDown nLine = new NumericUpDown { Location = new Point(6, 6), Width = 120, Minimum = 1, Maximum = _lines.Count, Value = _selection.End.iLine + 1 };
+                // Under Mono a typed line reaches Value only on Return or the arrows: leaving the field takes it.
+                nLine.Leave += delegate { decimal typed; if (decimal.TryParse(nLine.Text, out typed)) nLine.Value = Math.Max(nLine.Minimum, Math.Min(nLine.Maximum, typed)); };
                 Button btOk = new Button { Text = "OK", Location = new Point(134, 5), Width = 80, DialogResult = DialogResult.OK };
                 form.AcceptButton = btOk;
                 form.Controls.Add(nLine);

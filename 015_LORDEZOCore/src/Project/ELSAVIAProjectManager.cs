@@ -2911,6 +2911,7 @@ namespace LORDEZO.Core.Project
 		private void Objects_ObjectAdded(object sender, ELSAVIAObjectsCollectionEventArgs e)
 		{
 			this.CodeCompletionDatabase.UpdateCompletionObjectsData();
+			HWManager.CanOpenManager.CANOpenDataManager.UpdateFromObjects(ProjectObjects.CANOpenInfos);
 			this.Modified = true;
 		}
 
@@ -2923,6 +2924,7 @@ namespace LORDEZO.Core.Project
 		private void Objects_ObjectRemoved(object sender, ELSAVIAObjectsCollectionEventArgs e)
 		{
 			this.CodeCompletionDatabase.UpdateCompletionObjectsData();
+			HWManager.CanOpenManager.CANOpenDataManager.UpdateFromObjects(ProjectObjects.CANOpenInfos);
 			this.Modified = true;
 		}
 		#endregion

@@ -169,18 +169,22 @@ namespace LORDEZO.Tests.CodeGenerator
             // HW configuration ▸ CANopen: enabled, with a node object from an EDS file; the tasks
             // call the master's target functions and pass the node's data as CANOPEN_CFG_NODE_5.
             ELSAVIAProjectManager project = CoreTestHost.CreateProject("Can", "NG35");
-            ELSAVIAObject node = new ELSAVIAObject();
-            node.ObjectType = "SampleIO";
-            node.Properties.CreateDefault(true);
-            node.Tasks.CreateNew();
-            node.CANOpenData = new ELSAVIAObjectCANOpenNodeData();
+            // Oggetti ▸ Nuovo da EDS saves the object beside the project; a double-click adds it.
+            ELSAVIAObject made = new ELSAVIAObject();
+            made.ObjectType = "SampleIO";
+            made.Properties.CreateDefault(true);
+            made.Tasks.CreateNew();
+            made.CANOpenData = new ELSAVIAObjectCANOpenNodeData();
             string eds = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "002_EldeTro", "Data", "SampleIO.eds");
-            ELSAVIAServiceManager.SettingsService.CanopenDefinitionDeviceManager.CreateFromEds(eds).SetObjectCANOpenData(node.CANOpenData);
-            project.ProjectObjects.Add(node);
+            ELSAVIAServiceManager.SettingsService.CanopenDefinitionDeviceManager.CreateFromEds(eds).SetObjectCANOpenData(made.CANOpenData);
+            made.Save(Path.Combine(project.ProjectPath, "SampleIO.vco"), "");
+            ELSAVIAObject listed = new ELSAVIAObject();
+            listed.Load(Path.Combine(project.ProjectPath, "SampleIO.vco"));
+            project.AddObject(listed.Clone());
+            ELSAVIAObject node = project.ProjectObjects.Cast<ELSAVIAObject>().Single();
             node.SetPropertyValue("Nodo", "5");
             project.HWManager.CanOpenManager.Enable = true;
             project.HWManager.CanOpenManager.CanErrManage = errManage;
-            project.HWManager.CanOpenManager.CANOpenDataManager.UpdateFromObjects(project.ProjectObjects.CANOpenInfos);
             node.CANOpenData.PDOs[0].Mode = PDOModality.Fast;
 
             // Progetto ▸ Configurazione CANOpen: TX1 selected, Aggiungi, then the object picked from the EDS.
@@ -201,9 +205,15 @@ namespace LORDEZO.Tests.CodeGenerator
             Assert.True(Compile(project), string.Join("", CoreTestHost.Output.Lines));
             Assert.Contains("CANOPEN_CFG_NODE_5)", File.ReadAllText(Path.Combine(project.CompileDirectory, "pagina1.pre")));
             string cop = File.ReadAllText(Path.Combine(project.ProjectPath, "Can.cop"));
+            Assert.Contains("NODO,5", cop);
             Assert.Contains("NMAP,1\n", cop);
             Assert.Contains("OBJECT,h6000,1\n", cop);
             Assert.True(new FileInfo(Path.Combine(project.DestinationDirectory, "Can.bin")).Length > 0);
+
+            // Once the object is removed, the next compile leaves its node out.
+            project.ProjectObjects.Remove(node);
+            Assert.True(Compile(project), string.Join("", CoreTestHost.Output.Lines));
+            Assert.DoesNotContain("NODO,5", File.ReadAllText(Path.Combine(project.ProjectPath, "Can.cop")));
         }
 
         [Fact]

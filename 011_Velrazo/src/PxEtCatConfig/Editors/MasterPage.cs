@@ -56,13 +56,13 @@ namespace PxEtCatConfig.Editors
             if (cfg == null)
                 return true;
             cfg.UseDefaultRepetitionsData = chkUseDefaultRepetitionsData.Checked;
-            cfg.NumRepetitions = (int)numNumRepetitions.Value;
-            cfg.RepetitionTime = (int)numRepetitionTime.Value;
+            cfg.NumRepetitions = PxPageLayout.Number(numNumRepetitions);
+            cfg.RepetitionTime = PxPageLayout.Number(numRepetitionTime);
             cfg.PDBeforeSafeOp = chkPDBeforeSafeOp.Checked;
             cfg.AutoDCSync = chkAutoDCSync.Checked;
             cfg.DCSyncEnabled = chkDCSyncEnabled.Checked;
             cfg.AutosetDCTime = chkAutosetDCTime.Checked;
-            cfg.ShiftTime = (int)numShiftTime.Value;
+            cfg.ShiftTime = PxPageLayout.Number(numShiftTime);
             return true;
         }
     }

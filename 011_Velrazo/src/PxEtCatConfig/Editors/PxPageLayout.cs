@@ -60,5 +60,17 @@ namespace PxEtCatConfig.Editors
             num.Maximum = int.MaxValue;
             return AddRow(table, label, num);
         }
+
+        /// <summary>
+        /// The number shown in the field. Under Mono a typed number reaches Value only on Return or
+        /// the arrows, so the text is read; text that is no number leaves Value.
+        /// </summary>
+        public static int Number(NumericUpDown num)
+        {
+            decimal typed;
+            if (decimal.TryParse(num.Text, out typed))
+                num.Value = System.Math.Max(num.Minimum, System.Math.Min(num.Maximum, typed));
+            return (int)num.Value;
+        }
     }
 }
