@@ -76,9 +76,9 @@ namespace LORDEZO.Forms.Controls
             }
         }
 
-        protected override void OnSizeChanged(EventArgs e)
+        protected override void OnLayout(LayoutEventArgs e)
         {
-            base.OnSizeChanged(e);
+            base.OnLayout(e);
             LayoutFields();
         }
 
