@@ -40,13 +40,13 @@ namespace LORDEZO.DocumentViews.Variables
 
 		public void AddNewVariable()
 		{
-            // -1 is passed when nothing is selected, otherwise the index of the first selected row
-            // is used as the insertion position.
+            // -1 is passed when nothing is selected, otherwise the index just after the first selected
+            // row is used as the insertion position.
             int pos = -1;
             PxTreeListViewSelectedItems selectedItems = SelectedItems;
             if (selectedItems.Count > 0)
             {
-                pos = Items.IndexOf(selectedItems[0]);
+                pos = Items.IndexOf(selectedItems[0]) + 1;
             }
             VarsManager.AddVariable((ELSAVIAInternalVariable)null, pos);
 		}
@@ -326,7 +326,7 @@ namespace LORDEZO.DocumentViews.Variables
             PxTreeListViewSelectedItems selectedItems = SelectedItems;
             if (selectedItems.Count > 0)
             {
-                pos = Items.IndexOf(selectedItems[0]);
+                pos = Items.IndexOf(selectedItems[0]) + 1;
             }
             VarsManager.AddVariable(varToInsert, pos);
         }

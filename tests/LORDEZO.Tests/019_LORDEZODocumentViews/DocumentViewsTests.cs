@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -10,6 +11,8 @@ using LORDEZO.Core.Services.Objects;
 using LORDEZO.DocumentViews.Commons;
 using LORDEZO.DocumentViews.HWConfig;
 using LORDEZO.DocumentViews.Objects;
+using LORDEZO.DocumentViews.PrjSettings;
+using LORDEZO.Forms.Controls;
 using LORDEZO.DocumentViews.Variables;
 using LORDEZO.Tests.Core;
 using Velrazo.TreeListView;
@@ -59,6 +62,31 @@ namespace LORDEZO.Tests.DocumentViews
         }
 
         [Fact]
+        public void VariablesView_AddAndPasteBelowTheSelectedRow_KeepTheRowsOrderInTheProject()
+        {
+            ELSAVIAProjectManager project = NewProject("Order");
+            ELSAVIAVariablesView view = new ELSAVIAVariablesView();
+            view.Init(project);
+            ELSAVIAVariablesListView list = Field<ELSAVIAVariablesListView>(view.Control, "elsaviaVariablesListView");
+            list.AddNewVariable();
+            list.AddNewVariable();
+            Action selectFirst = () =>
+            {
+                foreach (PxTreeListViewItem item in list.Items)
+                    item.State = item == list.Items[0] ? ItemState.isSelected : ItemState.isNormal;
+            };
+
+            selectFirst();
+            list.AddNewVariable();
+            Assert.Equal("Var2", project.VariablesManager.Variables[1].Name);
+            selectFirst();
+            list.PasteVariable(list.CopyVariable());
+
+            Assert.Equal(new[] { "Var0", "Var0", "Var2", "Var1" }, project.VariablesManager.Variables.Select(v => v.Name).ToArray());
+            Assert.Equal(project.VariablesManager.Variables.Cast<object>(), list.Items.Select(i => i.Tag));
+        }
+
+        [Fact]
         public void ObjectPropertiesRecord_ShowsVisiblePropertiesConditionAndEvents()
         {
             ELSAVIAObject obj = new ELSAVIAObject();
@@ -84,6 +112,23 @@ namespace LORDEZO.Tests.DocumentViews
             Assert.Equal("Axis_OnStart_ev", props["OnStart"].GetValue(record));
             props["Speed"].SetValue(record, "other");
             Assert.Equal("other", record["Speed"]);
+        }
+
+        [Fact]
+        public void SettingsPage_AddressBoxKeepsItsFourFieldsInOrderWhenThePageScales()
+        {
+            using (ELSAVIAProjectSettingsCtrl page = new ELSAVIAProjectSettingsCtrl())
+            {
+                page.Scale(new SizeF(1.15f, 1.15f));
+                IPAddressControl box = Field<IPAddressControl>(page, "ipAddress");
+                int left = 0;
+                foreach (Control field in box.Controls)
+                {
+                    Assert.InRange(field.Left, left, field.Right);
+                    Assert.InRange(field.Right, field.Left, box.ClientSize.Width);
+                    left = field.Right;
+                }
+            }
         }
 
         [Fact]
