@@ -11,7 +11,7 @@ namespace LORDEZO
     public class AddNewObjectForm : DialogForm
     {
         private readonly TextBox tbName = new TextBox();
-        private readonly TextBox tbID = new TextBox();
+        private readonly NumericUpDown nudID = new NumericUpDown();
         private readonly TextBox tbVersion = new TextBox();
         private readonly Button btnOk = new Button();
         private readonly Button btnCancel = new Button();
@@ -24,8 +24,8 @@ namespace LORDEZO
             AddLabel(loc["@_Nome"], 10, 10, 85);
             tbName.SetBounds(100, 10, 190, 20);
             AddLabel(loc["@_ID"], 10, 40, 85);
-            tbID.SetBounds(100, 40, 100, 20);
-            tbID.Text = "0";
+            nudID.SetBounds(100, 40, 100, 20);
+            nudID.Maximum = int.MaxValue;
             AddLabel(loc["@_Versione"], 10, 70, 85);
             tbVersion.SetBounds(100, 70, 100, 20);
             tbVersion.Text = "1.0";
@@ -35,7 +35,7 @@ namespace LORDEZO
             btnCancel.SetBounds(215, 100, 75, 23);
             btnCancel.Text = loc["@_Annulla"];
             btnCancel.DialogResult = DialogResult.Cancel;
-            Controls.AddRange(new Control[] { tbName, tbID, tbVersion, btnOk, btnCancel });
+            Controls.AddRange(new Control[] { tbName, nudID, tbVersion, btnOk, btnCancel });
             AcceptButton = btnOk;
             CancelButton = btnCancel;
         }
@@ -46,10 +46,9 @@ namespace LORDEZO
             get { return tbName.Text.Trim(); }
         }
 
-        /// <summary>The ID as typed; the callers convert it.</summary>
         public string NewObjectID
         {
-            get { return tbID.Text.Trim(); }
+            get { return PxEtCatConfig.Editors.PxPageLayout.Number(nudID).ToString(); }
         }
 
         public string NewObjectVersion

@@ -5,7 +5,7 @@ namespace PxEtCatConfig.Editors
     /// <summary>
     /// Lays a page out as a title and rows of label and field.
     /// </summary>
-    internal static class PxPageLayout
+    public static class PxPageLayout
     {
         public static TableLayoutPanel Create(PxPage page, string title)
         {
