@@ -45,7 +45,7 @@ namespace LORDEZO.Forms.CANOpen
             _node.Maximum = 127;
             _node.ValueChanged += Node_ValueChanged;
             // Under Mono a typed node reaches Value only on Return or the arrows: leaving the field takes it.
-            _node.Leave += delegate { decimal typed; if (decimal.TryParse(_node.Text, out typed)) _node.Value = Math.Max(_node.Minimum, Math.Min(_node.Maximum, typed)); };
+            _node.Leave += delegate { PxEtCatConfig.Editors.PxPageLayout.Number(_node); };
             top.Controls.Add(_node);
             _eds.AutoSize = true;
             _eds.Margin = new Padding(10, 7, 3, 3);

@@ -178,7 +178,7 @@ namespace LORDEZO.DocumentViews.POU
             {
                 NumericUpDown nLine = new NumericUpDown { Location = new Point(6, 6), Width = 120, Minimum = 1, Maximum = Math.Max(1, _textEditor.LinesCount), Value = _textEditor.Selection.Start.iLine + 1 };
                 // Under Mono a typed line reaches Value only on Return or the arrows: leaving the field takes it.
-                nLine.Leave += delegate { decimal typed; if (decimal.TryParse(nLine.Text, out typed)) nLine.Value = Math.Max(nLine.Minimum, Math.Min(nLine.Maximum, typed)); };
+                nLine.Leave += delegate { PxEtCatConfig.Editors.PxPageLayout.Number(nLine); };
                 Button btOk = new Button { Text = "OK", Location = new Point(134, 5), Width = 80, DialogResult = DialogResult.OK };
                 form.AcceptButton = btOk;
                 form.Controls.Add(nLine);
