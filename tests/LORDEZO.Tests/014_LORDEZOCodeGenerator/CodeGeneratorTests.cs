@@ -242,6 +242,9 @@ namespace LORDEZO.Tests.CodeGenerator
             ManualResetEvent done = new ManualResetEvent(false);
             project.ProjectGenerated += (s, e) => { generated = true; done.Set(); };
             project.ProjectGenerationFailed += (s, e) => { generated = false; done.Set(); };
+            // As the IDE's Compila command, which stays off while Compiling is true: the thread
+            // of the last compile may still be ending, and StartCompiling would then do nothing.
+            Assert.True(SpinWait.SpinUntil(() => !project.Compiling, TimeSpan.FromMinutes(1)));
             project.StartCompiling();
             Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)), "no generation event");
             return generated;
