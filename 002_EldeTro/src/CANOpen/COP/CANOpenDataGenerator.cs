@@ -165,6 +165,8 @@ namespace EldeTro.CANOpen.COP
                         case "NODO":
                             {
                                 nDevice++;
+                                Nodi[nDevice].Pdo.Clear();
+                                Nodi[nDevice].Para.Clear();
 
                                 currParIndx = -1;
                                 currPDOIndx = -1;
