@@ -39,6 +39,8 @@ namespace LORDEZO.Tests.EldeTroTests
             Assert.Equal(ObjectDataType.odtUCHAR, input.DataType);
             Assert.Equal(ObjectAccesType.oatRO, input.AccessType);
             Assert.Equal(ObjectType.otVAR, input.ObjectType);
+            // PDOMapping is the last line of its section, right before the next header
+            Assert.True(input.PDOMapping);
             Assert.Equal(2, eds.FindFromData("0x6411", "0x1").ByteDimension);
 
             ELSAVIAObjectCANOpenNodeData node = new ELSAVIAObjectCANOpenNodeData();

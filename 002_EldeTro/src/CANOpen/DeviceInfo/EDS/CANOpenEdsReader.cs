@@ -195,7 +195,7 @@ namespace EldeTro.CANOpen.DeviceInfo.EDS
                 obj.Index = sIndexVal;
                 obj.Subindex = sSubindexVal;
                 LineRange objRange = _sectionPositions[name];
-                for (int i = objRange.Start; i < objRange.End; i++)
+                for (int i = objRange.Start; i <= objRange.End && i < lines.Length; i++)
                 {
                     string line = lines[i].Trim();
                     if (string.IsNullOrEmpty(line) || line[0] == ';' ||
@@ -205,8 +205,8 @@ namespace EldeTro.CANOpen.DeviceInfo.EDS
                     }
 
                     // Only the text between the first and second '=' becomes the value, and
-                    // anything after a second '=' is dropped. The key is trimmed but the value is
-                    // not, so spaces after '=' stay in ParameterName.
+                    // anything after a second '=' is dropped. Both the key and the value are
+                    // trimmed.
                     string[] args = line.Split('=');
                     if (args.Length < 1)
                     {
@@ -217,7 +217,7 @@ namespace EldeTro.CANOpen.DeviceInfo.EDS
                     string val = "";
                     if (args.Length > 1 && !string.IsNullOrEmpty(args[1]))
                     {
-                        val = args[1];
+                        val = args[1].Trim();
                     }
 
                     if (string.Compare(param, "ParameterName", true) == 0)
@@ -640,6 +640,11 @@ namespace EldeTro.CANOpen.DeviceInfo.EDS
             }
 
             if (string.Compare(name, "OptionalObjects", true) == 0)
+            {
+                return false;
+            }
+
+            if (string.Compare(name, "ManufacturerObjects", true) == 0)
             {
                 return false;
             }
