@@ -172,8 +172,8 @@ namespace EldeTro.CANOpen
             this.PDOs.ToXml(output);
             this.Parameters.ToXml(output);            
 			output.EndWithin();
-            // Returns false even after writing, unlike the other ToXml methods.
-            return false;
+            // Returns true after writing, like the other ToXml methods.
+            return true;
 		}       
 		
 		public void CreateFromEds( string edsFile )
