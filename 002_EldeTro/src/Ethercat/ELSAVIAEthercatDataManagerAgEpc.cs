@@ -728,7 +728,7 @@ namespace EldeTro.Ethercat
                 int pos = ELSAVIAEthercatUtilities.GetNameNode(SlaveNodelist, "InitCmds");
                 if (pos!= -1)
                 {
-                    Slaves[Slaves.Count - 1].AddSectionInitCmds(j);
+                    Slaves[i].AddSectionInitCmds(j);
                     XmlNodeList initCmdsNodeList = SlaveNodelist[pos].ChildNodes;
                     
                     ELSAVIAEthercatInitCmdSlave InitCmdSlave = new ELSAVIAEthercatInitCmdSlave();
@@ -763,7 +763,7 @@ namespace EldeTro.Ethercat
                             InitCmd.ValidateTimeOut = ELSAVIAEthercatUtilities.GetKeyName(Validtedata, "Timeout");
                         }
                         InitCmdSlave.InitCmdSlave.Add(InitCmd);
-                        Slaves[Slaves.Count - 1].AddInitCmd(InitCmd, j, k);
+                        Slaves[i].AddInitCmd(InitCmd, j, k);
                     }
                     // The collected init commands are attached to the slave at position i. j
                     // counts only slaves that have an InitCmds section.
