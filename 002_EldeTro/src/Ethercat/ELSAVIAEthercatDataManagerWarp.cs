@@ -1062,7 +1062,7 @@ namespace EldeTro.Ethercat
 
                 if (CrtIndx != -1)
                 {
-                    Slaves[Slaves.Count - 1].AddSectionInitCmds(IndexSlvInitCmd);
+                    Slaves[CntSlv].AddSectionInitCmds(IndexSlvInitCmd);
 
                     XmlNodeList CrtArray4 = CrtArray[CrtIndx].ChildNodes;
 
@@ -1117,7 +1117,7 @@ namespace EldeTro.Ethercat
                         StruInitCmd.InitCmdSlave.Add(CrtCmdSlave);
 
                         // IndexSlvInitCmd = indica la sezione di appartenenza, una sezione per ogni slavi...
-                        Slaves[Slaves.Count - 1].AddInitCmd(CrtCmdSlave, IndexSlvInitCmd, cnt);
+                        Slaves[CntSlv].AddInitCmd(CrtCmdSlave, IndexSlvInitCmd, cnt);
                     }
 
                     // Una struttura per ogni slave...

@@ -66,17 +66,17 @@ namespace PxEtCatConfig
         }
 
         /// <summary>
-        /// The loader calls this on the last slave with the position of the slave that owns the
-        /// init commands, so the node is found from that position.
+        /// The loader calls this on the slave that owns the init commands; idx counts only the
+        /// slaves with init commands, so it is not used to find the node.
         /// </summary>
         public override void AddSectionInitCmds(Int32 idx)
         {
-            SlaveNode(idx).Nodes.Add("InitCmds", "InitCmds", 3, 3);
+            MyNode.Nodes.Add("InitCmds", "InitCmds", 3, 3);
         }
 
         public override void AddInitCmd(ELSAVIAEthercatInitCmd Init, Int32 IndexSlave, Int32 Count)
         {
-            TreeNode cmds = SlaveNode(IndexSlave).Nodes["InitCmds"];
+            TreeNode cmds = MyNode.Nodes["InitCmds"];
             var n = cmds.Nodes.Add("InitCmd", "InitCmd(" + Init.IndexInit.ToString() + ")", 5, 5);
             n.Tag = Init;
             n.Nodes.Add("Comment", "Comment = " + Init.Comment, 4, 4);
@@ -109,11 +109,6 @@ namespace PxEtCatConfig
             tn.Nodes[1].Text = "CycleTime0 = " + dc.CycleTime0;
             tn.Nodes[2].Text = "CycleTime1 = " + dc.CycleTime1;
             tn.Nodes[3].Text = "ShiftTime = " + dc.ShiftTime;
-        }
-
-        private TreeNode SlaveNode(int idx)
-        {
-            return MyForm.ActualConfig.Nodes[idx + 1];
         }
 
         private static void AddRange(TreeNode parent, string name, int img, string start, string length, string poll)
