@@ -180,7 +180,7 @@ namespace EldeTro.Ethercat
                 {
                     // The index stored is the variable's index i, used later to find where fillers
                     // are inserted.
-                    MyMem.AddrList[i] = i;
+                    MyMem.AddrList[j] = i;
                     MyMem.Mem[j] = 1;
                 }
             }
@@ -199,30 +199,16 @@ namespace EldeTro.Ethercat
                         Count = 0;
                         do
                         {
-                            // The post-increment moves i forward through the gap, so the outer
-                            // loop continues after it.
-                            if (MyMem.Mem[i++] != 0)
+                            // i moves forward through the gap; afterwards it is stepped back so
+                            // the outer loop continues at the first occupied bit after it.
+                            if (MyMem.Mem[i] != 0)
                                 break;
                             Count++;
+                            i++;
                         } while (i != MyMem.Mem.Length);
+                        i--;
                         // Only whole bytes are filled; a gap of 12 bits gives one 8-bit filler.
                         maxbytebit = Count/8;
-                        // Fillers from the previous gap are inserted only now, at the position
-                        // computed when the scan last met an occupied bit.
-                        if ((maxbytebit > 0) && (DatiDiRiportarevariable.Count != 0))
-                        {
-                            for (int j = 0; j < DatiDiRiportarevariable.Count; j++)
-                            {
-                                vari = new ELSAVIAEthercatVariable();
-                                vari.BitOffs = DatiDiRiportarevariable[j].BitOffs;
-                                vari.BitSize = DatiDiRiportarevariable[j].BitSize;
-                                vari.DataType = DatiDiRiportarevariable[j].DataType;
-                                vari.Name = DatiDiRiportarevariable[j].Name;
-                                Variables.Insert(IndiceProgressivoRicerca + IndiceDiFitt, vari);
-                                ContaInseriti++;
-                            }
-                            DatiDiRiportarevariable.Clear();
-                        }
                         for (int j = 0; j < maxbytebit; j++)
                         {
                             vari = new ELSAVIAEthercatVariable();
@@ -234,6 +220,22 @@ namespace EldeTro.Ethercat
                             AppAddr += 8;
                             IndiceDiFitt++;
                             DatiDiRiportarevariable.Add(vari);
+                        }
+                        // The gap's fillers go in address order right after the variable that
+                        // the scan last met before the gap.
+                        if ((maxbytebit > 0) && (DatiDiRiportarevariable.Count != 0))
+                        {
+                            for (int j = 0; j < DatiDiRiportarevariable.Count; j++)
+                            {
+                                vari = new ELSAVIAEthercatVariable();
+                                vari.BitOffs = DatiDiRiportarevariable[j].BitOffs;
+                                vari.BitSize = DatiDiRiportarevariable[j].BitSize;
+                                vari.DataType = DatiDiRiportarevariable[j].DataType;
+                                vari.Name = DatiDiRiportarevariable[j].Name;
+                                Variables.Insert(IndiceProgressivoRicerca + 1 + j, vari);
+                                ContaInseriti++;
+                            }
+                            DatiDiRiportarevariable.Clear();
                         }
                     }
                     else
