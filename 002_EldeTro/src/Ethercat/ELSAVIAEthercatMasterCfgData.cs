@@ -1,6 +1,7 @@
 namespace EldeTro.Ethercat
 {
 	using System;
+	using System.Globalization;
 	using System.Xml;
 	/// <summary>
 	/// Classe per la configurazione del Master
@@ -180,10 +181,10 @@ namespace EldeTro.Ethercat
 														{
 															try
 															{
-																// Uses the current culture, so "2.5" may fail to
-																// parse on a comma-decimal system and fall back to
-																// 2.0.
-																TAU =Convert.ToDouble(Node.InnerText);
+																// The saved text has no group separators, so a comma
+																// or a dot is read as the decimal mark whatever the
+																// current culture.
+																TAU =Double.Parse(Node.InnerText.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture);
 															}
 															catch
 															{
@@ -248,7 +249,7 @@ namespace EldeTro.Ethercat
 			node.InnerText = Convert.ToInt32(ShiftTime).ToString();
 			CfgNodes.AppendChild(node);
 			node = doc.CreateElement("TAU");
-			// Culture-dependent text, the same culture LoadFromXml uses to read it back.
+			// Culture-dependent text; LoadFromXml reads either decimal mark back.
 			node.InnerText = TAU.ToString();
 			CfgNodes.AppendChild(node);
 		}
