@@ -174,8 +174,6 @@ namespace EldeTro.Ethercat
 							// "0x7F" becomes "7F"; values 80 to FF parse as negative SByte but are
 							// written as the same single byte.
 							string app2 = appLine[k].Replace("0x", "");
-							beginDataAddr++;
-							addr++;
 							// With a null writer this only counts the bytes, which lets callers
 							// measure the size.
 							if (bw != null)
@@ -185,6 +183,8 @@ namespace EldeTro.Ethercat
 								x = Convert.ToSByte(app2, 16);
 								bw.Write(x);
 							}
+							beginDataAddr++;
+							addr++;
 						}
 					}
 				}
@@ -194,6 +194,8 @@ namespace EldeTro.Ethercat
 				EldeTroLoggerManager.Write(LoggingLevel.Error, ex.Message, ex);
 				if (sr != null)
 					sr.Close();
+				if (ex is FormatException)
+					throw;
 			}
 			
 			EldeTroLoggerManager.Write(LoggingLevel.Debug, "End Ethercat data at address:" + addr);

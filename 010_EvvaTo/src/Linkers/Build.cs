@@ -773,12 +773,14 @@ namespace EvvaTo.Linkers
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
 				if (file != null)
 				{
 					file.Close();
 				}
+				if (ex is FormatException)
+					throw;
 			}
 		}
 		#endregion
