@@ -69,8 +69,8 @@ namespace EldeTro.Utils
         }
         /// <summary>
         /// True when val fits in dim bytes: non-negative values must have zero upper bytes (e.g.
-        /// 0x1FF fails for dim 1), and negative values are only checked for their sign after
-        /// truncation. Any dim other than 1, 2 or 4 gives false.
+        /// 0x1FF fails for dim 1), and negative values must lie within the signed range of the
+        /// field. Any dim other than 1, 2 or 4 gives false.
         /// </summary>
         public static bool IsDimensionValueOk(int val, int dim)
         {
@@ -99,14 +99,14 @@ namespace EldeTro.Utils
                 switch (dim)
                 {
                     case 1:
-                        // The cast keeps only the low byte, so e.g. -129 becomes 127 and is
-                        // rejected because it is not negative.
+                        // The cast keeps only the low byte, so e.g. -129 becomes 127; such
+                        // values are rejected because they are below the signed range.
                         sbyte b1 = (sbyte)val;
-                        if ((b1 >= sbyte.MinValue) && (b1 < 0)) return true;
+                        if ((val >= sbyte.MinValue) && (b1 < 0)) return true;
                         else return false;
                     case 2:
                         short b2 = (short)val;
-                        if ((b2 >= short.MinValue) && (b2 < 0)) return true;
+                        if ((val >= short.MinValue) && (b2 < 0)) return true;
                         else return false;
                     case 4:
                         int b4 = (int)val;
