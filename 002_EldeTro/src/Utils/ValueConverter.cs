@@ -85,7 +85,7 @@ namespace EldeTro.Utils
                         val = 0;
                     else
                     {
-                        val = Convert.ToInt32(str2[0]);
+                        val = (str2[0].Length == 0 || str2[0] == "-") ? 0 : Convert.ToInt32(str2[0]);
                     }
                 }
             }

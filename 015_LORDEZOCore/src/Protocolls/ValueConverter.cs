@@ -87,7 +87,7 @@ namespace LORDEZO.Core.Protocolls
           if (studs.Length != 2)
             retVal = 0;
           else
-            retVal = Convert.ToInt32(studs[0]);
+            retVal = (studs[0].Length == 0 || studs[0] == "-") ? 0 : Convert.ToInt32(studs[0]);
         }
       }
       else if (_numRegex.IsMatch(dataTrim))

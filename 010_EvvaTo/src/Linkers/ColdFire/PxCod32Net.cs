@@ -470,7 +470,7 @@ namespace EvvaTo.Linkers.ColdFire
                         i = 0;
                     else
                     {
-                        i = Convert.ToInt32(tow[0]);
+                        i = (tow[0].Length == 0 || tow[0] == "-") ? 0 : Convert.ToInt32(tow[0]);
                     }
                 }
             }
