@@ -187,7 +187,7 @@ namespace NgProg.Core
             }
 
             // Delete the firmware file
-            if (File.Exists(local_binFilename))
+            if (Provider.UpdateFromServer && File.Exists(local_binFilename))
                 File.Delete(local_binFilename);
         }
         #endregion
@@ -277,6 +277,9 @@ namespace NgProg.Core
         {
             errMessage = "";
             string outputfilePath = Path.Combine(localFilePath, fileName); ;
+            FileStream outPutStream = null;
+            FtpWebResponse response = null;
+            Stream ftpStream = null;
             try
             {
                 if (!IsInsideFolder(localFilePath, outputfilePath))
@@ -285,15 +288,15 @@ namespace NgProg.Core
                     return "";
                 }
 
-                FileStream outPutStream = new FileStream(outputfilePath, FileMode.Create);
+                outPutStream = new FileStream(outputfilePath, FileMode.Create);
 
                 FtpWebRequest ftp = (FtpWebRequest)WebRequest.Create(new Uri(_ftpData.FtpServerIP + "/" + fileName));
                 ftp.Method = WebRequestMethods.Ftp.DownloadFile;
                 ftp.UseBinary = true;
                 ftp.Credentials = new NetworkCredential(_ftpData.FtpUserID, _ftpData.FtpPassword);
                 
-                FtpWebResponse response = (FtpWebResponse)ftp.GetResponse(); 
-                Stream ftpStream = response.GetResponseStream();
+                response = (FtpWebResponse)ftp.GetResponse(); 
+                ftpStream = response.GetResponseStream();
                 
                 CurrentDataArgs _currentData = new CurrentDataArgs(0, (int)response.ContentLength);
                 _currentData.CurrentState = NgProgDefs.FileTransferState;
@@ -328,6 +331,15 @@ namespace NgProg.Core
             catch (Exception ex)
             {
                 errMessage = ex.Message;
+                if (outPutStream != null)
+                {
+                    outPutStream.Close();
+                    File.Delete(outputfilePath);
+                }
+                if (ftpStream != null)
+                    ftpStream.Close();
+                if (response != null)
+                    response.Close();
                 outputfilePath = "";
             }
             
