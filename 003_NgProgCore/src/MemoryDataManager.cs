@@ -15,6 +15,7 @@ namespace NgProg.Core
             if (_session != null)
             {
                 SetTarget(_session.Target);
+                _session.PropertyChanged += Session_PropertyChanged;
             }
         }
         SessionSettings _session;
