@@ -302,12 +302,14 @@ namespace NgProg.Core
             set { _codeFilename = value; OnPropertyChanged("CodeFilename"); }
         }
 
+        [XmlIgnore]
         public string CodePassword
         {
             get { return _codePassword; }
             set { _codePassword = value; OnPropertyChanged("CodePassword"); }
         }
 
+        [XmlIgnore]
         public string InsertedPassword
         {
             get { return _insertedPassword; }
