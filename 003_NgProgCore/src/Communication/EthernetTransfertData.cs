@@ -547,9 +547,19 @@ namespace NgProg.Core.Communication
 
             try
             {
-                // A single Receive may return fewer bytes than asked for. The array still has
-                // LenDati length, so callers' length checks cannot detect a short read.
-                Ng35Connect.Receive(BufferIn, LenDati, SocketFlags.None);
+                // A single Receive may return fewer bytes than asked for, so it is repeated. A
+                // closed connection shortens the array, which callers' length checks detect.
+                int numRead = 0;
+                while (numRead < LenDati)
+                {
+                    int n = Ng35Connect.Receive(BufferIn, numRead, LenDati - numRead, SocketFlags.None);
+                    if (n <= 0)
+                    {
+                        Array.Resize(ref BufferIn, numRead);
+                        break;
+                    }
+                    numRead += n;
+                }
                 return BufferIn;
             }
             catch(SocketException ex)

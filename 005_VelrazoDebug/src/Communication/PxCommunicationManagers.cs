@@ -338,7 +338,16 @@ namespace Velrazo.Debug.Communication
 
             try
             {
-                int numRead = _comm.Receive(data, numBytes, SocketFlags.None);
+                int numRead = 0;
+                while (numRead < numBytes)
+                {
+                    int n = _comm.Receive(data, numRead, numBytes - numRead, SocketFlags.None);
+                    if (n <= 0)
+                    {
+                        break;
+                    }
+                    numRead += n;
+                }
                 if (numRead == numBytes)
                 {
                     for (int i = 0; i < numRead; i++)
@@ -348,6 +357,7 @@ namespace Velrazo.Debug.Communication
                 }
                 else
                 {
+                    ErrorMessage = "RX INCOMPLETE";
                     ret.Clear();
                 }
             }
