@@ -210,7 +210,7 @@ namespace Velrazo.Debug.Data
                 double tauVal = 1;
                 try
                 {
-                    tauVal = Convert.ToDouble(Tau);
+                    tauVal = Convert.ToDouble(Tau, CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -687,16 +687,16 @@ namespace Velrazo.Debug.Data
                             try
                             {
                                 int offs = 0;
-                                //base address
-                                attrib = node.Attributes["BaseAddress"];
-                                if (v.VarType != PxDebugVariable.VariableType.BIT)
-                                {
-                                    offs = Convert.ToInt32(attrib.Value);
-                                }
-
                                 //var type
                                 attrib = node.Attributes["VarType"];
                                 v.VarType = (PxDebugVariable.VariableType)Enum.Parse(typeof(PxDebugVariable.VariableType), attrib.Value);
+
+                                //base address
+                                attrib = node.Attributes["BaseAddress"];
+                                if ((v.VarType != PxDebugVariable.VariableType.BIT) || (attrib != null))
+                                {
+                                    offs = Convert.ToInt32(attrib.Value);
+                                }
 
                                 //base variable
                                 attrib = node.Attributes["BaseVariable"];
@@ -759,6 +759,7 @@ namespace Velrazo.Debug.Data
                                         v.ByteDimension = 2;
                                         break;
                                     case PxDebugVariable.VariableType.LONG:
+                                    case PxDebugVariable.VariableType.FLOAT:
                                         v.ByteDimension = 4;
                                         break;
                                     case PxDebugVariable.VariableType.STRUCT:
@@ -952,7 +953,7 @@ namespace Velrazo.Debug.Data
             }
             else if (matches.Count >= 2)
             {
-                ret.Name = matches[0].Value;
+                ret.Name = matches[0].Groups[1].Value;
                 ret.ItemName = matches[1].Value;
             }
 

@@ -206,8 +206,11 @@ namespace LORDEZO.Tests.EvvaTo
             PxDebugVariable flag = vars.First(v => v.Name == "FLAG");
             Assert.Equal(PxDebugVariable.VariableType.BIT, flag.VarType);
             Assert.Equal(12, flag.BitIndex);
+            Assert.Equal(24, flag.Offset);
             Assert.Equal(3, vars.First(v => v.Name == "VCBVAL").MemType);
             Assert.Equal("COUNT", vars.First(v => v.Name == "SECOND_COUNT").BaseVariable);
+            // The debugger adds the element's index to the offset when it reads.
+            Assert.Equal(20, vars.First(v => v.Name == "SECOND_COUNT").Offset);
             // Variables of memory type 4 are not monitored.
             Assert.DoesNotContain(vars, v => v.Name == "TMP");
 
@@ -220,6 +223,35 @@ namespace LORDEZO.Tests.EvvaTo
             Assert.Equal(0x3000, memory[3].StartAddr);
             Assert.Equal(0x4000, memory[PxDebugMemoryIds.LOG_MEMORY].StartAddr);
             Assert.Equal("3", doc.SelectSingleNode("//*[@Name='TimeDiv']").Attributes["Value"].Value);
+        }
+
+        [Fact]
+        public void MonitorFileTauReadsBackUnderACommaCulture()
+        {
+            string dir = TempDir();
+            PxBuildFileManager cfg = new PxBuildFileManager();
+            cfg.ApplicationPath = dir;
+            cfg.SystemPath = dir;
+            cfg.TargetPath = dir;
+            cfg.ProjectName = "demo";
+            cfg.TargetName = "NGWARP";
+            cfg.Tau = 2.5;
+            cfg.Tasks.Add(PxBuild.CMD_MONITOR);
+            string buildFile = Path.Combine(dir, "demo.build");
+            cfg.Save(buildFile);
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+            try
+            {
+                Assert.True(new PxBuild().Generate(buildFile));
+                PxDebugSettings settings = new PxDebugSettings();
+                settings.Initialize(Path.Combine(dir, "Monitor", "demo.mon"));
+                Assert.Equal(2.5, settings.TauValue);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -242,7 +242,7 @@ namespace EvvaTo.Monitor.ELSAVIA
             _settings["Baudrate"].Value = cfg.DebugData.Baudrate.ToString();
             _settings["IpAddress"].Value = cfg.DebugData.IpAddress;
             _settings["Timeout"].Value = cfg.DebugData.Timeout.ToString();
-            _settings["Tau"].Value = cfg.Tau.ToString();
+            _settings["Tau"].Value = cfg.Tau.ToString(System.Globalization.CultureInfo.InvariantCulture);
             LoadDbgFile(cfg.ApplicationPath);
             ImportMemoryData(cfg.ApplicationPath);
             ImportStructData(cfg.ApplicationPath);
