@@ -90,6 +90,8 @@ namespace Velrazo.Debug.Data
             {
                 foreach (XmlNode node in nodes[0].ChildNodes)
                 {
+                    if (node.NodeType != XmlNodeType.Element)
+                        continue;
                     XmlAttribute nameAtt = node.Attributes["Name"];
                     XmlAttribute varTypeAtt = node.Attributes["VarType"];
                     XmlAttribute sizeAtt = node.Attributes["ByteSize"];
