@@ -23,6 +23,7 @@ namespace Velrazo.Debug
                 return true;
 
             _thread = new Thread(new ThreadStart(Run));
+            _thread.IsBackground = true;
             _stop = false;
             _thread.Start();
 
@@ -35,9 +36,9 @@ namespace Velrazo.Debug
                 return true;
 
             _stop = true;
-            // Thread.Abort may interrupt a frame exchange in the middle. _stop alone would only
-            // take effect after the current sleep ends.
-            _thread.Abort();
+            // Wait for the current frame exchange and sleep to finish; _stop ends the loop
+            // after the current sleep ends.
+            _thread.Join();
             _thread = null;
 
             return true;

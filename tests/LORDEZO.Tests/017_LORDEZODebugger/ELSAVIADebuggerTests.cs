@@ -65,7 +65,6 @@ namespace LORDEZO.Tests.Debugger
 
         public void Dispose()
         {
-            // The debugger's reading thread is not a background thread.
             if (_dbg != null)
                 _dbg.Stop();
             _standIn.Stop();
