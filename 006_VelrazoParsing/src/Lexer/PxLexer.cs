@@ -251,6 +251,10 @@ namespace Velrazo.Parsing.Lexer
 		if (_reader == null)
 		{
 			// In string mode there is nothing to read, so only a non-empty line can yield tokens.
+			while (_currentColumn < _line.Length && Char.IsWhiteSpace(_line[_currentColumn]))
+			{
+				_currentColumn += 1;
+			}
 			return (String.IsNullOrEmpty(_line)) ? false : true;
 		}
 		//
@@ -266,8 +270,11 @@ namespace Velrazo.Parsing.Lexer
 				//
 				//	Read another line
 				//
+				if (_line.Length > 0)
+				{
+					_bEol = true;
+				}
 				_line = _reader.ReadLine();
-				_bEol = true;
 				//
 				//	Check for EOF
 				//
@@ -304,7 +311,7 @@ namespace Velrazo.Parsing.Lexer
 			}
 			// otherwise we need another line...
 		}
-		return !_bEof;
+		return !_bEof || _bEol;
 	}
 
 	protected Boolean IsNewLine(Char ch)
