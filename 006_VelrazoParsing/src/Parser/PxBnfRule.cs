@@ -34,8 +34,8 @@ namespace Velrazo.Parsing.Parser
 	}
 
 	/// <summary>
-	/// Add(expr, op) stores entries in the protected _table, not in the list this class inherits,
-	/// so Count and enumeration never see them.
+	/// Add(expr, op) stores entries in the protected _table and in the list this class inherits,
+	/// so Count and enumeration see them.
 	/// </summary>
 	public class PxBnfRule : List<PxBnfRuleData>
 	{
@@ -47,7 +47,9 @@ namespace Velrazo.Parsing.Parser
 
 		public void Add(PxBnfExpression expr, BnfRuleOperator op)
 		{
-			_table.Add(new PxBnfRuleData(expr, op));
+			var data = new PxBnfRuleData(expr, op);
+			_table.Add(data);
+			Add(data);
         }
 	}
 }
