@@ -123,8 +123,11 @@ namespace EvvaTo.Compilers.ELSAVIA
                 _errors.Add(errFinal);
 
                 // Messaggi d'errore
-                _errors.AddRange(myComp.MyErrors);
-                _warnings.AddRange(myComp.MyWarnings);
+                if (myComp != null)
+                {
+                    _errors.AddRange(myComp.MyErrors);
+                    _warnings.AddRange(myComp.MyWarnings);
+                }
 
                 // Libera X VTBCOMP
                 if (myComp != null)
