@@ -229,7 +229,8 @@ namespace EvvaTo.Compilers.ELSAVIA
                             if (getCode != "")
                             {
                                 InsertBox(getCode);
-                                EvvaTo.Utility.BuilderUtils.sprintf(ref code, "PUSH @ {0},{1},{2}", ListVar[varIndex].Addr, TipiVar[(int)ListVar[varIndex].Tipo].Code, TipiVar[(int)ListVar[varIndex].Tipo].Tipo);
+                                EvvaTo.Utility.BuilderUtils.sprintf(ref code, (IsAddr != 0 ? "PUSP" : "PUSH") + " @ {0},{1},{2}", ListVar[varIndex].Addr, TipiVar[(int)ListVar[varIndex].Tipo].Code, TipiVar[(int)ListVar[varIndex].Tipo].Tipo);
+                                IsAddr = 0;
                                 InsertBox(code);
                             }
                             else
@@ -934,7 +935,7 @@ namespace EvvaTo.Compilers.ELSAVIA
 
         name = name.Trim();
         varIndex = ContrVar(name);
-        if (varIndex != -1)
+        if (varIndex >= 0)
         {
             ListVar[varIndex].Prot = 1;
             VarCondivise = 1;
