@@ -92,9 +92,10 @@ namespace LORDEZO.Tests.EvvaTo
         [Fact]
         public void ConditionalBlocksKeepOnlyTheLinesWhoseConditionHolds()
         {
-            // LIMITE is defined as 10: the #ELSE branch and the false #IF are not compiled.
+            // LIMITE is defined as 10: the #ELSE branch and the false #IFs are not compiled.
             string dir = Project(s => s.Replace("return\nEND CODE",
-                "#IFDEF LIMITE\nVEL = 7\n#ELSE\nVEL = NONDICHIARATA\n#ENDIF\n#IF LIMITE > 11\nVEL = NONDICHIARATA\n#ENDIF\nreturn\nEND CODE"));
+                "#IFDEF LIMITE\nVEL = 7\n#ELSE\nVEL = NONDICHIARATA\n#ENDIF\n#IF LIMITE > 11\nVEL = NONDICHIARATA\n#ENDIF\n" +
+                "#IF LIMITE <> LIMITE\nVEL = NONDICHIARATA\n#ENDIF\nreturn\nEND CODE"));
             PxBuild build = Build(dir, "ARM", PxBuild.CMD_COMPILE);
 
             Assert.Empty(build.CompilerErrors);

@@ -470,11 +470,11 @@ namespace EvvaTo.Compilers.ELSAVIA
                     // Gestione di altri operatori di confronto (<>, <, >)
                     if (input.Contains("<>"))
                     {
-                        // Here both sides are compared as raw text without trimming or define
-                        // lookup, so "A <> A" is true because "A " differs from " A".
+                        // Here both sides are trimmed and compared as text without define
+                        // lookup, so "A <> A" is false.
                         int index = input.IndexOf("<>");
-                        string leftPart = input.Substring(0, index);
-                        string rightPart = input.Substring(index + 2);
+                        string leftPart = input.Substring(0, index).Trim();
+                        string rightPart = input.Substring(index + 2).Trim();
                 
                         if (leftPart != rightPart)
                         {
