@@ -103,6 +103,18 @@ namespace LORDEZO.Tests.EvvaTo
         }
 
         [Fact]
+        public void DefinesAreResolvedInsideOtherDefines()
+        {
+            // In DIFF, the C of CONTA is part of a word; the C at the end is the define.
+            string dir = Project(s => s.Replace("LIMITE as 10\n", "LIMITE as 10\nC as 3\nDIFF as CONTA - C\n")
+                .Replace("return\nEND CODE", "VEL = DIFF\nreturn\nEND CODE"));
+            PxBuild build = Build(dir, "ARM", PxBuild.CMD_COMPILE);
+
+            Assert.Empty(build.CompilerErrors);
+            Assert.Contains("PUSH @ 256,1,LONG\nPUSH # 3,0,LONG\n-\nASSIGN @ 260,1,INT\n", File.ReadAllText(Path.Combine(dir, "pagina1.OBJ")));
+        }
+
+        [Fact]
         public void FunctionsTakeTheirArgumentsAndResultInTheirFrame()
         {
             // The call comes before the function: the functions of the module are known first.

@@ -538,9 +538,15 @@ namespace EvvaTo.Compilers.ELSAVIA
 							DefineArea[j].Alias=DestStr;
 							// j is stepped back so the same alias is scanned again, which replaces
 							// every occurrence and not just the first.
+							p1=DestStr.Length-SorStr.Length;
 							j--;
 
                         } // if p2<>0
+                        else
+                        {
+                            p1=p3;
+                            j--;
+                        }
 					} // if p3<>-1
 				} // next j
 			} // next i
