@@ -38,9 +38,9 @@ namespace EvvaTo.Exporters.DotNET
       int Min = osVer.Minor;
 
       _regKeyBase = _toWin7RegKey;
-      // OS version 6.1 is Windows 7. From 6.1 on the Wow6432Node branch is read. Earlier versions
-      // read SOFTWARE\Microsoft directly.
-      if (Maj > 6 || (Maj == 6 && Min >= 1))
+      // A 64-bit process reads the Wow6432Node branch. A 32-bit process reads SOFTWARE\Microsoft
+      // directly.
+      if (IntPtr.Size == 8)
         _regKeyBase = _fromWin7RegKey;
 
       CodeDomProvider provider = new Microsoft.CSharp.CSharpCodeProvider();
