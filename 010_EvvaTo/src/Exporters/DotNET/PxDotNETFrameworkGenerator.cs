@@ -370,6 +370,8 @@ namespace EvvaTo.Exporters.DotNET
 				while (!Brk.EndOfStream)
 				{
                     Temp = Brk.ReadLine().Split(' ');
+					if(Temp.Length < 5)
+						continue;
 					Nome = Temp[3];
 					if(Nome[0]=='&')	// E' una funzione
 					{
@@ -1163,12 +1165,14 @@ namespace EvvaTo.Exporters.DotNET
 								return true;
 							}
 							// An odd number of tokens leaves the last name without a type.
-							GenericClass = new GnStr[Statt.Length/2];
+							GenericClass = new GnStr[(Statt.Length+1)/2];
 							int j=0;
 							for(int i=0;i < Statt.Length ;i+=2)
 							{
 								GenericClass[j].NomeIstanzia = Statt[i];
-								GenericClass[j++].TypeClasse = Statt[i+1];
+								if(i+1 < Statt.Length)
+									GenericClass[j].TypeClasse = Statt[i+1];
+								j++;
 							}
 							Fz.Close();
 							return true;
