@@ -1051,7 +1051,7 @@ namespace EvvaTo.Linkers.Arm
         {
             BuilderUtils.fprintf(PxArmCod32Net.t,
                     "\r\n   CALL {0} [...", label);
-            asm_movi_reg(5, ad);
+            asm_movi_reg(5, ad + 1);
             BuilderUtils.fprintf(PxArmCod32Net.t,
                     "\r\n   blx r5 ...]\t\t\t;");
             PxArmCod32Net.asm_code(C_BLX_R5);
@@ -2463,6 +2463,7 @@ namespace EvvaTo.Linkers.Arm
                 string err = PxLinkerMessages.SetVerboseError(12, "pushf_punt");
                 BuilderUtils.fprintf(PxArmCod32Net.t, 
                     "\r\n**** " + err);
+                PxArmCod32Net.cerr++;
             } 
             else
             {
@@ -2813,7 +2814,6 @@ namespace EvvaTo.Linkers.Arm
             {
                 ad -= START_VSTACK;
                 asm_add_r0_r4(ad);
-                PxArmCod32Net.cerr++;
             } else {
                 asm_movi_reg(0, ad);
             }
@@ -3083,6 +3083,7 @@ namespace EvvaTo.Linkers.Arm
                     "{0} CALL {1}\r\n",PxArmCod32Net.pc, label);
             asm_movw_reg(5, 0);	/* aggiornata a load_address  */
             asm_movt_reg(5, 0);
+            opt_r5 = -1;
             BuilderUtils.fprintf(PxArmCod32Net.t,
                     "[r5: #{0}];", label);
             BuilderUtils.fprintf(PxArmCod32Net.t,
