@@ -279,9 +279,9 @@ namespace EvvaTo.Linkers.Arm
                 case 23:
                     if (var.bit >= 0 && var.bit < 8)
                     {
-                        Arm.ldw_d0_mem(var.ad);
+                        Arm.ldb_d0_mem(var.ad);
                         Arm.or_d0((int)mskor[var.bit]);
-                        Arm.ldw_mem_d0(var.ad);
+                        Arm.ldb_mem_d0(var.ad);
                         PxArmCod32Net.errore = 0;
                     }
                     else
@@ -921,6 +921,7 @@ namespace EvvaTo.Linkers.Arm
                     {
                         if (PxArmCod32Net.label == "FLOAT") la2++;
                         if (PxArmCod32Net.label == "LONG") { j += 4; }
+                        if (PxArmCod32Net.label == "ULONG") { j += 4; }
                         if (PxArmCod32Net.label == "INT") { j += 4; }
                         if (PxArmCod32Net.label == "UINT") { j += 4; }
                         if (PxArmCod32Net.label == "CHAR") { j += 4; }
@@ -1463,7 +1464,7 @@ namespace EvvaTo.Linkers.Arm
                     case 4:
                     case 20:
                         if (PxArmCod32Net.expr_float != 0) Arm.cv_ftol();
-                        Arm.ld_punt(4);
+                        Arm.ld_punt(2);
                         Arm.pushw_punt(var.ad, 1);
                         if (PxArmCod32Net.expr_float != 0) Arm.cv_ltof();
                         PxArmCod32Net.errore = 0;

@@ -1252,6 +1252,8 @@ namespace EvvaTo.Linkers.ColdFire
                             par += 8;
                         if (PxCod32Net.label.Equals("LONG"))
                             par += 4;
+                        if (PxCod32Net.label.Equals("ULONG"))
+                            par += 4;
                         if (PxCod32Net.label.Equals("INT"))
                             par += 4;
                         if (PxCod32Net.label.Equals("UINT"))
