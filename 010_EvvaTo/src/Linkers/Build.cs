@@ -676,7 +676,7 @@ namespace EvvaTo.Linkers
 
 			//Pagine 2...x
 			
-			for (i = 3;i < Param.ContaPag + 1;i++)
+			for (i = 3;i <= Param.ContaPag + 1;i++)
 			{
 				pspag[i].ID = 20;
 				pspag[i].Punta = 0;
@@ -794,7 +794,7 @@ namespace EvvaTo.Linkers
         {
 			addrcan = 0;
 
-			if (Param.CANOpenProtocollName.ToUpper(CultureInfo.InvariantCulture) == "NESSUNO")
+			if (Param.CANOpenProtocollName == null || Param.CANOpenProtocollName.ToUpper(CultureInfo.InvariantCulture) == "NESSUNO")
 			{
 				return;
 			}

@@ -136,6 +136,12 @@ namespace LORDEZO.Tests.EvvaTo
             Assert.Contains("Errori 0", File.ReadAllLines(Path.Combine(dir, "pagina1.COD")));
             Assert.True(File.Exists(Path.Combine(dir, "demo.bin")));
             Assert.StartsWith("S2", File.ReadAllLines(Path.Combine(dir, "demo.srec"))[0]);
+            // The page table follows the marker, two ints and the scan entry, 21 bytes a slot:
+            // pagina1, pagina0, then pagina2 (ID 20). The first slot points at pagina1's code.
+            byte[] bin = File.ReadAllBytes(Path.Combine(dir, "demo.bin"));
+            Assert.Equal(20, bin[30 + 2 * 21]);
+            int punta1 = BitConverter.ToInt32(bin, 31);
+            Assert.Equal(CodBytes(Path.Combine(dir, "pagina1.COD")).Take(8), bin.Skip(punta1).Take(8).Select(b => (int)b));
             string libf = File.ReadAllLines(Path.Combine(dir, "global.$$$")).First(l => l.StartsWith("LIBF ")).Split(' ')[1];
             return int.Parse(libf);
         }
