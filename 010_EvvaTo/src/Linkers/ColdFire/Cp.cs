@@ -1913,7 +1913,7 @@ namespace EvvaTo.Linkers.ColdFire
 
         /// <summary>
         /// Pushes an indexed value through the pointer at var.ad (flag 1). The size passed to
-        /// ld_punt is 4 in every case except signed word, where it is 2.
+        /// ld_punt is the element size: 4 for long, 2 for word, 1 for byte.
         /// </summary>
         public static void compila_PUSHX()
         {
@@ -1952,7 +1952,7 @@ namespace EvvaTo.Linkers.ColdFire
                     case 20:
                         if (PxCod32Net.expr_float != 0)
                             ColdFire.cv_ftol();
-                        ColdFire.ld_punt(4);
+                        ColdFire.ld_punt(2);
                         ColdFire.pushw_punt(@var.ad, 1);
                         if (PxCod32Net.expr_float != 0)
                             ColdFire.cv_ltof();
@@ -1964,7 +1964,7 @@ namespace EvvaTo.Linkers.ColdFire
                     case 87:
                         if (PxCod32Net.expr_float != 0)
                             ColdFire.cv_ftol();
-                        ColdFire.ld_punt(4);
+                        ColdFire.ld_punt(1);
                         ColdFire.pushbe_punt(@var.ad, 1);
                         if (PxCod32Net.expr_float != 0)
                             ColdFire.cv_ltof();
@@ -1976,7 +1976,7 @@ namespace EvvaTo.Linkers.ColdFire
                     case 86:
                         if (PxCod32Net.expr_float != 0)
                             ColdFire.cv_ftol();
-                        ColdFire.ld_punt(4);
+                        ColdFire.ld_punt(1);
                         ColdFire.pushb_punt(@var.ad, 1);
                         if (PxCod32Net.expr_float != 0)
                             ColdFire.cv_ltof();
