@@ -98,12 +98,14 @@ namespace EvvaTo.Linkers.Arm
                         f = new StreamReader(module + ".COD");
                         while ((dati = f.ReadLine()) != null)
                         {
-                            string[] codwords = dati.Split(' ');
-                            // As in PxCod32Net, the word tested is the first of the list.cmd line.
-                            cmd = towords[0];
-                            int joff = PxCod32Net.Val(codwords[1]);
-                            int nr = PxCod32Net.Val(codwords[2]);
-                            if (cmd == "Dati")
+                            string[] codwords = dati.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+                            if (codwords.Length < 4)
+                                continue;
+                            // As in PxCod32Net, the word tested is the first of the .COD line.
+                            cmd = codwords[0];
+                            int joff = HexVal(codwords[1]);
+                            int nr = HexVal(codwords[2]);
+                            if (cmd == "Dati" && nr != 0)
                             {
                                 ad_var = nr + 1;
                                 while ((ad_var & 0x03) != 0)
@@ -130,6 +132,7 @@ namespace EvvaTo.Linkers.Arm
             }
             catch (Exception e)
             {
+                retCode = -1;
                 if (Verbose != null)
                     Verbose.AddError(-1, e.Message);
             }

@@ -223,14 +223,18 @@ namespace EvvaTo.Linkers.ColdFire
                                 dati = f.ReadLine();
                                 if (dati == null)
                                     break;
-                                string[] codwords = dati.Split(' ');
-                                // cmd is taken from the list.cmd line, not from the .COD line. So
-                                // the "Dati" and "VSD" tests below compare the list command word.
-                                cmd = towords[0];
-                                joff = Val(codwords[1]);
-                                nr = Val(codwords[2]);
-                                aid = Val(codwords[3]);
-                                if (cmd == "Dati")
+                                string[] codwords = dati.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+                                if (codwords.Length < 4)
+                                    continue;
+                                // cmd is taken from the first word of the .COD line, so the
+                                // "Dati" and "VSD" tests below compare the .COD line keyword.
+                                cmd = codwords[0];
+                                joff = HexVal(codwords[1]);
+                                nr = HexVal(codwords[2]);
+                                aid = HexVal(codwords[3]);
+                                // A Dati line as compila_modulo writes it has "????????" for the
+                                // end address, which gives 0 and leaves the data address as it is.
+                                if (cmd == "Dati" && nr != 0)
                                 {
                                     // The next data address is the end address plus one, rounded
                                     // up to a multiple of 4: 0x1001 becomes 0x1004.
@@ -306,7 +310,7 @@ namespace EvvaTo.Linkers.ColdFire
                                         // The "Codice" header line gives this module's base
                                         // address, which is added to JMP targets.
                                         if (s == "Codice")
-                                            start = joff;
+                                            start = HexVal(towords[1]);
                                         if (s == "Task")
                                             break;
                                     }
@@ -402,6 +406,7 @@ namespace EvvaTo.Linkers.ColdFire
             }
             catch (Exception e)
             {
+                retCode = -1;
                 if (Verbose != null)
                     Verbose.AddError(-1, e.Message);
             }
@@ -479,6 +484,20 @@ namespace EvvaTo.Linkers.ColdFire
 
         //
         //
+        protected static int HexVal(string Str)
+        {
+            int i;
+            try
+            {
+                i = Convert.ToInt32(Str, 16);
+            }
+            catch
+            {
+                i = 0;
+            }
+            return i;
+        }
+
         private void compila_modulo(string path)
         {
             Int32 of, of1, aid;
