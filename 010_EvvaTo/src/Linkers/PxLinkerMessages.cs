@@ -97,9 +97,9 @@ namespace EvvaTo.Linkers
         {
             if (Verbose == null) return string.Empty;
             string sPrintMsg = string.Empty;
-            // The array is passed as a single argument, so it is not spread across {0}, {1} and so
+            // The array is passed as the argument list, so it is spread across {0}, {1} and so
             // on.
-            BuilderUtils.sprintf(ref sPrintMsg, GetErrorMessage(errNum), (object)data);
+            BuilderUtils.sprintf(ref sPrintMsg, GetErrorMessage(errNum), data);
             Verbose.AddError(errNum, sPrintMsg);
 
             if (Stream != null)
