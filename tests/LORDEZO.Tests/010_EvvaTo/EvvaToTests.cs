@@ -217,6 +217,8 @@ namespace LORDEZO.Tests.EvvaTo
             Assert.Equal("COUNT", vars.First(v => v.Name == "SECOND_COUNT").BaseVariable);
             // The debugger adds the element's index to the offset when it reads.
             Assert.Equal(20, vars.First(v => v.Name == "SECOND_COUNT").Offset);
+            // A define without its closing bracket is skipped; the others are still written.
+            Assert.DoesNotContain(vars, v => v.Name == "THIRD_COUNT");
             // Variables of memory type 4 are not monitored.
             Assert.DoesNotContain(vars, v => v.Name == "TMP");
 

@@ -102,9 +102,9 @@ namespace EvvaTo.Monitor.ELSAVIA
                                 int varIndex = -1;
                                 int openIndex = defineDecl.IndexOf("(");
                                 int closeIndex = defineDecl.IndexOf(")");
-                                // Requires "(" after at least one character; a missing ")" makes
-                                // Substring throw, and that is not caught here.
-                                if (openIndex > 0)
+                                // Requires "(" after at least one character and a ")" after it;
+                                // other declarations are skipped.
+                                if (openIndex > 0 && closeIndex > openIndex)
                                 {
                                     baseName = baseName.Substring(0, openIndex);
                                     ELSAVIAMonitorVariable var = _variables.FindVariable(baseName);
