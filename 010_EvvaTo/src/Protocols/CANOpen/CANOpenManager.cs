@@ -116,6 +116,8 @@ namespace EvvaTo.Protocols.CANOpen
                             map = -1;
                             j = -1;
                             _nodi[i].IDNODO = short.Parse(fld[1].Trim());
+                            _nodi[i].Pdo.Clear();
+                            _nodi[i].Para.Clear();
                             _nodi[i].NPDO = 0;
                             _nodi[i].TOCFG = 0;
                             _nodi[i].NPCFG = 0;

@@ -104,6 +104,8 @@ namespace LORDEZO.Core.Protocolls.HW.CANOpen
 							map = -1;
 							vx = -1;
 							Nodi[nodo].IDNODO = Int16.Parse(myarr[1].Trim());
+							Nodi[nodo].Pdo.Clear();
+							Nodi[nodo].Para.Clear();
 							Nodi[nodo].NPDO = 0;
 							Nodi[nodo].TOCFG = 0;
 							Nodi[nodo].NPCFG = 0;
