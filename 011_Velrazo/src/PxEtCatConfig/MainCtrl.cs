@@ -160,11 +160,13 @@ namespace PxEtCatConfig
 
         public void LoadXml(string Path)
         {
-            var dir = System.IO.Path.GetDirectoryName(Path);
+            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+            System.IO.Directory.CreateDirectory(dir);
             ELSAVIAEthercatDataManager dataManager = new ELSAVIAEthercatDataManager();
             dataManager.LoadFile(Path);
             dataManager.SaveFile(System.IO.Path.Combine(dir, "Test.xml"));
             dataManager.GeneratePxeFile(System.IO.Path.Combine(dir, "Test.pxe"));
+            System.IO.Directory.Delete(dir, true);
 
             // A load with no SourceFile yet counts as unsaved, so closing will prompt.
             if (string.IsNullOrEmpty(SourceFile))
@@ -700,7 +702,7 @@ namespace PxEtCatConfig
                 var Indice = GetNameNode(X, "InitCmds");
                 if (Indice != -1)
                 {
-                    MySlaves[MySlaves.Count - 1].AddSectionInitCmds(IndexP);
+                    MySlaves[i].AddSectionInitCmds(IndexP);
                     var Xi = X[Indice].ChildNodes;
                     var tmpI = new ELSAVIAEthercatInitCmdSlave();
 
@@ -737,7 +739,7 @@ namespace PxEtCatConfig
                         }
 
                         tmpI.InitCmdSlave.Add(tmp);
-                        MySlaves[MySlaves.Count - 1].AddInitCmd(tmp, IndexP, j);
+                        MySlaves[i].AddInitCmd(tmp, IndexP, j);
                     }
 
                     MySlaves[i].AddStruInitCmd(tmpI);

@@ -36,6 +36,8 @@ namespace LORDEZO.Tests.PxEtCatConfigTests
             ctrl.ShowSaveMessage = false;
             ctrl.ExternalTAU = 2.0;
             ctrl.LoadXml(xml);
+            // Loading writes nothing into the configuration's folder.
+            Assert.Equal(new[] { xml }, Directory.GetFiles(dir));
 
             TreeView tree = FindTree(ctrl);
             TreeNode[] top = new TreeNode[tree.Nodes.Count];
