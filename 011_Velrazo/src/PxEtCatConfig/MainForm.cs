@@ -96,7 +96,7 @@ namespace PxEtCatConfig
                 valore = ((string)valore).Trim();
                 if (((string)valore).IndexOf(",") == 0)
                 {
-                    valore = ((string)valore).Remove(0, 2);
+                    valore = ((string)valore).Remove(0, 1);
                     valore = "0." + (string)valore;
                 }
                 _settings.ELSAVIATau = Convert.ToDouble((String)valore, _ni);
