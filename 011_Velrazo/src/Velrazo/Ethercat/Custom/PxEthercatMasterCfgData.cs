@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace Velrazo.Ethercat.Custom
@@ -145,7 +146,7 @@ namespace Velrazo.Ethercat.Custom
                         {
                             try
                             {
-                                TAU = Convert.ToDouble(xitem.InnerText);
+                                TAU = double.Parse(xitem.InnerText.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture);
                             }
                             catch
                             {
