@@ -158,8 +158,8 @@ namespace Velrazo.Ethercat
 			{
 				XmlSerializer	serializer = new XmlSerializer(this.GetType());
 
-				// Overwrites the file, using the encoding picked by the last Load.
-				using (StreamWriter writer = new StreamWriter(filename, false, _encoding))
+				// Overwrites the file, using the encoding picked by the last Load, or ISO-8859-1 if none.
+				using (StreamWriter writer = new StreamWriter(filename, false, _encoding ?? Encoding.GetEncoding("ISO-8859-1")))
 				{
 					serializer.Serialize(writer, this);
 				}
