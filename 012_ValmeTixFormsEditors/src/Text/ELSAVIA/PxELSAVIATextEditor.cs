@@ -181,6 +181,8 @@ namespace ValmeTix.Forms.Editors.Text.ELSAVIA
             {
                 components.Dispose();
             }
+            if (disposing)
+                ValmeTixEditorSettings.Instance.SettingsModified -= new SettingsModified(EditorSettings_SettingsModified);
             base.Dispose(disposing);
         }
 
