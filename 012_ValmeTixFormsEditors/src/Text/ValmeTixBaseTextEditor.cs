@@ -38,6 +38,8 @@ namespace ValmeTix.Forms.Editors.Text
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                _stopDebug = true;
             if (disposing && components != null)
                 components.Dispose();
             base.Dispose(disposing);
