@@ -401,7 +401,7 @@ namespace ValmeTix.Forms.Editors.Text
                 if (r.Start >= startPlace && startPlace > Place.Empty)
                 {
                     textbox.Selection.Start = new Place(0, 0);
-                    this.FindNext(pattern, matchCase, regex, wholeWord);
+                    this.FindNext(pattern, matchCase, true, false);
 
                     return true;
                 }
