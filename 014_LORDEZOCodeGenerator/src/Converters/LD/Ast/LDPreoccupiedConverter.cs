@@ -21,7 +21,7 @@ namespace LORDEZO.CodeGenerator.Converters.LD.Ast
                 var p = Parent as LDAstAndBlock;
 
                 if (!p.IsFirst)
-                    return "PLC_ANDN " + Name + " " + Reference;
+                    return "PLC_AND " + Name + " " + Reference;
                 else
                     p.IsFirst = false;
 
@@ -31,7 +31,7 @@ namespace LORDEZO.CodeGenerator.Converters.LD.Ast
                 var p = Parent as LDAstOrBlock;
 
                 if (!p.IsFirst)
-                    return "PLC_ORN " + Name + " " + Reference;
+                    return "PLC_OR " + Name + " " + Reference;
                 else
                     p.IsFirst = false;
             }
