@@ -63,6 +63,14 @@ namespace LORDEZO.Tests.CodeGenerator
             Assert.Equal(new[] { "'-------- Network1 -------", "PLC_LD START", "PLC_OR MOTOR", "PLC_ANDN STOP", "PLC_OUT MOTOR" }, lines);
             // Each instruction points back to its POU, network and cell.
             Assert.Contains("PLC_LD START \t\t" + ELSAVIAReference.RefStringID + " Pump.$ld$:1,2,3\n", code.Replace("\r", ""));
+
+            // A jump output stores the rung's result only after the rung's logic.
+            ValmeTixLDProgram jump = SelfHoldingRung("Jump", "MOTOR");
+            jump.Networks[0].Label = "SKIP";
+            jump.Networks[0].OutputsObjects.Add(new ValmeTixLDLabel());
+            code = new POUToELSAVIAConverter().GetELSAVIACode(jump, new ELSAVIACodeGeneratorSettings());
+            lines = code.Split('\n').Select(l => l.Split('\t')[0].Trim()).Where(l => l.Length > 0).ToArray();
+            Assert.Equal(new[] { "'-------- Network1 -------", "label SKIP", "PLC_LD START", "PLC_OR MOTOR", "PLC_ANDN STOP", "PLC_OUT MOTOR", "PLC_OUT LB_SKIP", "if (LB_SKIP <> 1)", "endif" }, lines);
         }
 
         [Fact]

@@ -19,6 +19,7 @@ namespace LORDEZO.CodeGenerator.Converters.LD
         private BlockType _lastBlock;
         private LDAstNode _currentNode;
         private bool _firstObject = true;
+        private StringBuilder _labelCode;
 
         /// <summary>
         /// The stack and _lastBlock are reset or declared but never read during Parse.
@@ -36,6 +37,7 @@ namespace LORDEZO.CodeGenerator.Converters.LD
         public string Parse(ValmeTixLDNetwork net, ELSAVIACodeGeneratorSettings cs)
         {
             _visitResult = new StringBuilder();
+            _labelCode = new StringBuilder();
             _lastBlock = BlockType.Null;
             _currentNode = null;
 
@@ -75,9 +77,11 @@ namespace LORDEZO.CodeGenerator.Converters.LD
                 }
             }      
 
-            // All AST code is written at the end, so labels appended during the visit appear
-            // before the input and coil code in the output.
+            // All AST code is written at the end, and label code collected during the visit
+            // follows the input and coil code in the output.
             GenerateCode();              
+
+            _visitResult.Append(_labelCode.ToString());
 
             return _visitResult.ToString();
         }
@@ -239,7 +243,7 @@ namespace LORDEZO.CodeGenerator.Converters.LD
             code += "\tgoto " + label.Network.Label + "\n";
             code += "endif";
 
-            _visitResult.AppendLine(code);
+            _labelCode.AppendLine(code);
         }
 
         /// <summary>
