@@ -82,13 +82,13 @@ namespace LORDEZO.Core.CodeCompletion
                 if (!string.IsNullOrEmpty(TemplName))
                 {
                     // If the dialog is confirmed, every occurrence of the template name in the
-                    // code is replaced. The change is stored in Code, so later inserts use the
-                    // replaced code.
+                    // code is replaced. Code itself keeps the template name, so later inserts
+                    // ask for a name again.
                     ELSAVIACodeCompletionNameForm vcc = new ELSAVIACodeCompletionNameForm();
                     vcc.TemplateName = TemplName;
                     if (vcc.Show() == true)
                     {
-                        Code = Code.Replace(TemplName, vcc.TemplateName);
+                        return Code.Replace(TemplName, vcc.TemplateName);
                     }
                 }
                 return Code;
