@@ -80,7 +80,7 @@ namespace LORDEZO.Core.CodeCompletion
         {
             ValmeTix.Forms.Editors.Text.AutocompleteItemsCollection coll = new ValmeTix.Forms.Editors.Text.AutocompleteItemsCollection();
 
-            if ((it & AutocompleteItemType.aitObjectData) != 0)
+            if ((it & AutocompleteItemType.aitObjectData) != 0 && _prj != null)
             {
                 // Text containing a dot returns only the members of the named object; snippets and
                 // the other categories are skipped.
