@@ -12,6 +12,7 @@ namespace LORDEZO.Core.CodeGenerator
 		protected BackgroundWorker _worker;
 		protected IList<string> _lines;
 		protected IVTBParseCodeProvider _provider;
+		private readonly object _parseLock = new object();
 
 		/// <summary>
 		/// Costruttore di default.
@@ -64,8 +65,8 @@ namespace LORDEZO.Core.CodeGenerator
 			if (_worker == null)
 				return;
 
-			// CancelAsync only requests cancellation; DoWork never checks it, so the old parse
-			// runs to the end and its completion handler still fires.
+			// CancelAsync only requests cancellation; DoWork checks it before and after parsing,
+			// so a stopped worker raises ParseAborted instead of ParseCompleted.
 			_worker.CancelAsync();
 			_worker = null;
 		}
@@ -77,10 +78,26 @@ namespace LORDEZO.Core.CodeGenerator
 		/// <param name="e">e.</param>
 		protected void Worker_DoWork(object sender, DoWorkEventArgs e)
 		{
+			BackgroundWorker worker = (BackgroundWorker)sender;
+			if (worker.CancellationPending)
+			{
+				e.Cancel = true;
+				return;
+			}
 			// Without a provider the worker ends at once and ParseCompleted is still raised.
 			if (Provider == null)
 				return;
-			Provider.Parse(_lines);
+			lock (_parseLock)
+			{
+				if (worker.CancellationPending)
+				{
+					e.Cancel = true;
+					return;
+				}
+				Provider.Parse(_lines);
+				if (worker.CancellationPending)
+					e.Cancel = true;
+			}
 		}
 
 		/// <summary>
@@ -90,7 +107,7 @@ namespace LORDEZO.Core.CodeGenerator
 		/// <param name="e">e.</param>
 		protected void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			// Cancelled is true only if the work sets Cancel, which DoWork never does.
+			// Cancelled is true only if the work sets Cancel, which DoWork does when cancellation was requested.
 			if (e.Cancelled)
 			{
 				RaiseParseAborted();
