@@ -101,6 +101,8 @@ namespace LORDEZO.Core.Communications
 
 			CodeDownloader up = new CodeDownloader();
 
+			this.ErrorCode = 0;
+
 			up.Start(this, sessionSettings);
 			// Waits by polling every 100 ms, blocking the caller until the downloader stops.
 			while (up.IsRunning)

@@ -17,8 +17,8 @@ namespace LORDEZO.Core.Communications
     public class ELSAVIAProjectUploader : IVTBLongOperationManager, IOperationProvider
     {
         /// <summary>
-        /// Set only from ProgressChanged when an ErrorTxArgs arrives; it is never reset, so one
-        /// instance reports the first failing code on later runs too.
+        /// Set from ProgressChanged when an ErrorTxArgs arrives; it is cleared before each upload
+        /// starts, so every run reports only its own failing code.
         /// </summary>
         private int _errorCode;
 
@@ -94,6 +94,8 @@ namespace LORDEZO.Core.Communications
             NgProgServices.GetService<INgProgUIProvider>();
 
             ApplicationUploader up = new ApplicationUploader();
+
+            this._errorCode = 0;
 
             up.Start(this, sessionSettings);
             // Blocks the calling thread by polling every 100 ms until the uploader finishes, so
