@@ -553,6 +553,24 @@ namespace FastColoredTextBoxNS
             return Clamp(new Place(ch, line));
         }
 
+        /// <summary>The place's offset in the text, a line end counting as one character.</summary>
+        public int PlaceToPosition(Place place)
+        {
+            place = Clamp(place);
+            int pos = place.iChar;
+            for (int i = 0; i < place.iLine; i++)
+                pos += _lines[i].Length + 1;
+            return pos;
+        }
+
+        public Place PositionToPlace(int pos)
+        {
+            int line = 0;
+            while (line < _lines.Count - 1 && pos > _lines[line].Length)
+                pos -= _lines[line++].Length + 1;
+            return Clamp(new Place(pos, line));
+        }
+
         /// <summary>Scrolls so that the caret is in the window.</summary>
         public void DoCaretVisible()
         {

@@ -314,6 +314,7 @@ namespace LORDEZO.Core.Controls
 
         protected override void OnDragLeave(EventArgs e)
         {
+            tmrScroll.Enabled = false;
             base.OnDragLeave(e);
         }
 
@@ -322,6 +323,7 @@ namespace LORDEZO.Core.Controls
             base.OnDragDrop(drgevent);
 
             // The drop caret is hidden before the text is inserted.
+            tmrScroll.Enabled = false;
             ShowDragCaret(new Place(), false);
 
             if (drgevent.Effect == DragDropEffects.Copy)
@@ -350,11 +352,17 @@ namespace LORDEZO.Core.Controls
                 Place plCursor = PointToPlace(localPoint);
 
                 string text = r.Text;
+                int selStart = Math.Min(PlaceToPosition(r.Start), PlaceToPosition(r.End));
+                int selEnd = Math.Max(PlaceToPosition(r.Start), PlaceToPosition(r.End));
+                int dropPos = PlaceToPosition(plCursor);
                 ClearSelected();
-                // Deleting the dragged text shifts everything after it, so the drop point is
-                // mapped to a text position again after ClearSelected rather than reusing the
-                // earlier place.
-                plCursor = PointToPlace(localPoint);
+                // Deleting the dragged text shifts everything after it, so the drop position is
+                // moved back by the deleted length before it is mapped to a place again.
+                if (dropPos >= selEnd)
+                    dropPos -= selEnd - selStart;
+                else if (dropPos > selStart)
+                    dropPos = selStart;
+                plCursor = PositionToPlace(dropPos);
                 this.Selection = new Range(this, plCursor, plCursor);
                 //insert text                
                 InsertText(text);
