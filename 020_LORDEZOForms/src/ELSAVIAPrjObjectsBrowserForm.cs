@@ -462,8 +462,7 @@ namespace LORDEZO.Forms
           lvObjects_DoubleClick( this, EventArgs.Empty );
           break;
       }
-      // The dialog closes with OK even when nothing was selected. Value then keeps its previous
-      // contents.
+      if( DialogResult != DialogResult.OK ) return;
       DialogResult = DialogResult.OK;
       Close();
     }

@@ -468,6 +468,8 @@ namespace LORDEZO.Core.Forms
                     break;
             }
 
+            if ( DialogResult != DialogResult.OK ) return;
+
             DialogResult = DialogResult.OK;
             Close();
         }
