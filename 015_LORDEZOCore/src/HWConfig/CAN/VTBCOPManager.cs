@@ -95,11 +95,11 @@ namespace LORDEZO.Core.HWConfig.CAN
                     if (node.Para.Count <= 0)
                         continue;
                     idxPara++;
-                    // Every "h" becomes "0x", so "1017h" turns into "10170x" rather than a
-                    // prefixed value.
-                    string str_obj = tokens[1].Replace("h", "0x");
+                    // A trailing "h" becomes a "0x" prefix, so "1017h" turns into "0x1017"; any
+                    // other "h" becomes "0x".
+                    string str_obj = tokens[1].EndsWith("h") ? "0x" + tokens[1].Substring(0, tokens[1].Length - 1) : tokens[1].Replace("h", "0x");
                     node.Para[idxPara].Idx = str_obj;
-                    str_obj = tokens[2].Replace("h", "0x");
+                    str_obj = tokens[2].EndsWith("h") ? "0x" + tokens[2].Substring(0, tokens[2].Length - 1) : tokens[2].Replace("h", "0x");
                     node.Para[idxPara].SubIdx = str_obj;
                 }
                 // No continue after OBJ or NBYTE, so the checks below still run for that line;
@@ -279,9 +279,9 @@ namespace LORDEZO.Core.HWConfig.CAN
                         continue;
                     if (lastPdo == null)
                         continue;
-                    string str_obj = tokens[1].Replace("h", "0x");
+                    string str_obj = tokens[1].EndsWith("h") ? "0x" + tokens[1].Substring(0, tokens[1].Length - 1) : tokens[1].Replace("h", "0x");
                     lastPdo.Mappa[lastPdo.NMAPPA].Idx = str_obj;
-                    str_obj = tokens[2].Replace("h", "0x");
+                    str_obj = tokens[2].EndsWith("h") ? "0x" + tokens[2].Substring(0, tokens[2].Length - 1) : tokens[2].Replace("h", "0x");
                     lastPdo.Mappa[lastPdo.NMAPPA].SubIdx = str_obj;
                     continue;
                 }
