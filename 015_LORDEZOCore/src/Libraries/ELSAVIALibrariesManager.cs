@@ -22,7 +22,7 @@ namespace LORDEZO.Core.Libraries
         public void LoadLibrary(string path)
         {
             if (!File.Exists(path)) return;
-            StreamReader reader = new(path);
+            using StreamReader reader = new(path);
             string libCode = reader.ReadToEnd();
 
             int lastIndex = 0;
