@@ -81,7 +81,8 @@ namespace LORDEZO.Core.Plugins {
 			c.Dock = DockStyle.Fill;
 			
 			//Imposta il titolo del tab
-			base.TabText = (this.Extension as IVTBDocumentViewExtension).Title;
+			if (this.Extension is IVTBDocumentViewExtension)
+				base.TabText = (this.Extension as IVTBDocumentViewExtension).Title;
 			
 			//Aggiunge il controllo
 			base.Controls.Add(c);
