@@ -37,6 +37,8 @@ namespace LORDEZO.Core.Printing
             e.Cancel = false;
             this._pageNum = 0;
             this._lineIdx = 0;
+            this.colSize.Clear();
+            this._vars.Clear();
             this.colSize.Add(0);
             this.colSize.Add(0);
             this.colSize.Add(0);
