@@ -39,6 +39,8 @@ namespace LORDEZO.Core.Printing
             e.Cancel = false;
             this._pageNum = 0;
             this._lineIdx = 0;
+            this._data.Clear();
+            this.colSize.Clear();
             this.colSize.Add(0);
             this.colSize.Add(0);
             this.colSize.Add(0);
