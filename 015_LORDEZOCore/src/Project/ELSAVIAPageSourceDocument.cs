@@ -457,14 +457,14 @@ namespace LORDEZO.Core.Project
             {
                 Match matchStart = regexStart.Match(code, startIndex);
                 if (!matchStart.Success) { endSearch = true; continue; }
-                // startIndex points past the removed text's original start; since text shrinks,
-                // later matches may be skipped only if a block starts inside the removed span,
-                // which removal already drops.
+                // startIndex points past the #VarsDef marker while the end marker is sought; after
+                // a removal the scan resumes where the removed block started.
                 startIndex = matchStart.Index + matchStart.Length;
                 Match matchEnd = regexEnd.Match(code, startIndex);
                 if (!matchEnd.Success) { endSearch = true; continue; }
 
                 code = code.Remove(matchStart.Index, (matchEnd.Index - matchStart.Index) + matchEnd.Length);
+                startIndex = matchStart.Index;
             }
         }
 
