@@ -612,7 +612,7 @@ namespace LORDEZO.Core.Project
             if (!_project.RenamePOU(section, pou, e.Label)) return;
 
             // Aggiorna il riferimento e lo sblocco editing della cella
-            rf.FileName = "Project." + pou.Name + ".$elsavia$";
+            rf.FileName = "Project." + pou.Name + (pou.SourceType == ValmeTixPOUSourceType.epsLD ? ".$ld$" : ".$elsavia$");
             e.CancelEdit = false;
         }
 
