@@ -87,9 +87,9 @@ namespace LORDEZO.Core.Project
         /// <summary>Periodo tau di task (us)</summary>
         public double TauMicro
         {
-            // TauMicro is Tau times ten, so the default Tau of 2 gives 20; it has no setter and
+            // TauMicro is Tau times a thousand, so the default Tau of 2 gives 2000; it has no setter and
             // always follows Tau.
-            get { return _tau * 10; }
+            get { return _tau * 1000; }
         }
 		/// <summary>Periodo task tskTime3 (ms)</summary>
 		public double TaskTime

@@ -83,6 +83,8 @@ namespace LORDEZO.Tests.CodeGenerator
 
             Assert.Contains("LIMITE as 10\n", Section(code, "DEFINE"));
             Assert.Contains("CPU_TYPE as 0\n", Section(code, "DEFINE"));
+            // The default Tau of 2 ms is 2000 us.
+            Assert.Contains("TAUMICRO as 2000\n", Section(code, "DEFINE"));
             Assert.Contains("\nCONTA as long\n", Section(code, "VAR GEN"));
             Assert.Contains("LAMP as USCITA.0\n", Section(code, "VAR BIT"));
             Assert.Contains("_plc_time as long\n", Section(code, "VAR SYSTEM"));
