@@ -16,6 +16,8 @@ namespace LORDEZO.Core.Project.Functions
 		/// </summary>
 		protected bool _parseTerminated = false;
         protected bool _listModified = false;
+		/// <summary>Guards the entries of this dictionary between the worker and the UI thread</summary>
+		private readonly object _syncRoot = new object();
 
 		#region Interface
 		/// <summary>Indica che il parsing è terminato</summary>
@@ -38,8 +40,12 @@ namespace LORDEZO.Core.Project.Functions
                 return false;
             if (string.IsNullOrEmpty(docName))
                 return false;
-			if (!ContainsKey(docName))
-				return false;
+			ELSAVIAFunctionsCollection docFunctions;
+			lock (_syncRoot)
+			{
+				if (!TryGetValue(docName, out docFunctions))
+					return false;
+			}
             // The candidate code is parsed on the caller's thread, apart from the background
             // parse.
             string[] strings = code.Split(new char[] { '\n' });
@@ -47,7 +53,7 @@ namespace LORDEZO.Core.Project.Functions
             lst.AddRange(strings);
             ELSAVIAFunctionsCollection functions = _currentGenerator.ParseCodeForFunctions(lst);
             foreach (ELSAVIAFunction function in functions.Values)
-                if (this[docName].FindFunction(function.Name) != null)
+                if (docFunctions.FindFunction(function.Name) != null)
                     return true;
             return false;
         }
@@ -76,12 +82,15 @@ namespace LORDEZO.Core.Project.Functions
 		{
 			// The first matching name in dictionary enumeration order wins, so the result is not
 			// defined when pages share a function name.
-			foreach (ELSAVIAFunctionsCollection coll in Values)
+			lock (_syncRoot)
 			{
-				foreach (ELSAVIAFunction fn in coll.Values)
+				foreach (ELSAVIAFunctionsCollection coll in Values)
 				{
-					if (string.Compare(fnName, fn.Name, true) == 0)
-						return fn.Help;
+					foreach (ELSAVIAFunction fn in coll.Values)
+					{
+						if (string.Compare(fnName, fn.Name, true) == 0)
+							return fn.Help;
+					}
 				}
 			}
 			return string.Empty;
@@ -140,15 +149,18 @@ namespace LORDEZO.Core.Project.Functions
             // see a half-built list.
             ELSAVIAFunctionsCollection functions = new ELSAVIAFunctionsCollection();
             functions.ParseCode(_currentsLines, _currentGenerator);
-            if (!ContainsKey(_currentObject))
+            lock (_syncRoot)
             {
-                // The first parse for an editor adds its entry; later parses replace the entry as
-                // a whole.
-                Add(_currentObject, functions);
-                _listModified = true;
-                return;
+                if (!ContainsKey(_currentObject))
+                {
+                    // The first parse for an editor adds its entry; later parses replace the entry as
+                    // a whole.
+                    Add(_currentObject, functions);
+                    _listModified = true;
+                    return;
+                }
+                this[_currentObject] = functions;
             }
-            this[_currentObject] = functions;
 			_listModified = true;
 		}
 		#endregion
