@@ -336,6 +336,8 @@ namespace LORDEZO.Core.Project
 					while (true)
 					{
 						idx++;
+						if (idx >= defs.Count)
+							break;
 						riga = defs[idx];
 						riga = riga.Replace("\"", "");
 						if (riga.IndexOf("#") >= 0)

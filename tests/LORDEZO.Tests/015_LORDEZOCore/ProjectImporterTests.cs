@@ -33,6 +33,8 @@ namespace LORDEZO.Tests.Core
             Assert.Equal(Path.Combine(folder, "Old.pxp2"), project.ProjectFile);
             Assert.Equal("NGQ", project.CurrentTarget.Name);
             Assert.Equal(2, project.ProjectSettings.TaskTime);
+            // The CAN block is the last one of the configuration section.
+            Assert.Equal(250000, project.HWManager.CanOpenManager.CanBaudRate);
             ELSAVIAInternalVariable speed = project.VariablesManager.Variables.Cast<ELSAVIAInternalVariable>().Single();
             Assert.Equal("speed", speed.Name);
             Assert.Equal("int", speed.VarType);
