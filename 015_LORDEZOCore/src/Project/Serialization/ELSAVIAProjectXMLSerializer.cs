@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using Velrazo.Core.Xml;
 using System.Xml;
@@ -318,7 +319,7 @@ namespace LORDEZO.Core.Project.Serialization
                     {
                         // Example: with a comma-decimal culture the text "2.5" does not parse as
                         // 2.5 and Tau becomes 2.0.
-                        this.Project.ProjectSettings.Tau = Convert.ToDouble(childNode.InnerText);
+                        this.Project.ProjectSettings.Tau = double.Parse(childNode.InnerText, NumberStyles.Float, CultureInfo.CurrentCulture);
                     }
                     catch
                     {
@@ -329,7 +330,7 @@ namespace LORDEZO.Core.Project.Serialization
                 {
                     try
                     {
-                        this.Project.ProjectSettings.TaskTime = Convert.ToDouble(childNode.InnerText);
+                        this.Project.ProjectSettings.TaskTime = double.Parse(childNode.InnerText, NumberStyles.Float, CultureInfo.CurrentCulture);
                     }
                     catch
                     {
