@@ -90,8 +90,8 @@ namespace LORDEZO.Core.Project.Structures
 		#region Helpers
 		#region Structures events Handlers
         /// <summary>
-        /// Item events are forwarded as structure-level events using the item's args, in which
-        /// Struct is null.
+        /// Item removal and modification events are forwarded as structure-level events using the
+        /// item's args, in which Struct is null; an added item is reported as a modification of its structure.
         /// </summary>
         void Struct_StructureItemRemoving(object sender, ELSAVIAStructuresManagerEventArgs e)
         {
@@ -112,7 +112,7 @@ namespace LORDEZO.Core.Project.Structures
 
         void Struct_StructureItemAdded(object sender, ELSAVIAStructuresManagerEventArgs e)
         {
-            RaiseStructureAdded(e);
+            RaiseStructureModified(new ELSAVIAStructuresManagerEventArgs(sender as ELSAVIAStructureItemsCollection));
         } 
         #endregion
         /// <summary>Restituisce la struttura compilabile</summary>
