@@ -60,7 +60,7 @@ public ELSAVIAPdfHelpManager():base(true)
 
             // Keeps only the quoted executable, with both quotes, from a command like
             // "C:\App\reader.exe" "%1". An unquoted command leaves the path empty.
-            strData = regOpen.GetValue(string.Empty).ToString();
+            strData = Convert.ToString(regOpen.GetValue(string.Empty));
 
             regKey.Close();
             regOpen.Close();
