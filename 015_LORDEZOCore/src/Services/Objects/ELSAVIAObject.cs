@@ -1015,6 +1015,11 @@ namespace LORDEZO.Core.Services.Objects
 
         public string GetCANOpenCode()
         {
+            if (CANOpenData == null)
+            {
+                return string.Empty;
+            }
+
             return CANOpenData.ToString();
         }
 
@@ -2251,7 +2256,7 @@ namespace LORDEZO.Core.Services.Objects
             }
 
             // Imposta la descrizione sulla proprietà predefinita 100
-            if (!Properties.ContainsKey("p100"))
+            if (!pl.ContainsKey("p100"))
             {
                 ELSAVIAObjectProperty p = new ELSAVIAObjectProperty();
                 p.CodeId = "p100";
