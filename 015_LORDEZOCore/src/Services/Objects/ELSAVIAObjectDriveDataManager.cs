@@ -27,7 +27,7 @@ namespace LORDEZO.Core.Services.Objects
                     {
                         return false;
                     }
-                    if (this.Parameters.Count <= 0 && this.Monitors.Count <= 0)
+                    if ((this.Parameters == null || this.Parameters.Count <= 0) && (this.Monitors == null || this.Monitors.Count <= 0))
                     {
                         return false;
                     }
