@@ -137,7 +137,7 @@ namespace LORDEZO.Core.Services.Objects
         {
             output.Node("Event").
                 Attribute("Name", this.Name).
-                Attribute("Value", Value.ToString()).
+                Attribute("Value", Value?.ToString() ?? string.Empty).
                 Attribute("Args", Args).
                 Within().
                 Node("Code").InnerText(this.SourceCode, true).
@@ -153,7 +153,7 @@ namespace LORDEZO.Core.Services.Objects
         {
             string ret = string.Empty;
 
-            if (!string.IsNullOrEmpty(Value.ToString()) && Value.ToString() != "0")
+            if (!string.IsNullOrEmpty(Value?.ToString()) && Value?.ToString() != "0")
             {
                 ret = "\t" + Value?.ToString() + "(";
                 if (!string.IsNullOrEmpty(Args))
@@ -178,7 +178,7 @@ namespace LORDEZO.Core.Services.Objects
         {
             string ret = string.Empty;
 
-            if (!string.IsNullOrEmpty(Value.ToString()))
+            if (!string.IsNullOrEmpty(Value?.ToString()))
             {
                 ret = "function " + Value?.ToString() + "(";
                 if (!string.IsNullOrEmpty(Args))

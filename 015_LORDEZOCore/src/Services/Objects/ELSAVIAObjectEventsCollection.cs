@@ -58,7 +58,7 @@ namespace LORDEZO.Core.Services.Objects
                 {
                     if (string.Compare(mEvent.Name, eName, true) == 0)
                     {
-                        return mEvent.Value.ToString();
+                        return Convert.ToString(mEvent.Value);
                     }
                 }
             }
