@@ -148,6 +148,11 @@ namespace LORDEZO.Tests.ObjectConverter
                 Assert.Equal(4, pompa.Image.Width);
                 Assert.Equal("int", pompa.Variables.Find(v => v.Name == "vel_pompa").VarType);
                 Assert.Contains("vel_pompa = vel_pompa + 1", pompa.Tasks.FindSection(-1, 1).Code);
+                // Each event is written with only its own body.
+                XmlDocument pompaXml = new XmlDocument();
+                pompaXml.Load(Path.Combine(dir, "Pompa.vco"));
+                Assert.Equal("vel_pompa = 100", pompaXml.SelectSingleNode("//Event[@Name='Avvia']/Code").InnerText.Trim());
+                Assert.Equal("vel_pompa = 0", pompaXml.SelectSingleNode("//Event[@Name='Ferma']/Code").InnerText.Trim());
 
                 ELSAVIAObject valvola = new ELSAVIAObject();
                 Assert.True(valvola.Load(Path.Combine(dir, "Valvola.vco")));

@@ -230,8 +230,8 @@ namespace LORDEZO.Core.Services.Objects
 				else
 				{
 					string line = defs[i];
-					// A "return" line, in any case, closes the event body. The def buffer is never
-					// cleared, so each event's SourceCode also holds the bodies of earlier events.
+					// A "return" line, in any case, closes the event body. The def buffer is cleared
+					// after each event, so each event's SourceCode holds only its own body.
 					if (string.Compare(line, "return", true) == 0)
 					{
 						if (eve != null)
@@ -239,6 +239,7 @@ namespace LORDEZO.Core.Services.Objects
 							eve.SourceCode = def.ToString();
 						}
 						eve = null;
+						def.Clear();
 					}
 					else
 					{
