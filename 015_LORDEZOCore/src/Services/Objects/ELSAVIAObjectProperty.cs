@@ -432,13 +432,13 @@ namespace LORDEZO.Core.Services.Objects
 
 		public void ToXml(PxXmlOutput output)
 		{
-			// Value must be non-null, or ToString throws.
+			// A null Value is written as an empty string.
 			output.Node("Property")
 			    .Attribute("Section", Section)
 			    .Attribute("Name", this.Name)
 			    .Attribute("Id", this.CodeId)
 			    .Attribute("Type", "")
-			    .Attribute("Value", this.Value.ToString())
+			    .Attribute("Value", Convert.ToString(this.Value))
 			    .Attribute("Description", this.Description)
 			    .Attribute("DefaultValue", "")
 				.Attribute("Visible", this.IsVisible.ToString())
