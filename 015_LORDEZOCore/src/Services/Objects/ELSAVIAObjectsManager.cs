@@ -183,15 +183,22 @@ namespace LORDEZO.Core.Services.Objects
 
                     foreach (ELSAVIAObject obj in type.Objects)
                         if (string.Compare(obj.FileName, file, true) == 0)
-                            tmpCol.Add(obj);
+                            AddKeepingParent(tmpCol, obj);
                 }
 
                 foreach(ELSAVIAObject obj in category.Objects)
                     if (string.Compare(obj.FileName, file, true) == 0)
-                        tmpCol.Add(obj);
+                        AddKeepingParent(tmpCol, obj);
             }
 
             return tmpCol;
+        }
+
+        private static void AddKeepingParent(ELSAVIAObjectsCollection col, ELSAVIAObject obj)
+        {
+            var parent = obj.ParentCollection;
+            col.Add(obj);
+            obj.ParentCollection = parent;
         }
 
         /// <summary>
@@ -267,6 +274,7 @@ namespace LORDEZO.Core.Services.Objects
                 // di tipi
                 ELSAVIAObjectsCategory objCat = new ELSAVIAObjectsCategory();
                 objCat.Manager = this;
+                objCat.Name = Path.GetFileName(category);
                 objCat.LoadDefinitions(category, "*");
                 // Add throws if two folders produce the same category Name; unlike UpdateList,
                 // nothing catches it here.
@@ -297,6 +305,7 @@ namespace LORDEZO.Core.Services.Objects
                                 // di tipi
                                 ELSAVIAObjectsCategory objCat = new ELSAVIAObjectsCategory();
                                 objCat.Manager = this;
+                                objCat.Name = Path.GetFileName(category);
                                 objCat.LoadDefinitions(category, "*");
                                 // A category Name already loaded from the base folder or an
                                 // earlier folder makes Add throw and stops the load.

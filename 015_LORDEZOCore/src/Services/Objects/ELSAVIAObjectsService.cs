@@ -165,7 +165,7 @@ namespace LORDEZO.Core.Services.Objects
         /// <summary>
         /// If the file's base name equals a type name (case-insensitive), that type's live Objects
         /// collection is returned, not a copy. Otherwise matches by FileName are gathered into a
-        /// new collection. Adding them to it sets their ParentCollection to the new collection.
+        /// new collection. Their ParentCollection stays on the collection they live in.
         /// </summary>
         public ELSAVIAObjectsCollection FindObjectsFromFile(string file)
         {
@@ -185,7 +185,7 @@ namespace LORDEZO.Core.Services.Objects
                         {
                             if (String.Compare(obj.FileName, file, true) == 0)
                             {
-                                res.Add(obj);
+                                AddKeepingParent(res, obj);
                             }
                         }
                     }
@@ -195,12 +195,19 @@ namespace LORDEZO.Core.Services.Objects
                 {
                     if (String.Compare(obj.FileName, file, true) == 0)
                     {
-                        res.Add(obj);
+                        AddKeepingParent(res, obj);
                     }
                 }
             }
 
             return res;
+        }
+
+        private static void AddKeepingParent(ELSAVIAObjectsCollection col, ELSAVIAObject obj)
+        {
+            ELSAVIAObjectsCollection parent = obj.ParentCollection;
+            col.Add(obj);
+            obj.ParentCollection = parent;
         }
 
         /// <summary>
