@@ -97,8 +97,8 @@ namespace LORDEZO.Core.Services.Objects
 
         /// <summary>
         /// Searches types first and then each category's own objects. An empty filename accepts the
-        /// first match. In the category's own objects the typ argument is not compared, so any
-        /// object there can match.
+        /// first match. In the category's own objects the typ argument is compared only when
+        /// filename is empty.
         /// </summary>
         public ELSAVIAObject FindObject(string typ, string filename)
         {
@@ -126,7 +126,10 @@ namespace LORDEZO.Core.Services.Objects
                 {
                     if (String.IsNullOrEmpty(filename))
                     {
-                        return obj;
+                        if (obj.ObjectType == typ)
+                        {
+                            return obj;
+                        }
                     }
                     else if (String.Compare(obj.FileName, filename, true) == 0)
                     {
