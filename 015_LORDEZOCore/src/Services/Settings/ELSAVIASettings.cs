@@ -185,10 +185,28 @@ namespace LORDEZO.Core.Services.Settings
 								_startLang = lValue.Value;
 
 							if (lName.Value == "ShowSplash")
-								_showSplash = Convert.ToBoolean(lValue.Value);
+							{
+								try
+								{
+									_showSplash = Convert.ToBoolean(lValue.Value);
+								}
+								catch
+								{
+									_showSplash = true;
+								}
+							}
 
 							if (lName.Value == "ShowStartPage")
-								_showInitPage = Convert.ToBoolean(lValue.Value);
+							{
+								try
+								{
+									_showInitPage = Convert.ToBoolean(lValue.Value);
+								}
+								catch
+								{
+									_showInitPage = false;
+								}
+							}
 							else if (lName.Value == "StartPageURL")
 								_initPageURL = lValue.Value;
 							else if (lName.Value == "TemplatesPath")
@@ -854,7 +872,7 @@ namespace LORDEZO.Core.Services.Settings
 			string iniFile = IniFile;
 
 			SettingsXmlOutput xmlOutputSettings = new SettingsXmlOutput();
-			// TargetsPath, LibrariesPath and EraseLastLog are read by Init but not written here,
+			// TargetsPath and LibrariesPath are read by Init but not written here,
 			// so values stored for them are dropped at the next save.
 			xmlOutputSettings.XmlDeclaration()
 				.Node("Settings").Within()
@@ -867,6 +885,7 @@ namespace LORDEZO.Core.Services.Settings
 				.Node("Setting").Attribute("Nome", "CustomSnippetsPath").Attribute("Valore", CustomSnippetsPath)
 
 				.Node("Setting").Attribute("Nome", "SavePrjBeforeComp").Attribute("Valore", SavePrjBeforeComp.ToString())
+				.Node("Setting").Attribute("Nome", "EraseLastLog").Attribute("Valore", EraseLastLog.ToString())
 				.Node("Setting").Attribute("Nome", "BackupProjectOnSave").Attribute("Valore", BackupProjectOnSave.ToString())
 				.Node("Setting").Attribute("Nome", "ExecMultipleProjectBackup").Attribute("Valore", ExecMultipleProjectBackup.ToString())
 				.Node("Setting").Attribute("Nome", "SendProjectSourceToControlOnDownload").Attribute("Valore", SendProjectsourceToControlOnDownload.ToString())
@@ -888,22 +907,29 @@ namespace LORDEZO.Core.Services.Settings
 			xmlOutputSettings.GetXmlDocument().Save(iniFile);
 
 			// External Tools
-			_toolsManager.Save(iniFile);
+			if (_toolsManager != null)
+				_toolsManager.Save(iniFile);
 
 			// Find Settings
-			_findSettings.Save(iniFile);
+			if (_findSettings != null)
+				_findSettings.Save(iniFile);
 			
 			// Compiler Settings
-			_compilerSettings.Save(iniFile);
+			if (_compilerSettings != null)
+				_compilerSettings.Save(iniFile);
 
 			// Debug Settings
-			_debugSettings.Save(iniFile);
+			if (_debugSettings != null)
+				_debugSettings.Save(iniFile);
 
 			//Aggiorna lo snippetManager
-			SnippetManager.Update(SnippetsPath, false);
-			// Snippets are reloaded so a changed custom folder takes effect before listeners are
-			// told.
-			SnippetManager.Update(CustomSnippetsPath, true);
+			if (SnippetManager != null)
+			{
+				SnippetManager.Update(SnippetsPath, false);
+				// Snippets are reloaded so a changed custom folder takes effect before listeners are
+				// told.
+				SnippetManager.Update(CustomSnippetsPath, true);
+			}
 
 
 			// Raised only after a save that did not throw.
