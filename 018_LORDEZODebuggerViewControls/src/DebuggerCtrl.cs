@@ -55,7 +55,7 @@ namespace LORDEZO.DebuggerView.Controls
             // if they are called before the control has been invalidated once.
             if (_tmrUpd == null)
             {
-                _tmrUpd = new Timer()
+                _tmrUpd = new Timer(components)
                 {
                     Interval = 200
                  };
