@@ -325,8 +325,6 @@ namespace LORDEZO.DebuggerView.Controls
             // With no readable value the current state is unknown, so no toggle is written.
             if (string.IsNullOrEmpty(value)) return;
 
-            dv.Write(Project.Debugger, e.NewText);
-
             // The comparison ignores case, so "True" and "TRUE" both become "false". Any other
             // text, such as "0", leads to writing "true".
             if (string.Compare(value, "true", true) == 0) dv.Write(Project.Debugger, "false");
