@@ -36,8 +36,8 @@ namespace LORDEZO.DocumentViews.Defualt
 			switch (cmd)
 			{
 				case 10:
-					// Encoding.Default is the system's ANSI code page, not UTF-8.
-					this.teData.SaveToFile(this.teData.FileName, Encoding.Default);
+					// Saved as UTF-8, matching how UpdateFile reads the file.
+					this.teData.SaveToFile(this.teData.FileName, new UTF8Encoding(false));
 					break;
 				case 2:
 					this.teData.Redo();
