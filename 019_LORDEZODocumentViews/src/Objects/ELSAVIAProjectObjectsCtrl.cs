@@ -363,6 +363,8 @@ namespace LORDEZO.DocumentViews.Objects
         private void UpdateObjectsList()
         {
             lvObjects.Items.Clear();
+            if (Project == null)
+                return;
             lvObjects.LargeImageList = Project.TargetObjectsManager.LargeImageList;
             lvObjects.SmallImageList = Project.TargetObjectsManager.SmallImageList;
             foreach (ELSAVIAObject obj in Project.ProjectObjects)
