@@ -362,11 +362,16 @@ namespace LORDEZO.DocumentViews.Objects
                         try
                         {
                             // This writes the cell text back into the model. Text that does not
-                            // convert leaves the previous value in the PDO, yet the cell still
-                            // shows the typed text and the modified event is still raised.
-                            pdo.CobId = VTBCANOpenDataConverter.StringToData(_pst.Text);
+                            // convert restores the cell to the previous value and raises no
+                            // modified event.
+                            pdo.CobId = CellTextToData(_pst.Text);
                         }
-                        catch { }
+                        catch
+                        {
+                            _pst.Text = VTBCANOpenDataConverter.DataToString(pdo.CobId);
+                            this.Refresh();
+                            break;
+                        }
                     }
                     this.RaisePDODataModified();
                     break;
@@ -376,9 +381,14 @@ namespace LORDEZO.DocumentViews.Objects
                     {
                         try
                         {
-                            pdo.Pcfg.Comm = VTBCANOpenDataConverter.StringToData(_pst.Text);
+                            pdo.Pcfg.Comm = CellTextToData(_pst.Text);
                         }
-                        catch { }
+                        catch
+                        {
+                            _pst.Text = VTBCANOpenDataConverter.DataToString(pdo.Pcfg.Comm);
+                            this.Refresh();
+                            break;
+                        }
                     }
                     this.RaisePDODataModified();
                     break;
@@ -388,9 +398,14 @@ namespace LORDEZO.DocumentViews.Objects
                     {
                         try
                         {
-                            pdo.Pcfg.Inh_Time = VTBCANOpenDataConverter.StringToData(_pst.Text);
+                            pdo.Pcfg.Inh_Time = CellTextToData(_pst.Text);
                         }
-                        catch { }
+                        catch
+                        {
+                            _pst.Text = VTBCANOpenDataConverter.DataToString(pdo.Pcfg.Inh_Time);
+                            this.Refresh();
+                            break;
+                        }
                     }
                     this.RaisePDODataModified();
                     break;
@@ -400,13 +415,30 @@ namespace LORDEZO.DocumentViews.Objects
                     {
                         try
                         {
-                            pdo.Pcfg.Event_Time = VTBCANOpenDataConverter.StringToData(_pst.Text);
+                            pdo.Pcfg.Event_Time = CellTextToData(_pst.Text);
                         }
-                        catch { }
+                        catch
+                        {
+                            _pst.Text = VTBCANOpenDataConverter.DataToString(pdo.Pcfg.Event_Time);
+                            this.Refresh();
+                            break;
+                        }
                     }
                     this.RaisePDODataModified();
                     break;                
             }
+        }
+
+        /// <summary>
+        /// StringToData gives int.MaxValue for text that does not parse; that text is refused here
+        /// with a FormatException, so the caller keeps the previous value.
+        /// </summary>
+        private static int CellTextToData(string text)
+        {
+            int v = VTBCANOpenDataConverter.StringToData(text);
+            if (v == int.MaxValue)
+                throw new FormatException(text);
+            return v;
         }
     
         /// <summary>

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using EldeTro.CANOpen;
 using LORDEZO.Core.Controls;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Project.Variables;
@@ -84,6 +85,25 @@ namespace LORDEZO.Tests.DocumentViews
 
             Assert.Equal(new[] { "Var0", "Var0", "Var2", "Var1" }, project.VariablesManager.Variables.Select(v => v.Name).ToArray());
             Assert.Equal(project.VariablesManager.Variables.Cast<object>(), list.Items.Select(i => i.Tag));
+        }
+
+        [Fact]
+        public void PdoList_CobIdEdit_KeepsTheOldValueForTextThatIsNotHex()
+        {
+            ELSAVIAObjectCANOpenPDO pdo = new ELSAVIAObjectCANOpenPDO();
+            pdo.CobId = 0x181;
+            VTBCANOpenPDOListView list = new VTBCANOpenPDOListView();
+            list.PDOs = new ELSAVIAObjectCANOpenPDOCollection { pdo };
+
+            // The cell editor copies the typed text into the cell before the end-edit event.
+            list.Items[0].SubItems[2].Text = "1G0";
+            list.RaiseSubItemEndEdit(new PxTreeListViewEventArgs(0, 2) { OldText = "181", NewText = "1G0" });
+            Assert.Equal(0x181, pdo.CobId);
+            Assert.Equal("181", list.Items[0].SubItems[2].Text);
+
+            list.Items[0].SubItems[2].Text = "1A0";
+            list.RaiseSubItemEndEdit(new PxTreeListViewEventArgs(0, 2) { OldText = "181", NewText = "1A0" });
+            Assert.Equal(0x1A0, pdo.CobId);
         }
 
         [Fact]
