@@ -117,9 +117,11 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
                 return;
 
             ELSAVIAObjectEvent p = new ELSAVIAObjectEvent();
-            // The name is not checked against existing ones. With Event1 to Event3 and Event1
-            // removed, Count + 1 gives Event3 again.
-            p.Name = "Event" + (ObjectEvents.Count + 1).ToString();
+            // Starts at Count + 1 and moves to the next number while the name is already in use.
+            int n = ObjectEvents.Count + 1;
+            while (EventNameExists("Event" + n.ToString()))
+                n++;
+            p.Name = "Event" + n.ToString();
             p.Value = "";
             p.Args = "";
             p.SourceCode = "";
@@ -129,6 +131,15 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
             ObjectEvents.Add(p);
 
             AddEventToList(p);
+        }
+        private bool EventNameExists(string name)
+        {
+            foreach (ELSAVIAObjectEvent e in ObjectEvents)
+            {
+                if (e != null && e.Name == name)
+                    return true;
+            }
+            return false;
         }
         /// <summary>
         /// Remove current event
