@@ -15,6 +15,9 @@ namespace LORDEZO.DocumentViews.ObjectsEditor {
 		/// </summary>
 		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
 		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				System.Windows.Forms.Application.Idle -= new EventHandler(Application_Idle);
+			}
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}

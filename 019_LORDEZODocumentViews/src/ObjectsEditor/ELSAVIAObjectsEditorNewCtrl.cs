@@ -165,6 +165,7 @@ namespace LORDEZO.DocumentViews.ObjectsEditor {
 				this.tbID.Text = "";
 				this.tbVersion.Text = "";
 				this.pbImage.Image = null;
+				this._canOpenData = null;
 				this.cbEnableCANOpen.Checked = false;
 				this.btnSelectEDS.Enabled = false;
 				this.lbEDSFilename.Text = "";
@@ -211,6 +212,7 @@ namespace LORDEZO.DocumentViews.ObjectsEditor {
 				this.lvProperties.Properties = this._properties;
 				this.lvEvents.ObjectEvents = this._events;
 				this.pbImage.Image = this.ELSAVIAObject.Image;
+				this._canOpenData = this.ELSAVIAObject.CANOpenData;
 				if (this.ELSAVIAObject.CANOpenData != null) {
 					this.cbEnableCANOpen.Checked = true;
 					this.btnSelectEDS.Enabled = true;
@@ -235,6 +237,10 @@ namespace LORDEZO.DocumentViews.ObjectsEditor {
 		/// </summary>
 		protected void SaveObjectData() {
 			if (this._elsaviaObject == null) return;
+
+			// An empty ID field makes Convert.ToInt32 throw a FormatException before the object is
+			// changed or the file is written.
+			int id = Convert.ToInt32(this.tbID.Text);
 
 			// variabili
 			// globals
@@ -268,17 +274,15 @@ namespace LORDEZO.DocumentViews.ObjectsEditor {
 
 			this.ELSAVIAObject.Image = this.pbImage.Image;
 			this.ELSAVIAObject.ObjectType = this.tbObjectName.Text;
-			// An empty ID field makes Convert.ToInt32 throw a FormatException before the file is
-			// written.
-			this.ELSAVIAObject.ID = Convert.ToInt32(this.tbID.Text);
+			this.ELSAVIAObject.ID = id;
 			this.ELSAVIAObject.Version = this.tbVersion.Text;
 			
 			// manage object data
 			if(this.cbEnableCANOpen.Checked == false) {
 				this.ELSAVIAObject.CANOpenData = null;
 			} else {
-				// _canOpenData is set only when an EDS file is picked. Otherwise the object gets
-				// node data built with no EDS.
+				// _canOpenData holds the loaded object's node data or the data from a picked EDS
+				// file. Otherwise the object gets node data built with no EDS.
 				if (this._canOpenData != null) {
 					this.ELSAVIAObject.CANOpenData = this._canOpenData;
 				} else {

@@ -12,6 +12,7 @@ using LORDEZO.Core.Services.Objects;
 using LORDEZO.DocumentViews.Commons;
 using LORDEZO.DocumentViews.HWConfig;
 using LORDEZO.DocumentViews.Objects;
+using LORDEZO.DocumentViews.ObjectsEditor;
 using LORDEZO.DocumentViews.PrjSettings;
 using LORDEZO.Forms.Controls;
 using LORDEZO.DocumentViews.Variables;
@@ -104,6 +105,30 @@ namespace LORDEZO.Tests.DocumentViews
             list.Items[0].SubItems[2].Text = "1A0";
             list.RaiseSubItemEndEdit(new PxTreeListViewEventArgs(0, 2) { OldText = "181", NewText = "1A0" });
             Assert.Equal(0x1A0, pdo.CobId);
+        }
+
+        [Fact]
+        public void ObjectsEditor_SaveWithoutPickingTheEdsAgain_KeepsTheObjectsCANopenData()
+        {
+            ELSAVIAProjectManager project = NewProject("ObjEd");
+            string file = Path.Combine(project.ProjectPath, "SampleIO.vco");
+            ELSAVIAObject made = new ELSAVIAObject();
+            made.ObjectType = "SampleIO";
+            made.CANOpenData = new ELSAVIAObjectCANOpenNodeData();
+            made.CANOpenData.EdsFile = "SampleIO.eds";
+            made.Save(file, "");
+            ELSAVIAObject obj = new ELSAVIAObject();
+            obj.Load(file);
+
+            using (ELSAVIAObjectsEditorNewCtrl editor = new ELSAVIAObjectsEditorNewCtrl())
+            {
+                editor.ELSAVIAObject = obj;
+                editor.Save();
+            }
+
+            ELSAVIAObject saved = new ELSAVIAObject();
+            saved.Load(file);
+            Assert.Equal("SampleIO.eds", saved.CANOpenData.EdsFile);
         }
 
         [Fact]
