@@ -67,7 +67,7 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
             }
             // A progress value of -1 means "set the bar range" rather than a position. For
             // example, 3 sections give a maximum of 2 and the steps 0, 1, 2.
-            _worker.ReportProgress(-1, _tmpData.Count - 1);
+            _worker.ReportProgress(-1, Math.Max(0, _tmpData.Count - 1));
             if (!EnableCrypt)
             {
                 Decrypt();
