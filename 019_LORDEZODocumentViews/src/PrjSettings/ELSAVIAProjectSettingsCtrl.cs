@@ -71,13 +71,13 @@ namespace LORDEZO.DocumentViews.PrjSettings
             try
             {
                 _project.Description = tbDescription.Text;
-                tau = Convert.ToDouble(tbTAUTime.Text, _ni);
-                taskTime = Convert.ToDouble(tbTaskTime.Text, _ni);
-                _project.ProjectSettings.Tau = tau;
-                _project.ProjectSettings.TaskTime = taskTime;
+                if (double.TryParse(tbTAUTime.Text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, _ni, out tau))
+                    _project.ProjectSettings.Tau = tau;
+                if (double.TryParse(tbTaskTime.Text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, _ni, out taskTime))
+                    _project.ProjectSettings.TaskTime = taskTime;
                 
-                startPage = Convert.ToInt32(tbStartPage.Text);
-                _project.ProjectSettings.PaginaStart = startPage;
+                if (int.TryParse(tbStartPage.Text, out startPage))
+                    _project.ProjectSettings.PaginaStart = startPage;
 
                 if (rbXPFramework.Checked)
                 {
