@@ -40,9 +40,11 @@ namespace LORDEZO.DocumentViews.Variables
             {
                 if (c is ToolStrip)
                 {
-                    foreach (ToolStripItem tsi in c.Controls)
+                    foreach (ToolStripItem tsi in ((ToolStrip)c).Items)
                     {
                         ToolStripButton tsb = tsi as ToolStripButton;
+                        if (tsb == null)
+                            continue;
                         // The design-time tooltip text is stored as the localization key, so
                         // UpdateText can translate it again after every culture change.
                         _buttons.Add(tsb, tsb.ToolTipText);
@@ -479,6 +481,8 @@ namespace LORDEZO.DocumentViews.Variables
         {
             // The first variable is not selected automatically. This runs when the user picks one.
             ELSAVIABitVariablesComboboxItem cbi = cbBitVariables.SelectedItem as ELSAVIABitVariablesComboboxItem;
+            if (cbi == null)
+                return;
             bool isVector = false;
             if (cbi.Variable.Parent != null)
                 isVector = cbi.Variable.Parent.IsVector;
