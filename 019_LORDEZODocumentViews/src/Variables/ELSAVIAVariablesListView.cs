@@ -402,8 +402,16 @@ namespace LORDEZO.DocumentViews.Variables
                     VarsManager.RaiseVariablesModified();
                     break;
 
-                // Column 2 (shared) has no case here, so an edit to it does not change the
-                // variable.
+                case 2:
+                    bool shared;
+                    if (bool.TryParse(e.NewText, out shared))
+                    {
+                        v.Shared = shared;
+                        VarsManager.RaiseVariableModified(ea);
+                        VarsManager.RaiseVariablesModified();
+                    }
+                    break;
+
                 case 3:
                     v.ExportClass = e.NewText;
                     VarsManager.RaiseVariableModified(ea);

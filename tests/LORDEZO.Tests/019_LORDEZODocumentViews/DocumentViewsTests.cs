@@ -61,6 +61,13 @@ namespace LORDEZO.Tests.DocumentViews
             edit.NewText = "INT";
             list.RaiseSubItemEndEdit(edit);
             Assert.Equal("int", v.VarType);
+
+            // An edit of the shared cell with the boolean editor sets the variable's flag.
+            edit = new PxTreeListViewEventArgs(0, 2);
+            edit.OldText = v.Shared.ToString();
+            edit.NewText = true.ToString();
+            list.RaiseSubItemEndEdit(edit);
+            Assert.True(v.Shared);
         }
 
         [Fact]
