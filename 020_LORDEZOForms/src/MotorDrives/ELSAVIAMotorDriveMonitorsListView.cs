@@ -193,7 +193,9 @@ namespace LORDEZO.Forms.MotorDrives
                     xdcu.Name = e.NewText;
                     // Looks the chosen name up in the definition file; a name not found there
                     // keeps the old index.
-                    ELSAVIAObjectDriveMonitor defaultvalue = ELSAVIAServiceManager.DriveDefinitionsService[DriveDefinitionFile].Monitors.FindMonitor(xdcu.Name);
+                    ELSAVIAObjectDriveMonitor defaultvalue = null;
+                    if (!String.IsNullOrEmpty(DriveDefinitionFile) && ELSAVIAServiceManager.DriveDefinitionsService.ContainsKey(DriveDefinitionFile))
+                        defaultvalue = ELSAVIAServiceManager.DriveDefinitionsService[DriveDefinitionFile].Monitors.FindMonitor(xdcu.Name);
                     if (defaultvalue != null)
                     {
                         xdcu.Index = defaultvalue.Index;

@@ -230,7 +230,9 @@ namespace LORDEZO.Forms.MotorDrives
                     xdpu.Name = e.NewText;
                     // Choosing a name copies index, value and limits from the definition file; a
                     // name not found there changes only the name.
-                    ELSAVIAObjectDriveParameter defaultvalue = ELSAVIAServiceManager.DriveDefinitionsService[DriveDefinitionFile].Parameters.FindParamater(xdpu.Name);
+                    ELSAVIAObjectDriveParameter defaultvalue = null;
+                    if (!String.IsNullOrEmpty(DriveDefinitionFile) && ELSAVIAServiceManager.DriveDefinitionsService.ContainsKey(DriveDefinitionFile))
+                        defaultvalue = ELSAVIAServiceManager.DriveDefinitionsService[DriveDefinitionFile].Parameters.FindParamater(xdpu.Name);
                     if (defaultvalue != null)
                     {
                         xdpu.Index = defaultvalue.Index;
