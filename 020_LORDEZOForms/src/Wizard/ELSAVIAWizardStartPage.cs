@@ -122,7 +122,9 @@ namespace LORDEZO.Forms.Wizard
                 return;
             // Sub-item 1 is the description and 2 the target name, in the order
             // lvTemplates_RequestUpdateItemData appends them; if that handler returned early,
-            // these indexes throw.
+            // the item has no such sub-items and is ignored here.
+            if (it.SubItems.Count < 3)
+                return;
             string descr = it.SubItems[1].Text;            
             string targetName = it.SubItems[2].Text;
 
