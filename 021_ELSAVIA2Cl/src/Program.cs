@@ -38,7 +38,7 @@ namespace ELSAVIA2Cl {
         private ELSAVIASettings _settings;
         private ELSAVIAProjectManager _projectMng;
         private int _exitErr;
-        private bool _waitCompiled;
+        private volatile bool _waitCompiled;
 
         public OutputData() {
 
@@ -68,8 +68,8 @@ namespace ELSAVIA2Cl {
             }
 
             if (_parser.CompilePrj) {
-                CompileProject();
                 _waitCompiled = true;
+                CompileProject();
             }
 
             // Polls until ProjectGenerated or ProjectGenerationFailed clears the flag. Without a
