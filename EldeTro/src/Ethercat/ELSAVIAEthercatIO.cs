@@ -148,7 +148,7 @@ namespace EldeTro.Ethercat
             Int32 Max = 0, Min = int.MaxValue, Addr, size;
             var vari = new ELSAVIAEthercatVariable();
             var DatiDiRiportarevariable = new ELSAVIAEthercatVariables();
-            Int32 Count, maxbytebit, IndiceProgressivoRicerca = 0, IndiceDiFitt = 0, ContaInseriti = 0, AppAddr;
+            Int32 Count, maxbytebit, IndiceProgressivoRicerca = 0, ContaInseriti = 0, AppAddr;
 
             // Min is the lowest start bit and Max the end bit; for example variables 8..15 and
             // 24..31 give Min 8 and Max 32.
@@ -187,7 +187,6 @@ namespace EldeTro.Ethercat
 
             AppAddr = 0;
             IndiceProgressivoRicerca = 0;
-            IndiceDiFitt = 0;
             ContaInseriti = 0;
             for (int i = 0; i < MyMem.Mem.Length; i++)
             {
@@ -218,7 +217,6 @@ namespace EldeTro.Ethercat
                             vari.BitSize = "8";
                             vari.BitOffs = AppAddr.ToString();
                             AppAddr += 8;
-                            IndiceDiFitt++;
                             DatiDiRiportarevariable.Add(vari);
                         }
                         // The gap's fillers go in address order right after the variable that

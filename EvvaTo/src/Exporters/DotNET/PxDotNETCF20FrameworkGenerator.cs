@@ -13,8 +13,8 @@ namespace EvvaTo.Exporters.DotNET
   /// </summary>
   public class PxDotNETCF20FrameworkGenerator : PxDotNETFrameworkGenerator
   {
-    private string _toWin7RegKey = @"SOFTWARE\Microsoft\";
-    private string _fromWin7RegKey = @"SOFTWARE\Wow6432Node\Microsoft\";
+    private string _microsoftRegKey = @"SOFTWARE\Microsoft\";
+    private string _wow6432NodeRegKey = @"SOFTWARE\Wow6432Node\Microsoft\";
 
     private string _regKeyBase = string.Empty;
 
@@ -33,15 +33,11 @@ namespace EvvaTo.Exporters.DotNET
     {
       RaiseBuildExporting(new BuildEventArgs("Start build exported library for WindowsCE..."));
 
-      Version osVer = System.Environment.OSVersion.Version;
-      int Maj = osVer.Major;
-      int Min = osVer.Minor;
-
-      _regKeyBase = _toWin7RegKey;
+      _regKeyBase = _microsoftRegKey;
       // A 64-bit process reads the Wow6432Node branch. A 32-bit process reads SOFTWARE\Microsoft
       // directly.
       if (IntPtr.Size == 8)
-        _regKeyBase = _fromWin7RegKey;
+        _regKeyBase = _wow6432NodeRegKey;
 
       CodeDomProvider provider = new Microsoft.CSharp.CSharpCodeProvider();
 
