@@ -13,26 +13,26 @@ namespace NgProg.Core
    
         protected override void InternalDoWork(DoWorkEventArgs e)
         {
-            _worker.ReportProgress((int)NgProgDefs.InitState, new InitTxArgs(DateTime.Now));
+            _worker.ReportProgress(NgProgDefs.InitState, new InitTxArgs(DateTime.Now));
             NGTransferData tranferData = NGTransferData.CreateTranferManager(SessionData.CommunicationType);
             if (tranferData == null)
             {
-                _worker.ReportProgress((int)NgProgDefs.ErrorState, new ErrorTxArgs(NgProgLocalizer.Translate("@_Tipo di comunicazione non valido") + "(" + SessionData.CommunicationType + ")", NgProgExitCodes.ConnectionTypeError));
+                _worker.ReportProgress(NgProgDefs.ErrorState, new ErrorTxArgs(NgProgLocalizer.Translate("@_Tipo di comunicazione non valido") + "(" + SessionData.CommunicationType + ")", NgProgExitCodes.ConnectionTypeError));
                 return;
             }
 
             try
             {
                 tranferData.Provider = this;
-                _worker.ReportProgress((int)NgProgDefs.TextUpdate, new TextArgs(NgProgLocalizer.Translate("@_Connessione..."), true));
+                _worker.ReportProgress(NgProgDefs.TextUpdate, new TextArgs(NgProgLocalizer.Translate("@_Connessione..."), true));
                 tranferData.Connect(SessionData);
                 // Start Transfer and get Application file...
                 if (tranferData.StartDownload(SessionData) == NgProgExitCodes.Ok)
-                    _worker.ReportProgress((int)NgProgDefs.EndState, new InitTxArgs(DateTime.Now));
+                    _worker.ReportProgress(NgProgDefs.EndState, new InitTxArgs(DateTime.Now));
             }
             catch (Exception ex)
             {
-                _worker.ReportProgress((int)NgProgDefs.ErrorState, new ErrorTxArgs(ex.Message, NgProgExitCodes.ApplicationDownloaderError));
+                _worker.ReportProgress(NgProgDefs.ErrorState, new ErrorTxArgs(ex.Message, NgProgExitCodes.ApplicationDownloaderError));
             }
         }
     }

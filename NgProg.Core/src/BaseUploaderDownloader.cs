@@ -106,7 +106,7 @@ namespace NgProg.Core
             if (_worker == null)
                 return;
 
-            _worker.ReportProgress((int)NgProgDefs.InitState, args);
+            _worker.ReportProgress(NgProgDefs.InitState, args);
         }
 
         public void WriteMessage(TextArgs args)
@@ -114,7 +114,7 @@ namespace NgProg.Core
             if (_worker == null)
                 return;
 
-            _worker.ReportProgress((int)NgProgDefs.TextUpdate, args);
+            _worker.ReportProgress(NgProgDefs.TextUpdate, args);
         }
 
         public void BlocTxTransfer(BlocTxTransferArgs args)
@@ -122,7 +122,7 @@ namespace NgProg.Core
             if (_worker == null)
                 return;
 
-            _worker.ReportProgress((int)NgProgDefs.BlockTransferState, args);
+            _worker.ReportProgress(NgProgDefs.BlockTransferState, args);
         }
 
         public void EndTx(InitTxArgs args)
@@ -130,7 +130,7 @@ namespace NgProg.Core
             if (_worker == null)
                 return;
 
-            _worker.ReportProgress((int)NgProgDefs.EndState, args);
+            _worker.ReportProgress(NgProgDefs.EndState, args);
         }
 
         public void ErrorTx(ErrorTxArgs args)
@@ -138,7 +138,7 @@ namespace NgProg.Core
             if (_worker == null)
                 return;
 
-            _worker.ReportProgress((int)NgProgDefs.ErrorState, args);
+            _worker.ReportProgress(NgProgDefs.ErrorState, args);
         }
 
         public void TextUpdate(TextArgs args)
@@ -146,7 +146,7 @@ namespace NgProg.Core
             if (_worker == null)
                 return;
 
-            _worker.ReportProgress((int)NgProgDefs.TextUpdate, args);
+            _worker.ReportProgress(NgProgDefs.TextUpdate, args);
         }
         #endregion
     }
