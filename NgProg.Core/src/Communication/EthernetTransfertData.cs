@@ -580,7 +580,7 @@ namespace NgProg.Core.Communication
 			{
                 // Command frame: byte 0 is the command id, bytes 2 to 3 are the length, and bytes
                 // 4 to 7 are the little-endian address. This command has no reply.
-                BuffOut[0] = 6;
+                BuffOut[0] = IDOPENDEVICEFLASH;
 				BuffOut[1] = 0;
 				BuffOut[2] = 0;
 				BuffOut[3] = 0;
@@ -627,7 +627,7 @@ namespace NgProg.Core.Communication
 		{
 			try
 			{
-                BuffOut[0] = 7;
+                BuffOut[0] = IDCLOSEDEVICEFLASH;
 				BuffOut[1] = 0;
 				BuffOut[2] = 0;
 				BuffOut[3] = 0;
