@@ -384,9 +384,9 @@ namespace NgProg.Core.Communication
 		{
 			// Always rounds up by a whole block, even when dim is an exact multiple. Example: dim
 			// 1024 gives start + 1536, and dim 1000 gives start + 1024.
-			int tmp = dim / BLOCK_SIZE;
-			tmp++;
-			return startAddr + tmp * BLOCK_SIZE;
+			int blocks = dim / BLOCK_SIZE;
+			blocks++;
+			return startAddr + blocks * BLOCK_SIZE;
 		}
 		/// <summary>
 		/// Restituisce la dimensione dell'applicazione
