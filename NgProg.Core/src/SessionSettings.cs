@@ -74,8 +74,7 @@ namespace NgProg.Core
             CodePassword = ad.CodePassword;
             // PSWCODE is also the password given for a code download.
             InsertedPassword = ad.CodePassword;
-            TargetData target = NgProgServices.Targets.FindTarget(ad.Target);
-            Target = target;
+            Target = NgProgServices.Targets.FindTarget(ad.Target);
             // Set last, after all argument values are in place.
             IsRunFromArguments = true;
         }
