@@ -78,10 +78,10 @@ namespace NgProg.Core
                         // TypeId is decimal. The address and size attributes below are read as
                         // hexadecimal.
                         int id = Convert.ToInt32(attrId.Value);
-                        string typId = typeName.Value;
+                        string typName = typeName.Value;
                         string nome = attrName.Value;
                         string img = attrImage.Value;
-                        TargetData td = new TargetData(id, typId, nome);
+                        TargetData td = new TargetData(id, typName, nome);
                         
         
                         // An empty FWNameRef keeps the default, which is the type name.
@@ -173,8 +173,7 @@ namespace NgProg.Core
                             {
                                 foreach (string s in svalues)
                                 {
-                                    string waliast = s.Trim();
-                                    td.Alias.Add(waliast);
+                                    td.Alias.Add(s.Trim());
                                 }
                             }
                         }
@@ -182,8 +181,7 @@ namespace NgProg.Core
                         // with Image left null.
                         try
                         {
-                            object waliast = uiProvider.FindImage(img);
-                            td.Image = waliast;
+                            td.Image = uiProvider.FindImage(img);
                         }
                         catch(Exception q){
                             NgProgServices.Logger.Log(LoggerType.WARNING, q.Message, q);
