@@ -49,9 +49,7 @@ namespace Velrazo.Debug
 
             }
 
-            double ret_s = (int)(val * mul / div / 1000.0 * 1000.0) / 1000.0;
-
-            return ret_s;
+            return (int)(val * mul / div / 1000.0 * 1000.0) / 1000.0;
         }
 
         /// <summary>
