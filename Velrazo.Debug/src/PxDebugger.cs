@@ -908,7 +908,7 @@ namespace Velrazo.Debug
             // A failed read leaves len at 0, so an offset still at 0 looks like an empty log.
             ReadUInt16(lenLogInfoAddr, 0, out len);
 
-            if (readOffset != (int)len)
+            if (readOffset != len)
             {
                 // --- New Items
                 int val32 = 0;
