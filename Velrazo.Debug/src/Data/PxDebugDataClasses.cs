@@ -664,14 +664,13 @@ namespace Velrazo.Debug.Data
 
         public void Load(string path)
         {
-            string filename = path;
             XmlDocument doc = new XmlDocument();
 
             //load the doc
             Clear();
             try
             {
-                doc.Load(filename);
+                doc.Load(path);
                 XmlNodeList nodeList = doc.GetElementsByTagName("Variable");
                 foreach (XmlNode node in nodeList)
                 {
