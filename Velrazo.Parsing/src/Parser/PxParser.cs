@@ -84,7 +84,7 @@ namespace Velrazo.Parsing.Parser
 			String msg = PxParserCodesCollection.GetMessage((int)ParserCode.InvalidFile) + "(" + ex.Message + ")";
 			// This error is added before the overload below clears Errors, so a caller sees it
 			// only because the method returns without calling that overload.
-			Errors.Add(new PxParserResult(1, msg));
+			Errors.Add(new PxParserResult((int)ParserCode.InvalidFile, msg));
 			return null;
 		}
 
