@@ -271,7 +271,7 @@ namespace Velrazo.Debug
                     try
                     {
                         byte bVal = Convert.ToByte(val);
-                        WriteByte(var.MemoryAddress, (byte)(bVal));
+                        WriteByte(var.MemoryAddress, bVal);
                     }
                     catch (Exception)
                     { }
@@ -280,7 +280,7 @@ namespace Velrazo.Debug
                     try
                     {
                         Int16 si = Convert.ToInt16(val);
-                        WriteInt16(var.MemoryAddress, (Int16)(si));
+                        WriteInt16(var.MemoryAddress, si);
                     }
                     catch (Exception)
                     { }
@@ -289,7 +289,7 @@ namespace Velrazo.Debug
                     try
                     {
                         UInt16 ui = Convert.ToUInt16(val);
-                        WriteUInt16(var.MemoryAddress, (UInt16)(ui));
+                        WriteUInt16(var.MemoryAddress, ui);
                     }
                     catch (Exception)
                     { }
@@ -298,7 +298,7 @@ namespace Velrazo.Debug
                     try
                     {
                         Int32 i32 = Convert.ToInt32(val);
-                        WriteInt32(var.MemoryAddress, (Int32)(i32));
+                        WriteInt32(var.MemoryAddress, i32);
                     }
                     catch (Exception)
                     { }
