@@ -50,7 +50,7 @@ namespace LORDEZO.DocumentViews.Pages
 
         public override void ExecCommand(int cmd, object[] pars)
         {
-            if (cmd == 11)
+            if (cmd == (int)ELSAVIAExtensionCommand.ecDebug)
                 _editor.ReadOnly = (int)pars[0] != 0;
         }
 

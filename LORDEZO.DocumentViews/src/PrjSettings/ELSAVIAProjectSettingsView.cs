@@ -32,11 +32,11 @@ namespace LORDEZO.DocumentViews.PrjSettings
         }
 
         /// <summary>
-        /// Command 11 with a non-zero value (debugging) disables the settings.
+        /// ecDebug with a non-zero value (debugging) disables the settings.
         /// </summary>
         public override void ExecCommand(int cmd, object[] pars)
         {
-            if (cmd == 11)
+            if (cmd == (int)ELSAVIAExtensionCommand.ecDebug)
                 _settingsCtrl.Enabled = (int)pars[0] == 0;
         }
 
