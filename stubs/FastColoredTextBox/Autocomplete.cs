@@ -1,6 +1,6 @@
 // Stand-in for FastColoredTextBox's autocomplete (AutocompleteItem, AutocompleteMenu and its item
-// list), an outside library not served by any registry here. Written from the callers in 012 and
-// 015: the menu asks RequestItemsData for the fragment left of the caret, keeps the items that
+// list), an outside library not served by any registry here. Written from the callers in
+// ValmeTix.Forms.Editors and LORDEZO.Core: the menu asks RequestItemsData for the fragment left of the caret, keeps the items that
 // match it and shows them under the caret; Enter, Tab or a double click inserts the chosen one.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 // Stand-in for FastColoredTextBox's bookmarks (outside library, not served by any registry here):
-// marks on lines, painted in the line-number margin. Written from the callers in 015.
+// marks on lines, painted in the line-number margin. Written from the callers in
+// LORDEZO.Core.
 using System.Collections.Generic;
 using System.Drawing;
 

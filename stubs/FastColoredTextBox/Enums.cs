@@ -1,9 +1,9 @@
 // Stand-in for FastColoredTextBox's enums (outside library, not served by any registry here),
-// with the members that 012, 015 and 019 name.
+// with the members that ValmeTix.Forms.Editors, LORDEZO.Core and LORDEZO.DocumentViews name.
 namespace FastColoredTextBoxNS
 {
     /// <summary>Built-in highlighting. Custom has no rules of its own; ELSAVIA is handled by the
-    /// highlighter that 012/015 give the box.</summary>
+    /// highlighter that ValmeTix.Forms.Editors and LORDEZO.Core give the box.</summary>
     public enum Language { Custom, ELSAVIA }
 
     /// <summary>Editing actions run through DoAction.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for FastColoredTextBox's event arguments (outside library, not served by any registry
-// here), with the members that 012, 015 and 019 use.
+// here), with the members that ValmeTix.Forms.Editors, LORDEZO.Core and LORDEZO.DocumentViews use.
 using System;
 using System.Drawing;
 

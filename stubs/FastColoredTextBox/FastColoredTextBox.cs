@@ -1,6 +1,6 @@
 // Stand-in for the FastColoredTextBox control (namespace FastColoredTextBoxNS), an outside library
-// that no registry here serves. A small working code editor written from the members that 012,
-// 015 and 019 use: text by lines, caret and selection, keyboard and mouse editing, undo/redo,
+// that no registry here serves. A small working code editor written from the members that
+// ValmeTix.Forms.Editors, LORDEZO.Core and LORDEZO.DocumentViews use: text by lines, caret and selection, keyboard and mouse editing, undo/redo,
 // clipboard, styles over characters, syntax highlighting through a SyntaxHighlighter, auto-indent,
 // line numbers, bookmarks, comment toggling, find and go-to dialogs, and its events.
 using System;

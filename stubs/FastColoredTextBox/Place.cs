@@ -1,5 +1,6 @@
 // Stand-in for FastColoredTextBox's Place (outside library, not served by any registry here):
-// a position in the text, iChar columns into line iLine. Written from the callers in 012, 015, 019.
+// a position in the text, iChar columns into line iLine. Written from the callers in
+// ValmeTix.Forms.Editors, LORDEZO.Core and LORDEZO.DocumentViews.
 using System;
 
 namespace FastColoredTextBoxNS

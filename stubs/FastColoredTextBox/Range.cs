@@ -1,5 +1,6 @@
 // Stand-in for FastColoredTextBox's Range (outside library, not served by any registry here): a
-// stretch of text in one box, from Start to End. Written from the callers in 012, 015 and 019.
+// stretch of text in one box, from Start to End. Written from the callers in
+// ValmeTix.Forms.Editors, LORDEZO.Core and LORDEZO.DocumentViews.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 

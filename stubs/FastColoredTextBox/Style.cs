@@ -1,5 +1,6 @@
 // Stand-in for FastColoredTextBox's styles (outside library, not served by any registry here): a
-// style draws a run of characters that carries it. Written from the callers in 012 and 015.
+// style draws a run of characters that carries it. Written from the callers in
+// ValmeTix.Forms.Editors and LORDEZO.Core.
 using System;
 using System.Drawing;
 

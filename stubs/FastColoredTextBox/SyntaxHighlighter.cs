@@ -1,7 +1,9 @@
 // Stand-in for FastColoredTextBox's SyntaxHighlighter and SyntaxDescriptor (outside library, not
-// served by any registry here). Written from 015's ELSAVIASyntaxHighlighter, which derives from it.
+// served by any registry here). Written from LORDEZO.Core's
+// ELSAVIASyntaxHighlighter, which derives from it.
 //
-// A syntax description (DescriptionFile: a file name here, the XML text itself in 015's override)
+// A syntax description (DescriptionFile: a file name here, the XML text itself in LORDEZO.Core's
+// override)
 // is plain XML of this stand-in's own form:
 //   <doc>
 //     <brackets left="(" right=")" />

@@ -1,6 +1,6 @@
 // Stand-in for ZipStorer, the outside single-file zip class that the code generator's
 // ArchiveGenerator uses (not served by a package registry). It hands the work on to
-// System.IO.Compression. Compiled into LORDEZO.CodeGenerator (014).
+// System.IO.Compression. Compiled into LORDEZO.CodeGenerator.
 using System;
 using System.IO;
 using System.IO.Compression;
