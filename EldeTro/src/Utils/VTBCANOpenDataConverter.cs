@@ -109,7 +109,7 @@ namespace EldeTro.Utils
                         if ((val >= short.MinValue) && (b2 < 0)) return true;
                         else return false;
                     case 4:
-                        int b4 = (int)val;
+                        int b4 = val;
                         if ((b4 >= Int32.MinValue) && (b4 < 0)) return true;
                         else return false;
                     default:

@@ -853,7 +853,7 @@ namespace EvvaTo.Linkers
             if (_canopenMng.Nodi[i].Pdo[j].MODO.ToUpper(CultureInfo.InvariantCulture) == "AXI")
             {
 	            ris = 0x40;//64;
-                ris += (short)_canopenMng.Nodi[i].Pdo[j].BYTE;//8;
+                ris += _canopenMng.Nodi[i].Pdo[j].BYTE;//8;
             }
             if (_canopenMng.Nodi[i].Pdo[j].MODO.ToUpper(CultureInfo.InvariantCulture) == "FAST")
             {
@@ -864,7 +864,7 @@ namespace EvvaTo.Linkers
                 else
                 {
 	                ris = 0x20;//32;
-                    ris += (short)_canopenMng.Nodi[i].Pdo[j].BYTE;//8;
+                    ris += _canopenMng.Nodi[i].Pdo[j].BYTE;//8;
                 }
             }
             if (_canopenMng.Nodi[i].Pdo[j].MODO.ToUpper(CultureInfo.InvariantCulture) == "SLOW")
@@ -876,7 +876,7 @@ namespace EvvaTo.Linkers
                 else
                 {
 	                ris = 0x30;//48;
-                    ris += (short)_canopenMng.Nodi[i].Pdo[j].BYTE;//8;
+                    ris += _canopenMng.Nodi[i].Pdo[j].BYTE;//8;
                 }
             }
             if (_canopenMng.Nodi[i].Pdo[j].MODO.ToUpper(CultureInfo.InvariantCulture) == "SOFT")
@@ -888,7 +888,7 @@ namespace EvvaTo.Linkers
                 else
                 {
 	                ris = 0x70;//112;
-                    ris+= (short)_canopenMng.Nodi[i].Pdo[j].BYTE;//8;
+                    ris+= _canopenMng.Nodi[i].Pdo[j].BYTE;//8;
                 }
             }
             return (sbyte)ris;

@@ -44,7 +44,7 @@ namespace EvvaTo.Compilers.ELSAVIA
 				// The text between the brackets is the element count. For example, "X(10)" gives
 				// NumP 10 and the name "X".
 				BuilderUtils.strncpy(ref wStr,NomeVar.Substring(eVet),eBit-eVet-1);
-				NumP=(int) ValueConverter.Val(wStr);
+				NumP=ValueConverter.Val(wStr);
 				NomeVar=NomeVar.Substring(0,eVet-1);
 				Max=1;
 			}
@@ -130,8 +130,8 @@ namespace EvvaTo.Compilers.ELSAVIA
 			wStr=wStr.Trim();
 			wStr3=NomeVarAs.Substring(knum+3).Trim();
 			
-			wI=(int) ValueConverter.Val(wStr);
-			i=(int) ValueConverter.Val(wStr3);
+			wI=ValueConverter.Val(wStr);
+			i=ValueConverter.Val(wStr3);
 			// The address packs AT into the high byte and ID into the low byte. For example, AT 16
 			// and ID 2 give 16*256+2 = 4098.
 			wI=wI*256;
@@ -212,7 +212,7 @@ namespace EvvaTo.Compilers.ELSAVIA
 					return;
 				} 
 				BuilderUtils.strncpy(ref wStr,NomeVar.Substring(eVet),eBit-eVet-1);
-				NumP=(int) ValueConverter.Val(wStr);
+				NumP=ValueConverter.Val(wStr);
 				NomeVar=NomeVar.Substring(0,eVet-1);
 				Max=1;
 			}

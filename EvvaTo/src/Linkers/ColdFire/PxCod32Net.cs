@@ -842,7 +842,7 @@ namespace EvvaTo.Linkers.ColdFire
 
         public static void asm_8(Int32 c)
         {
-            codice[(int)pc++] = (SByte)c;
+            codice[pc++] = (SByte)c;
             BuilderUtils.fprintf(t, "{0:X02} ", (c & (0xFF)));
         }
 
