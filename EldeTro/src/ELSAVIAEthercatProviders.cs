@@ -43,8 +43,7 @@ namespace EldeTro
                     b = VarInput.Dimension - VarOut.Dimension;
                     // The padding entry is always the first line of the padded list, and it then
                     // takes the first-variable mark instead of the device's own first variable.
-                    string _temp_ = "_CFG_ETH_FREE_(" + b.ToString() + ") as char";
-                    OutVar.Add(_temp_);
+                    OutVar.Add("_CFG_ETH_FREE_(" + b.ToString() + ") as char");
                     // Setting the mark here stops the variable loops from overwriting it, because
                     // they only set it while it is still empty.
                     FirstVarOut = "_CFG_ETH_FREE_()";
@@ -52,8 +51,7 @@ namespace EldeTro
                 else if (VarOut.Dimension > VarInput.Dimension)
                 {
                     b = VarOut.Dimension - VarInput.Dimension;
-                    string _temp_ = "_CFG_ETH_FREE_(" + b.ToString() + ") as char";
-                    InputVar.Add(_temp_);
+                    InputVar.Add("_CFG_ETH_FREE_(" + b.ToString() + ") as char");
                     FirstVarInput = "_CFG_ETH_FREE_()";
                 }
                 // When inverted, the last device variable is declared first and becomes the

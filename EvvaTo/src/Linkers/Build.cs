@@ -177,8 +177,7 @@ namespace EvvaTo.Linkers
 			File1.Write(byte3);
 			File1.Write(byte4);
 			File1.Write((byte)43);
-			int ind = 0;
-			DividiByte(ind);
+			DividiByte(0);
 			File1.Write(byte1);
 			File1.Write(byte2);
 			File1.Write(byte3);

@@ -256,8 +256,7 @@ namespace EvvaTo.Monitor.ELSAVIA
                 {
                     variable.VarType = VariableType.BIT;
                 }
-                int v = System.Convert.ToInt32(fields[6]);
-                variable.BitIndex = v;
+                variable.BitIndex = System.Convert.ToInt32(fields[6]);
             }
             catch
             {

@@ -251,8 +251,7 @@ namespace EldeTro.CANOpen.DeviceInfo.EDS
                         string sOType = Enum.GetName(typeof(ObjectType), iOType);
                         try
                         {
-                            ObjectType oType = (ObjectType)Enum.Parse(typeof(ObjectType), sOType);
-                            obj.ObjectType = oType;
+                            obj.ObjectType = (ObjectType)Enum.Parse(typeof(ObjectType), sOType);
                         }
                         catch
                         {
@@ -267,8 +266,7 @@ namespace EldeTro.CANOpen.DeviceInfo.EDS
                         string sDType = Enum.GetName(typeof(ObjectDataType), iOType);
                         try
                         {
-                            ObjectDataType dType = (ObjectDataType)Enum.Parse(typeof(ObjectDataType), sDType);
-                            obj.DataType = dType;
+                            obj.DataType = (ObjectDataType)Enum.Parse(typeof(ObjectDataType), sDType);
                         }
                         catch
                         {
