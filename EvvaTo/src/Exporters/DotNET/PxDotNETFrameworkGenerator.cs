@@ -8,8 +8,8 @@ namespace EvvaTo.Exporters.DotNET
 	public abstract class PxDotNETFrameworkGenerator:PxExporterBase
 	{
 		protected static bool _toCE = false;
-		protected static string _ceTarget = "v35";
-		protected static string _pcTarget = "v35";
+		protected static string _ceTarget = DefaultCEVersion;
+		protected static string _pcTarget = DefaultPCVersion;
 		protected static string _dotNetFramework = "(.NET Framework)";
 		protected string _nomeClasse = string.Empty;
 		protected string PathBuild = string.Empty;
@@ -132,7 +132,7 @@ namespace EvvaTo.Exporters.DotNET
 				if (str.IndexOf("WCE") == 0)
 				{
 					_toCE = true;
-					_ceTarget = "v35";
+					_ceTarget = DefaultCEVersion;
 					if (str.IndexOf(":") > 0)
 					{
 						string [] st = str.Split(':');
@@ -164,7 +164,7 @@ namespace EvvaTo.Exporters.DotNET
 				if (str.IndexOf("PC") == 0)
 				{
 					_toCE = false;
-					_pcTarget = "v35";
+					_pcTarget = DefaultPCVersion;
 					if (str.IndexOf(":") > 0)
 					{
 						string [] st = str.Split(':');
