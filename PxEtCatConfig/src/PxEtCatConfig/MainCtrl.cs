@@ -731,8 +731,8 @@ namespace PxEtCatConfig
 
                         if (GetKeyName(Xii, "Validate") != string.Empty)
                         {
-                            var TimeOut = GetNameNode(Xii, "Validate");
-                            var valid = Xii[TimeOut].ChildNodes;
+                            var ValNode = GetNameNode(Xii, "Validate");
+                            var valid = Xii[ValNode].ChildNodes;
                             tmp.ValidateData = GetKeyName(valid, "Data");
                             tmp.ValidateDataMask = GetKeyName(valid, "DataMask");
                             tmp.ValidateTimeOut = GetKeyName(valid, "Timeout");
@@ -809,8 +809,8 @@ namespace PxEtCatConfig
 
                 if (GetKeyName(Ii, "Validate") != string.Empty)
                 {
-                    var TimeOut = GetNameNode(Ii, "Validate");
-                    var valid = Ii[TimeOut].ChildNodes;
+                    var ValNode = GetNameNode(Ii, "Validate");
+                    var valid = Ii[ValNode].ChildNodes;
                     tmp.ValidateData = GetKeyName(valid, "Data");
                     tmp.ValidateDataMask = GetKeyName(valid, "DataMask");
                     tmp.ValidateTimeOut = GetKeyName(valid, "Timeout");
