@@ -588,9 +588,10 @@ namespace LORDEZO.CodeGenerator
                 {
                     string temp = item.Error + item.Code;
                     ELSAVIAReference r = ParseErrorsString(temp);
-                    // ParseErrorsString returns null for an empty message plus code, and unlike
-                    // the error loops this one does not replace it, so setting Text on it would
-                    // throw.
+                    if (r == null)
+                    {
+                        r = new ELSAVIAReference();
+                    }
                     r.Text = item.Error + " (" + item.AddInfo + ")";
                     r.ReferenceType = ReferenceType.rtWARNING;
 
@@ -614,6 +615,10 @@ namespace LORDEZO.CodeGenerator
                 {
                     string temp = item.Error + item.Code;
                     ELSAVIAReference r = ParseErrorsString(temp);
+                    if (r == null)
+                    {
+                        r = new ELSAVIAReference();
+                    }
                     r.Text = item.Error + " (" + item.AddInfo + ")";
                     r.ReferenceType = ReferenceType.rtWARNING;
 
@@ -624,6 +629,10 @@ namespace LORDEZO.CodeGenerator
                 {
                     string temp = item.Error + item.Code;
                     ELSAVIAReference r = ParseErrorsString(temp);
+                    if (r == null)
+                    {
+                        r = new ELSAVIAReference();
+                    }
                     r.Text = item.Error + " (" + item.AddInfo + ")";
                     // Memory errors are filed under the linker warning type, not an error type, so
                     // they are counted and listed together with linker warnings.
@@ -736,6 +745,10 @@ namespace LORDEZO.CodeGenerator
             {
                 string temp = item.Error + item.Code;
                 ELSAVIAReference r = ParseErrorsString(temp);
+                if (r == null)
+                {
+                    r = new ELSAVIAReference();
+                }
                 // Here the text shows the code in brackets, where the error loops in Generate show
                 // the additional information.
                 r.Text = item.Error + " (" + item.Code + ")";

@@ -206,6 +206,17 @@ namespace LORDEZO.Forms
           foreach( LORDEZO.Core.Project.Variables.ELSAVIADefineVariable d in _project.VariablesManager.DefineVariables )
           AddVariable( d.Name, d.VarType, d.VarDescription );
       }
+      if( cbPageDefined.Checked )
+      {
+          // Variables declared in the pages' code.
+          foreach( ELSAVIAPageSourceDocument pg in _project.PagesManager )
+          {
+            foreach( LORDEZO.Core.Project.Variables.ELSAVIAInternalVariable v in pg.Variables )
+              AddVariable( v.Name, v.VarType, v.VarDescription );
+            foreach( LORDEZO.Core.Project.Variables.ELSAVIAStaticVariable s in pg.StaticVars )
+              AddVariable( s.Name, s.VarType, s.VarDescription );
+          }
+      }
       // The virtual list reads varsList by index in RetrieveVirtualItem, so its size must be reset
       // after every rebuild of the backing list.
       lvVars.VirtualListSize = varsList.Count;

@@ -139,16 +139,15 @@ namespace EldeTro.CANOpen
                 // Node numbers are overwritten with the running address, so they change whenever
                 // this runs.
                 nodes[i].Node = addr;
+                // The node's block starts here, before its PDOs, timeout and parameters.
+                nodes[i].StartAddr = this._addrCan;
                 for (short j = 0; j < nodes[i].PDOs.Count; j++)
                 {
                     PDOModality mode = nodes[i].PDOs[j].Mode;
-                    // PDOs in these modes take no space and do not move StartAddr.
+                    // PDOs in these modes take no space.
                     if (mode == PDOModality.Manual || mode == PDOModality.NotConfigured || mode == PDOModality.Disabled)
                         continue;
 
-                    // Set on every counted PDO, so it ends as the offset of the node's last
-                    // counted PDO, and stays unchanged for a node with none.
-                    nodes[i].StartAddr = this._addrCan;
                     //control word
                     addr = addr + 1;
                     this._addrCan += 1;

@@ -77,10 +77,10 @@ namespace EldeTro.CANOpen
 			}
 			return res;
 		}
-		public void CopyFrom(ELSAVIAObjectCANOpenParametersCollection src)
+		public void CopyFrom(ELSAVIAObjectCANOpenPDOCollection src)
 		{
 			Clear();
-			foreach (ELSAVIAObjectCANOpenPDO item in this)
+			foreach (ELSAVIAObjectCANOpenPDO item in src)
 			{
 				ELSAVIAObjectCANOpenPDO p = item.Clone();
 				Add(p);

@@ -14,8 +14,8 @@ namespace EldeTro.Ethercat
         string[] Cfg;
 
         /// <summary>
-        /// Returns false and leaves GetCfg unchanged when there are no slaves. Slaves accumulate
-        /// across calls, but only the first Count entries are written.
+        /// Returns false and leaves GetCfg unchanged when there are no slaves. Each call writes
+        /// the slaves of the collection it is given.
         /// </summary>
         public bool GeneraSlave(ELSAVIAEthercatSlaveCollection StruSLave)
         {
@@ -25,6 +25,7 @@ namespace EldeTro.Ethercat
                 return false;
             }
             Cfg = new string[StruSLave.Count];
+            MyEcs.Clear();
 
             for (int i = 0; i < StruSLave.Count; i++)
             {

@@ -48,9 +48,11 @@ namespace LORDEZO.Core.Bookmarks
             BookmarkBase bk = _allBookmarks.FindBookmark(filename, line, typ);
             if (bk == null)
             {
-                // CreateBookmark can return null for types other than Text and Breakpoint, and
-                // that null is added and announced as it stands.
+                // CreateBookmark returns null for types other than Text and Breakpoint, and those
+                // add nothing.
                 BookmarkBase b = BookmarkFactory.CreateBookmark(filename, line, typ);
+                if (b == null)
+                    return;
                 _allBookmarks.Add(b);
                 tb.Bookmarks.Add(new LORDEZO.Core.Controls.ELSAVIATextBookmark(tb, filename, line) { BookmarkType = typ });
                 RaiseBookmarkAdded(new BookmarkEventArgs(b));
@@ -177,6 +179,7 @@ namespace LORDEZO.Core.Bookmarks
             if (list == null)
                 return;
 
+            _imageList = list;
             // Set the depth and size before adding images. ImageList converts each image to these
             // settings as it is added.
             list.ColorDepth = ColorDepth.Depth32Bit;
@@ -202,10 +205,10 @@ namespace LORDEZO.Core.Bookmarks
         {
             // Only Breakpoint and Text produce a bookmark. Every other type gives null.
             if (type == BookmarkType.Breakpoint)
-                return new Breakpoint(iLine, filename); 
+                return new Breakpoint(iLine, filename) { BookmarksManager = this }; 
 
             if (type == BookmarkType.Text)
-                return new Bookmark(iLine, filename); 
+                return new Bookmark(iLine, filename) { BookmarksManager = this }; 
 
             return null;
         }
@@ -237,7 +240,7 @@ namespace LORDEZO.Core.Bookmarks
 
         public int LineNumber { get; set; }
 
-        protected ELSAVIABookmarkManager BookmarksManager { get; set; }
+        protected internal ELSAVIABookmarkManager BookmarksManager { get; set; }
         #endregion
 
         /// <summary>

@@ -210,6 +210,15 @@ namespace LORDEZO.Core.Objects
             if (outObj != null)
               cat.Objects.Remove(outObj);
             break;
+          // A renamed file leaves the list under its old name and comes back under the new one.
+          case WatcherChangeTypes.Renamed:
+            outObj = FindCustomObjectFromFilename(((RenamedEventArgs)e).OldFullPath);
+            if (outObj != null)
+              cat.Objects.Remove(outObj);
+            inObj = ELSAVIAObjectDataParser.ParseObjectFile(e.FullPath, null);
+            if (inObj != null)
+              cat.Objects.Add(inObj);
+            break;
           case WatcherChangeTypes.Changed:
             //wait for file ready
             System.Threading.Thread.Sleep(50);

@@ -1407,9 +1407,8 @@ namespace LORDEZO.Core.Project
 				e.Text = serializer.ErrorText;
 				return;
 			}
-			// After a backup, ProjectFile, Name and HWFileName point into the backup folder, not
-			// the original project folder. The next Save without a file name writes into the
-			// backup folder, and the next Load restores from it.
+			// While the backup is written, ProjectFile, Name and HWFileName point into the backup
+			// folder; they go back to the project folder at the end.
 			_projectFile = realname;
 			_name = System.IO.Path.GetFileNameWithoutExtension(realname);
 
@@ -1426,6 +1425,10 @@ namespace LORDEZO.Core.Project
 			string prjbkup = Path.Combine(Path.GetDirectoryName(commonName),Path.GetFileNameWithoutExtension(commonName))+".pxe";
 			string prjnew = file+".pxe";
 			if(File.Exists(prjbkup)) File.Copy(prjbkup, prjnew);
+
+			_projectFile = commonName;
+			_name = System.IO.Path.GetFileNameWithoutExtension(commonName);
+			_hwFileName = HWManager.GetProjectHWFile(commonName);
 
 			this.RaiseProjectEndBackup(e);
 		}

@@ -299,6 +299,7 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
         this.tbID.Text = "";
         this.tbVersion.Text = "";
         this.pbImage.Image = (Image) null;
+        this._canOpenData = (ELSAVIAObjectCANOpenNodeData) null;
         this.cbEnableCANOpen.Checked = false;
         this.btnSelectEDS.Enabled = false;
         this.lbEDSFilename.Text = "";
@@ -339,6 +340,7 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
         this.lvProperties.Properties = this._properties;
         this.lvEvents.ObjectEvents = this._events;
         this.pbImage.Image = this.ELSAVIAObject.Image;
+        this._canOpenData = this.ELSAVIAObject.CANOpenData;
         if (this.ELSAVIAObject.CANOpenData != null)
         {
           this.cbEnableCANOpen.Checked = true;
@@ -425,8 +427,8 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
       }
       else
       {
-        // _canOpenData holds the node data from the last EDS picked in this session; without one,
-        // CANopen is enabled with node data built from no EDS file.
+        // _canOpenData holds the loaded object's node data or the data from a picked EDS; without
+        // either, CANopen is enabled with node data built from no EDS file.
         if (this._canOpenData != null)
         {
           this.ELSAVIAObject.CANOpenData = this._canOpenData;
@@ -726,18 +728,18 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
       // Without a password nothing is encrypted and the control is not marked modified.
       if (string.IsNullOrEmpty(this.tbPassword.Text))
         return;
-      // WaitCryptForm works on _codeData, so the visible code editor's text is pushed into it
+      // WaitCryptForm works on _codeData, so every code tab's editor text is pushed into it
       // before the dialog and read back after.
-      if (this._currCodeDataType != DataType.dtNull)
-        this._codeData[this._currCodeDataType].Code = this.SourceEditor.Text;
+      foreach (TabPage page in this.tcCode.TabPages)
+        this._codeData[(DataType) ((Control) page.Tag).Tag].Code = ((Control) page.Tag).Text;
       new WaitCryptForm()
       {
         CodeData = this._codeData,
         Password = this.tbPassword.Text,
         EnableCrypt = true
       }.ShowDialog();
-      if (this._currCodeDataType != DataType.dtNull)
-        this.SourceEditor.Text = this._codeData[this._currCodeDataType].Code;
+      foreach (TabPage page in this.tcCode.TabPages)
+        ((Control) page.Tag).Text = this._codeData[(DataType) ((Control) page.Tag).Tag].Code;
       this.SetModify();
     }
 
@@ -745,18 +747,18 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
     {
       if (string.IsNullOrEmpty(this.tbPassword.Text))
         return;
-      // Same round trip as encryption: current editor text into _codeData, dialog, then back into
-      // the editor.
-      if (this._currCodeDataType != DataType.dtNull)
-        this._codeData[this._currCodeDataType].Code = this.SourceEditor.Text;
+      // Same round trip as encryption: every code tab's text into _codeData, dialog, then back
+      // into the editors.
+      foreach (TabPage page in this.tcCode.TabPages)
+        this._codeData[(DataType) ((Control) page.Tag).Tag].Code = ((Control) page.Tag).Text;
       new WaitCryptForm()
       {
         CodeData = this._codeData,
         Password = this.tbPassword.Text,
         EnableCrypt = false
       }.ShowDialog();
-      if (this._currCodeDataType != DataType.dtNull)
-        this.SourceEditor.Text = this._codeData[this._currCodeDataType].Code;
+      foreach (TabPage page in this.tcCode.TabPages)
+        ((Control) page.Tag).Text = this._codeData[(DataType) ((Control) page.Tag).Tag].Code;
       this.SetModify();
     }
 

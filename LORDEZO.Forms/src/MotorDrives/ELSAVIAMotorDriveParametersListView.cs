@@ -99,7 +99,7 @@ namespace LORDEZO.Forms.MotorDrives
                     itemParam.SubItems.Add(itemXDPA.Index.ToString("X"));
 
                     // valor
-                    itemParam.SubItems.Add(itemXDPA.Value.ToString()).Editor = typeof(PxTreeListViewHexNumericEditor);
+                    itemParam.SubItems.Add(itemXDPA.Value.ToString()).Editor = typeof(PxTreeListViewNumericEditor);
 
                     // minimo
                     itemParam.SubItems.Add(itemXDPA.MinValue.ToString());
@@ -248,9 +248,18 @@ namespace LORDEZO.Forms.MotorDrives
                     }
                     break;
                 case 2: // valor
-                    // The text is parsed as decimal; text that is not a whole number makes Convert
-                    // throw, and the value is not checked against the minimum and maximum.
-                    xdpu.Value = Convert.ToInt32(e.NewText);
+                    // The text is parsed as decimal; text that is not a whole number puts the old
+                    // value back in the cell. The value is not checked against the minimum and
+                    // maximum.
+                    try
+                    {
+                        xdpu.Value = Convert.ToInt32(e.NewText);
+                    }
+                    catch
+                    {
+                        item.SubItems[2].Text = xdpu.Value.ToString();
+                        Invalidate();
+                    }
                     break;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using EldeTro;
 using EldeTro.CANOpen;
 using EldeTro.CANOpen.COP;
@@ -101,6 +102,26 @@ namespace LORDEZO.Tests.EldeTroTests
             generator.RiempiDatiCan(null, generator.NNodi, ref addr);
             Assert.Equal(0x1000, generator.Nodi[0].ADDNODO);
             Assert.True(addr > 0x1000);
+
+            // A copy of the node's PDOs holds the same PDOs.
+            ELSAVIAObjectCANOpenPDOCollection copy = new ELSAVIAObjectCANOpenPDOCollection();
+            copy.CopyFrom(node.PDOs);
+            Assert.Equal(0x203, Assert.Single(copy).CobId);
+
+            // A node's block starts before its first PDO, whatever the number of its PDOs.
+            node.PDOs.Add(pdo.Clone());
+            addr = 0;
+            manager.CalculateCANOpenAddr(ref addr);
+            Assert.Equal(0, node.StartAddr);
+
+            // A variable on the 34th node keeps its node in its page code.
+            string[] lines = File.ReadAllLines(cop);
+            File.WriteAllLines(cop, Enumerable.Range(1, 33).Select(n => "NODO," + n).Concat(lines));
+            Assert.True(generator.LoadCOPFile(cop));
+            Assert.Equal(33000, generator.Vvcb[0].Pag);
+            global::EvvaTo.Protocols.CANOpen.CANOpenManager linker = new global::EvvaTo.Protocols.CANOpen.CANOpenManager();
+            Assert.True(linker.LoadCOPFile(cop));
+            Assert.Equal(33000, linker.Vvcb[0].Pag);
         }
 
         [Fact]
@@ -125,6 +146,14 @@ namespace LORDEZO.Tests.EldeTroTests
             Assert.Contains("#VAR_OUTPUT#\r\nTerm_2_Drive_Speed As int\r\nTerm_1_DIO_Outputs As uchar\r\n#ENDVAR_OUTPUT#", text);
             Assert.Contains("#DIMENSION#\r\n58\r\n", text);
             Assert.Contains("#CODE#\r\nec_process_data(12,65536,3,Term_2_Drive_Speed()+0,Term_2_Drive_Status()+0,6)\r\n#ENDCODE#", text);
+
+            // A slave table made again from other slaves holds those slaves only.
+            EcSlaves table = new EcSlaves();
+            Assert.True(table.GeneraSlave(mng.Slaves));
+            EcSlaves second = new EcSlaves();
+            Assert.True(second.GeneraSlave(new ELSAVIAEthercatSlaveCollection { mng.Slaves[1] }));
+            Assert.True(table.GeneraSlave(new ELSAVIAEthercatSlaveCollection { mng.Slaves[1] }));
+            Assert.Equal(second.GetCfg, table.GetCfg);
         }
     }
 }

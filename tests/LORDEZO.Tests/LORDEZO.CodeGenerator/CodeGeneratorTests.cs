@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using EldeTro.CANOpen;
 using EldeTro.CANOpen.DeviceInfo;
 using LORDEZO.CodeGenerator;
+using LORDEZO.CodeGenerator.Converters.LD;
 using LORDEZO.Core;
 using LORDEZO.Core.CodeGenerator;
 using LORDEZO.Core.Project;
@@ -63,6 +64,18 @@ namespace LORDEZO.Tests.CodeGenerator
             Assert.Equal(new[] { "'-------- Network1 -------", "PLC_LD START", "PLC_OR MOTOR", "PLC_ANDN STOP", "PLC_OUT MOTOR" }, lines);
             // Each instruction points back to its POU, network and cell.
             Assert.Contains("PLC_LD START \t\t" + ELSAVIAReference.RefStringID + " Pump.$ld$:1,2,3\n", code.Replace("\r", ""));
+
+            // With references off, an instruction carries nothing after its name.
+            LDReferenceCreator.UseReferences = false;
+            try
+            {
+                code = new POUToELSAVIAConverter().GetELSAVIACode(SelfHoldingRung("Pump", "MOTOR"), new ELSAVIACodeGeneratorSettings());
+            }
+            finally
+            {
+                LDReferenceCreator.UseReferences = true;
+            }
+            Assert.Equal(new[] { "'-------- Network1 -------", "PLC_LD START", "PLC_OR MOTOR", "PLC_ANDN STOP", "PLC_OUT MOTOR" }, code.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
 
             // A jump output stores the rung's result only after the rung's logic.
             ValmeTixLDProgram jump = SelfHoldingRung("Jump", "MOTOR");

@@ -50,13 +50,14 @@ namespace LORDEZO.Tests.Core
         {
             // The importer's .cop reader, on indexes written with a leading or a trailing "h".
             string cop = Path.Combine(CoreTestHost.NewTempFolder(), "Old.cop");
-            File.WriteAllText(cop, "NODO,5\nNPAR,2\nOBJ,h1017,h0\nNBYTE,2\nOBJ,1800h,1h\nNBYTE,1\n" +
+            File.WriteAllText(cop, "NODO,5\nNPAR,2\nOBJ,h1017,h0\nNBYTE,2\nVAL,64h\nOBJ,1800h,1h\nNBYTE,1\n" +
                 "PDO,TX,1\nNMAP,1\nVCB,speed\nOBJECT,6000h,1\nLEN,16\n");
             ELSAVIACopFileManager manager = new ELSAVIACopFileManager();
             Assert.True(manager.Load(cop));
 
             ELSAVIACopNodo node = Assert.Single(manager.Nodes);
             Assert.Equal(new[] { "0x1017/0x0", "0x1800/0x1" }, node.Para.Select(p => p.Idx + "/" + p.SubIdx));
+            Assert.Equal("0x64", node.Para[0].Val);
             ELSAVIACopMap map = Assert.Single(node.Pdos).Mappa.Last();
             Assert.Equal("0x6000/1", map.Idx + "/" + map.SubIdx);
         }

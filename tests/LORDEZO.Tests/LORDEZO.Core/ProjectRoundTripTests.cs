@@ -1,9 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using LORDEZO.Core;
+using LORDEZO.Core.Objects;
 using LORDEZO.Core.Project;
 using LORDEZO.Core.Project.Variables;
+using LORDEZO.Core.Services.Objects;
 using LORDEZO.Core.Services.Target;
 using ValmeTix.Data;
 using Xunit;
@@ -49,6 +52,39 @@ namespace LORDEZO.Tests.Core
             Assert.Equal("motor speed", v.VarDescription);
             Assert.Equal(2, v.VarDim);
             Assert.True(File.Exists(Path.ChangeExtension(file, ".hwcfg")));
+        }
+
+        [Fact]
+        public void Backup_WritesACopyAndLeavesTheProjectInItsFolder()
+        {
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("Safe", "NGQ");
+            string file = project.ProjectFile;
+            string hw = project.HWFileName;
+
+            project.Backup();
+
+            string backup = Path.Combine(Path.GetDirectoryName(file), ELSAVIAProjectManager.BackupFolder);
+            Assert.True(File.Exists(Path.Combine(backup, "Safe.pxp2")));
+            Assert.True(File.Exists(Path.Combine(backup, "Safe.hwcfg")));
+            Assert.Equal(file, project.ProjectFile);
+            Assert.Equal("Safe", project.Name);
+            Assert.Equal(hw, project.HWFileName);
+        }
+
+        [Fact]
+        public void RenamedObjectFileIsListedUnderItsNewName()
+        {
+            ELSAVIAProjectManager project = CoreTestHost.CreateProject("Objs", "NGQ");
+            ELSAVIATargetObjectsManager objects = project.TargetObjectsManager;
+            objects.StopWatch();
+            new ELSAVIAObject { ObjectType = "Pump" }.Save(Path.Combine(project.ProjectPath, "Pump.vco"), "");
+            objects.UpdateProjectObjects();
+            File.Move(Path.Combine(project.ProjectPath, "Pump.vco"), Path.Combine(project.ProjectPath, "Pump2.vco"));
+
+            // What the project folder's watcher hands on for the rename.
+            typeof(ELSAVIATargetObjectsManager).GetMethod("Watcher_Event", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(objects, new object[] { null, new RenamedEventArgs(WatcherChangeTypes.Renamed, project.ProjectPath, "Pump2.vco", "Pump.vco") });
+            Assert.Equal(new[] { "Pump2.vco" }, objects.GetProjectCategory().Objects.Cast<ELSAVIAObject>().Select(o => o.FileName));
         }
     }
 }

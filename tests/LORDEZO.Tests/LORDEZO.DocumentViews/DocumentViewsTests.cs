@@ -93,6 +93,13 @@ namespace LORDEZO.Tests.DocumentViews
 
             Assert.Equal(new[] { "Var0", "Var0", "Var2", "Var1" }, project.VariablesManager.Variables.Select(v => v.Name).ToArray());
             Assert.Equal(project.VariablesManager.Variables.Cast<object>(), list.Items.Select(i => i.Tag));
+
+            // A copied vector whose size is a define keeps that size.
+            project.VariablesManager.DefineVariables.Add(new ELSAVIADefineVariable { Name = "N", Val = "4" });
+            project.VariablesManager.Variables[0].Name = "Buf(N)";
+            selectFirst();
+            Assert.Equal(4, list.CopyVariable().VectorDimension);
+            Assert.Equal(4, new ELSAVIAStaticVariable(project.VariablesManager.DefineVariables) { Name = "Tab(N)" }.Clone().VectorDimension);
         }
 
         [Fact]
@@ -136,6 +143,36 @@ namespace LORDEZO.Tests.DocumentViews
             ELSAVIAObject saved = new ELSAVIAObject();
             saved.Load(file);
             Assert.Equal("SampleIO.eds", saved.CANOpenData.EdsFile);
+
+            // The same in the editor of the objects view, after another object was open in it.
+            ELSAVIAObject other = new ELSAVIAObject();
+            other.Load(file);
+            other.CANOpenData.EdsFile = "Other.eds";
+            using (ELSAVIAObjectsEditorCtrl editor = new ELSAVIAObjectsEditorCtrl())
+            {
+                editor.ELSAVIAObject = other;
+                editor.ELSAVIAObject = saved;
+                editor.Save();
+            }
+            ELSAVIAObject back = new ELSAVIAObject();
+            back.Load(file);
+            Assert.Equal("SampleIO.eds", back.CANOpenData.EdsFile);
+        }
+
+        [Fact]
+        public void ObjectsEditor_EncryptWithPassword_EncryptsTheMarkedCodeOfEveryCodeTab()
+        {
+            using (ELSAVIAObjectsEditorCtrl editor = new ELSAVIAObjectsEditorCtrl())
+            {
+                string marked = "'[Start_Crypt]\nCONTA = 1\n'[End_Crypt]\n";
+                Field<ELSAVIAObjectCodeEditor>(editor, "ceTaskPlcInit").Text = marked;
+                Field<ELSAVIAObjectCodeEditor>(editor, "ceMainCycle").Text = marked;
+                Field<ToolStripTextBox>(editor, "tbPassword").Text = "secret";
+                editor.GetType().GetMethod("btnCryptCode_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { editor, EventArgs.Empty });
+
+                Assert.Contains("$$END_CODE_HEX", Field<ELSAVIAObjectCodeEditor>(editor, "ceTaskPlcInit").Text);
+                Assert.Contains("$$END_CODE_HEX", Field<ELSAVIAObjectCodeEditor>(editor, "ceMainCycle").Text);
+            }
         }
 
         [Fact]

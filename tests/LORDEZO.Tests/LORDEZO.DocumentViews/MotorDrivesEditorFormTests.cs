@@ -7,6 +7,7 @@ using LORDEZO.Core.Services.Objects;
 using LORDEZO.Forms.MotorDrives;
 using LORDEZO.Tests.Core;
 using Velrazo.TreeListView;
+using Velrazo.TreeListView.Editors;
 using Xunit;
 
 namespace LORDEZO.Tests.DocumentViews.MotorDrives
@@ -43,6 +44,14 @@ namespace LORDEZO.Tests.DocumentViews.MotorDrives
                 Assert.Equal(5, parameters.Columns.Count);
                 Assert.Equal(new[] { "Acceleration", "2010", "500", "0", "10000" }, parameters.Items[0].SubItems.Cast<PxTreeListViewSubitem>().Select(si => si.Text).ToArray());
                 Assert.Equal(new object[] { "Acceleration", "Deceleration" }, parameters.GetData(parameters, parameters.Items[0].SubItems[0]));
+
+                // The value is decimal: its cell takes digits only, and text that is no number
+                // puts the old value back.
+                Assert.Equal(typeof(PxTreeListViewNumericEditor), parameters.Items[0].SubItems[2].Editor);
+                parameters.Items[0].SubItems[2].Text = "";
+                parameters.RaiseSubItemEndEdit(new PxTreeListViewEventArgs(0, 2) { OldText = "500", NewText = "" });
+                Assert.Equal("500", parameters.Items[0].SubItems[2].Text);
+                Assert.Equal(500, ((ELSAVIAObjectDriveParameter)parameters.Items[0].Tag).Value);
             }
         }
     }

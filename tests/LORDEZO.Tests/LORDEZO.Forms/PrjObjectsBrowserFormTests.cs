@@ -26,6 +26,8 @@ namespace LORDEZO.Tests.Forms
         public void VariableList_FollowsKindBoxesAndNameFilter()
         {
             ELSAVIAProjectManager project = FormsTestProject.Open(p => { });
+            ELSAVIAPageSourceDocument page = (ELSAVIAPageSourceDocument)project.PagesManager.AddNewPage();
+            page.Code = "'#VarsDef\npage_speed as int\n'#EndVarsDef\n" + page.Code;
             using (ELSAVIAPrjObjectsBrowserForm form = new ELSAVIAPrjObjectsBrowserForm(project))
             {
                 ListView vars = (ListView)form.Controls.Find("lvVars", true).Single();
@@ -40,6 +42,10 @@ namespace LORDEZO.Tests.Forms
 
                 ((TextBox)form.Controls.Find("tstFilter", true).Single()).Text = "SPE";
                 Assert.Equal(new[] { "speed|INT|motor speed" }, Rows(vars));
+
+                // The pages' own variables, with the page-defined box.
+                form.VarTypes = VariableTypes.vtPagesVar;
+                Assert.Equal(new[] { "page_speed" }, Rows(vars).Select(r => r.Split('|')[0]));
             }
         }
     }

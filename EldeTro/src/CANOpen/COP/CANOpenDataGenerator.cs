@@ -334,7 +334,7 @@ namespace EldeTro.CANOpen.COP
 
                                 // Encodes node and PDO position. For example node 2, PDO 3 gives
                                 // 2003.
-                                Vvcb[_nvarvcb].Pag = (short)(nDevice * 1000 + currMapIndx);
+                                Vvcb[_nvarvcb].Pag = nDevice * 1000 + currMapIndx;
                                 _nvarvcb++;
                             }
                             break;

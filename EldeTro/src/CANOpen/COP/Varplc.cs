@@ -10,6 +10,6 @@ namespace EldeTro.CANOpen.COP
         public string nome;
         public string tipo;
         public string vtype;
-        public Int16 Pag;
+        public Int32 Pag;
     }
 }

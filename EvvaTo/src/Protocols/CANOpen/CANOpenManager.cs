@@ -227,7 +227,7 @@ namespace EvvaTo.Protocols.CANOpen
                                 }
                                 // Encodes node and PDO as node*1000 + PDO index; for example node
                                 // 2, PDO 3 gives 2003.
-                                _vvcb[_nvarvcb].Pag = (short)((1000 * i) + j);
+                                _vvcb[_nvarvcb].Pag = (1000 * i) + j;
                                 // Has no check against MAX_VAR (600); the 601st variable overflows
                                 // the array and aborts the load.
                                 _nvarvcb++;
@@ -627,6 +627,6 @@ namespace EvvaTo.Protocols.CANOpen
 
         public String shared;
         public String nomeexp;
-        public short Pag;
+        public int Pag;
     }
 }

@@ -44,9 +44,8 @@ namespace LORDEZO.CodeGenerator.Converters.LD
             // Se classe não configurada com atributos para gerar as reaferencias, não gera nada
             var str = string.Empty;
 
-            // If Pou is not set, references are switched off completely, even when UseReferences
-            // is true.
-            if (Pou == null)
+            // Without a Pou, or with UseReferences false, no reference is generated.
+            if (Pou == null || !UseReferences)
             {
                 return str;
             }
@@ -62,8 +61,6 @@ namespace LORDEZO.CodeGenerator.Converters.LD
            
             if (UseReferences)
             {
-                // When UseReferences is false, only the "row,col" text is appended, with no
-                // reference prefix.
                 str += "\t\t" + ELSAVIAReference.RefStringID + " " + Pou.Name + ".$ld$:" + network.Id.ToString() + ",";
             }
 

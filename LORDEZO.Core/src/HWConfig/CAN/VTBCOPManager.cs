@@ -127,10 +127,10 @@ namespace LORDEZO.Core.HWConfig.CAN
                     }
                     else
                     {
-                        // Values containing "h" get a "0x" prefix with the "h" kept, e.g. "64h"
-                        // becomes "0x64h".
+                        // Values containing "h" get a "0x" prefix in its place, e.g. "64h"
+                        // becomes "0x64".
                         if (tokens[1].IndexOf("h") >= 0)
-                            node.Para[idxPara].Val = "0x" + tokens[1];
+                            node.Para[idxPara].Val = "0x" + tokens[1].Replace("h", "");
                         else
                             node.Para[idxPara].Val = tokens[1];
                     }

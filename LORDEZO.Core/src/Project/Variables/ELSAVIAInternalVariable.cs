@@ -16,14 +16,15 @@ namespace LORDEZO.Core.Project.Variables
         {
         }
         /// <summary>
-        /// Copies name, export class, share flag, size and type; description and condition keep
-        /// their defaults.
+        /// Copies name, export class, share flag, size, type and defines; description and
+        /// condition keep their defaults.
         /// </summary>
         public ELSAVIAInternalVariable(ELSAVIAInternalVariable v)
         {
             if (v == null)
                 return;
 
+            _defines = v._defines;
             Name = v.Name;
             ExportClass = v.ExportClass;
             Shared = v.Shared;

@@ -14,13 +14,14 @@ namespace LORDEZO.Core.Project.Variables
         }
 
         /// <summary>
-        /// Copies name, share flag, size and type only.
+        /// Copies name, share flag, size, type and defines only.
         /// </summary>
         public ELSAVIAStaticVariable(ELSAVIAStaticVariable v)
         {
             if (v == null)
                 return;
 
+            _defines = v._defines;
             Name = v.Name;
             Shared = v.Shared;
             VarDim = v.VarDim;

@@ -377,9 +377,9 @@ namespace LORDEZO.Core.Services.Target
        
         /// <summary>
         /// Files is read before Settings because it loads the memory file with its own
-        /// ModifyStartAddr flag. A missing or repeated section throws, and the catch only logs a
+        /// ModifyStartAddr flag. A missing or repeated section throws, and the catch logs a
         /// warning. Sections after the failing one are then skipped, but Initialize still runs and
-        /// the result is always true. DebugData is the only optional section.
+        /// the result is false. DebugData is the only optional section.
         /// </summary>
         public virtual bool LoadDefFile(ELSAVIATargetData data)
         {
@@ -426,6 +426,7 @@ namespace LORDEZO.Core.Services.Target
             catch (Exception e)
             {
                 ELSAVIAServiceManager.LoggingService.Warn(e.Message, e);
+                res = false;
             }
 
             this.Initialize(System.IO.Path.GetDirectoryName(filename));

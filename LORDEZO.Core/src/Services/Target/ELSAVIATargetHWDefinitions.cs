@@ -563,10 +563,10 @@ namespace LORDEZO.Core.Services.Target
                         // the empty catch below.
                         foreach (XmlNode childNode in categoryNode.ChildNodes)
                         {
-                            XmlAttribute taskAttribute = childNode.Attributes["TaskId"];
-                            XmlAttribute sectionAttribute = childNode.Attributes["SectionId"];
                             try
                             {
+                                XmlAttribute taskAttribute = childNode.Attributes["TaskId"];
+                                XmlAttribute sectionAttribute = childNode.Attributes["SectionId"];
                                 int taskId = System.Convert.ToInt32(taskAttribute.Value);
                                 int sectionId = System.Convert.ToInt32(sectionAttribute.Value);
                                 //verifichiamo se presente la chiave taskId

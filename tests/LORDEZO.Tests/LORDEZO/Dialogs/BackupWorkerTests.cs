@@ -38,6 +38,8 @@ namespace LORDEZO.Tests.Dialogs
             for (int i = 0; i < 200 && !done.WaitOne(50); i++)
                 Application.DoEvents();
             Assert.True(done.WaitOne(0));
+            // Without this thread's message loop the reports come on pool threads, maybe after the end.
+            SpinWait.SpinUntil(() => { lock (progress) return progress.Count >= 2; }, TimeSpan.FromSeconds(10));
             using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(versions, "Saved.zip")))
             {
                 string[] names = zip.Entries.Select(en => en.Name).OrderBy(n => n).ToArray();
