@@ -1339,9 +1339,9 @@ namespace LORDEZO.Core.Project
                 string p1 = Path.GetDirectoryName(commonName);
 				string prjbkup = Path.Combine(p1,Path.GetFileNameWithoutExtension(commonName))+".pxe";
 				string prjnew = file+".pxe";
-				// File.Copy without overwrite throws here if the target .pxe already exists.
-				// Unlike the .vco copies below, this copy is not caught.
-				if(File.Exists(prjbkup)) File.Copy(prjbkup, prjnew);
+				// A .pxe already under the new name is replaced; saved onto its own name, the
+				// project's .pxe is already there.
+				if(File.Exists(prjbkup) && string.Compare(prjbkup, prjnew, true) != 0) File.Copy(prjbkup, prjnew, true);
 
 				string[] files = Directory.GetFiles(p1, "*.vco");
 				foreach(string f in files)

@@ -415,10 +415,13 @@ namespace LORDEZO.DocumentViews.ObjectsEditor
       this.ELSAVIAObject.Events.AddRange((IEnumerable<ELSAVIAObjectEvent>) this._events.Clone());
       this.ELSAVIAObject.Image = this.pbImage.Image;
       this.ELSAVIAObject.ObjectType = this.tbObjectName.Text;
-      // The ID text must parse as an Int32; an empty or non-numeric text makes Convert.ToInt32
-      // throw here, after the fields above are already written to the object but before the file
-      // is saved.
-      this.ELSAVIAObject.ID = Convert.ToInt32(this.tbID.Text);
+      // An ID text that is no Int32 (empty, or with a sign or point that the key filter lets
+      // through) keeps the object's ID and puts it back in the field.
+      int id;
+      if (int.TryParse(this.tbID.Text, out id))
+        this.ELSAVIAObject.ID = id;
+      else
+        this.tbID.Text = this.ELSAVIAObject.ID.ToString();
       this.ELSAVIAObject.Version = this.tbVersion.Text;
       this.ELSAVIAObject.VersionHistory = this.tbVersionHistory.Text;
       if (!this.cbEnableCANOpen.Checked)

@@ -238,9 +238,12 @@ namespace LORDEZO.DocumentViews.ObjectsEditor {
 		protected void SaveObjectData() {
 			if (this._elsaviaObject == null) return;
 
-			// An empty ID field makes Convert.ToInt32 throw a FormatException before the object is
-			// changed or the file is written.
-			int id = Convert.ToInt32(this.tbID.Text);
+			// An ID text that is no Int32 keeps the object's ID and puts it back in the field.
+			int id;
+			if (!int.TryParse(this.tbID.Text, out id)) {
+				id = this.ELSAVIAObject.ID;
+				this.tbID.Text = id.ToString();
+			}
 
 			// variabili
 			// globals

@@ -52,6 +52,15 @@ namespace LORDEZO.Tests.Core
             Assert.Equal("motor speed", v.VarDescription);
             Assert.Equal(2, v.VarDim);
             Assert.True(File.Exists(Path.ChangeExtension(file, ".hwcfg")));
+
+            // Save As copies the .pxe over one of the new name, and onto its own name leaves it.
+            File.WriteAllText(Path.ChangeExtension(file, ".pxe"), "RoundTrip");
+            string other = TempFolder.New(Path.GetTempPath(), "saveas_");
+            File.WriteAllText(Path.Combine(other, "Copy.pxe"), "old");
+            Assert.True(loaded.Save(Path.Combine(other, "Copy.pxp2"), true));
+            Assert.Equal("RoundTrip", File.ReadAllText(Path.Combine(other, "Copy.pxe")));
+            Assert.True(loaded.Save(loaded.ProjectFile, true));
+            Assert.Equal("RoundTrip", File.ReadAllText(Path.Combine(other, "Copy.pxe")));
         }
 
         [Fact]

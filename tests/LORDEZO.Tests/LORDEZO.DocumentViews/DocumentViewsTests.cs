@@ -157,6 +157,28 @@ namespace LORDEZO.Tests.DocumentViews
             ELSAVIAObject back = new ELSAVIAObject();
             back.Load(file);
             Assert.Equal("SampleIO.eds", back.CANOpenData.EdsFile);
+
+            // An ID text that is no number keeps the ID, and the rest is saved.
+            using (ELSAVIAObjectsEditorCtrl editor = new ELSAVIAObjectsEditorCtrl())
+            {
+                back.ID = 7;
+                editor.ELSAVIAObject = back;
+                Field<TextBox>(editor, "tbID").Text = "2.0";
+                Field<TextBox>(editor, "tbVersion").Text = "2.0";
+                editor.Save();
+                Assert.Equal("7", Field<TextBox>(editor, "tbID").Text);
+            }
+            using (ELSAVIAObjectsEditorNewCtrl editor = new ELSAVIAObjectsEditorNewCtrl())
+            {
+                editor.ELSAVIAObject = back;
+                Field<TextBox>(editor, "tbID").Text = "";
+                Field<TextBox>(editor, "tbVersion").Text = "3.0";
+                editor.Save();
+            }
+            ELSAVIAObject last = new ELSAVIAObject();
+            last.Load(file);
+            Assert.Equal(7, last.ID);
+            Assert.Equal("3.0", last.Version);
         }
 
         [Fact]
